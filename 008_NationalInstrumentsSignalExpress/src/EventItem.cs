@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+
+namespace NationalInstruments.SignalExpress.Plugins
+{
+	public class EventItem : IComparable
+	{
+		//
+		// Events
+		//
+		public delegate void GoToEventSourceHandler(object sender, long srcUnknown);
+
+		//
+		// Members
+		//
+
+		private int m_ID;
+		private List<mxwItem> m_Items;
+		private EventType m_Type;
+		private string m_Timestamp;
+		private System.DateTime m_DateTime = System.DateTime.MinValue;
+		private string m_Details;
+		private string m_Tag;
+		private MsgType m_MsgType;
+
+		private static EventItem s_EmptyItem = new EventItem();
+
+		//
+		// Constructor(s)
+		//
+
+		public EventItem()
+		{
+		}
+
+        public EventItem(int id, long unkn, EventType type, string time, string source, string tag, string details, MsgType msgType)
+		{
+			m_ID = id;
+			m_Items = new List<mxwItem>();
+			// A zero source value adds no source item, so SourceItem then yields
+			// mxwItem.EmptyItem.
+			if(unkn != 0)
+			{
+				mxwItem item = new mxwItem();
+				item.Unknown=unkn;
+				item.Name=source;
+				m_Items.Add(item);
+			}
+			m_Type = type;
+			m_Timestamp = time;
+			m_Tag = tag;
+			m_Details = details;
+			m_MsgType = msgType;
+		}
+
+		//
+		// Properties
+		//
+		public static EventItem EmptyItem
+		{
+			get
+			{
+				return s_EmptyItem;
+			}
+			set
+			{
+				s_EmptyItem = value;
+			}
+		}
+		public int ID
+		{
+			get
+			{
+				return m_ID;
+			}
+			set
+			{
+				m_ID = value;
+			}
+		}
+		public mxwItem SourceItem
+		{
+			get
+			{
+                if (SourceItems.Count > 0)
+                {
+                    return SourceItems[0];
+                }//else
+                // Items built with the parameterless constructor have no list, so SourceItems is
+                // null for them.
+                return mxwItem.EmptyItem;
+			}
+		}
+		public List<mxwItem> SourceItems
+		{
+			get
+			{
+				return m_Items;
+			}
+		}
+		public EventType Type
+		{
+			get
+			{
+				return m_Type;
+			}
+			set
+			{
+				m_Type = value;
+			}
+		}
+		public string Timestamp
+		{
+			get
+			{
+				return m_Timestamp;
+			}
+			set
+			{
+				m_Timestamp = value;
+			}
+		}
+		public System.DateTime DateTime
+		{
+			get
+			{
+				if (m_DateTime == System.DateTime.MinValue)
+				{
+					try
+					{
+						// Parsed once and cached; MinValue marks "not yet parsed", so a timestamp
+						// that really parses to MinValue is parsed again on each read.
+						m_DateTime = System.DateTime.Parse(m_Timestamp);
+					}
+					catch(System.Exception)
+					{
+						// An unparsable timestamp takes the current time, so it sorts as if logged
+						// when first read, and that time is kept.
+						m_DateTime = System.DateTime.Now;
+					}
+				}
+				return m_DateTime;
+			}
+		}
+		public string Tag
+		{
+			get
+			{
+				return m_Tag;
+			}
+			set
+			{
+				m_Tag = value;
+			}
+		}
+		public string Details
+		{
+			get
+			{
+				return m_Details;
+			}
+			set
+			{
+				m_Details = value;
+			}
+		}
+		public string Title
+		{
+			get
+			{
+				// An empty or null Tag falls back to Details as the title.
+				if((Tag != null)&&(Tag.Length > 0))
+					return Tag;
+				//else
+				return Details;
+			}
+		}
+		public MsgType MsgType
+		{
+			get
+			{
+				return m_MsgType;
+			}
+			set
+			{
+				m_MsgType = value;
+			}
+		}
+		//
+		// Method(s)
+		//
+		public int CompareTo(EventItem other)
+		{
+			// A null other sorts after this item.
+			if(other == null)
+				return -1;
+			//else
+			int intComp = other.Tag.CompareTo(Tag);
+			if(intComp != 0)
+				return intComp;
+			//else
+			intComp = other.Details.CompareTo(Details);
+			if(intComp != 0)
+				return intComp;
+			//else
+			return 0;
+		}
+
+		public override string ToString()
+		{
+			string strRet = "";
+
+			strRet += Properties.Resources.IDS_EVENT_TYPE + ": " + EventTypeAsString() + "\r\n";
+			strRet += Properties.Resources.IDS_EVENT_TIME + ": " + Timestamp + "\r\n";
+			strRet += Properties.Resources.IDS_EVENT_SOURCE + ": " + SourceItem.Name + "\r\n";
+			strRet += Properties.Resources.IDS_EVENT_TITLE + ": " + Title + "\r\n";
+			strRet += Properties.Resources.IDS_EVENT_DETAILS + ": " + Details;
+
+			return(strRet);
+		}
+
+		public string EventTypeAsString()
+		{
+			switch(Type)
+			{
+				case EventType.mxwEventInfo:
+					return Properties.Resources.IDS_EVENT_TYPE_INFO;
+				case EventType.mxwEventDataLoss:
+					return Properties.Resources.IDS_EVENT_TYPE_DATALOSS;
+				case EventType.mxwEventWarning:
+					return Properties.Resources.IDS_WARNING;
+				case EventType.mxwEventAlarm:
+					return Properties.Resources.IDS_EVENT_TYPE_ALARM;
+				case EventType.mxwEventError:
+					return Properties.Resources.IDS_ERROR;
+				case EventType.mxwEventAlarmOff:
+					return Properties.Resources.IDS_EVENT_TYPE_ALARM_OFF;
+				case EventType.mxwEvent:
+					return Properties.Resources.IDS_EVENT;
+				default:
+					break;
+			}
+			// Unlisted event types give an empty type column rather than failing.
+			return "";
+		}
+
+		/// <summary>text for clipboard copy</summary>
+		/// <param name="tabbed">If true, the text generated is tabbed, otherwise it is the string generated by the tostring() function.</param>
+		/// <returns>string of event</returns>
+		public string GetClipboardText(bool tabbed)
+		{
+			string text = "";
+
+			if (tabbed)
+			{
+				text += EventTypeAsString() + "\t";
+				text += Timestamp + "\t";
+				text += SourceItem.Name + "\t";
+				text += Title + "\t";
+				// Only plain text details are copied; other message types get a fixed placeholder
+				// so one row stays one line.
+				if (MsgType == MsgType.mxwMsgTypeTextString)
+				{
+					// replace any tabs and carriage returns in the details with blank spaces so the clipboard text is still tabbed correctly
+					text += Details.Replace('\t', ' ').Replace('\r', ' ').Replace('\n', ' ');
+				}
+				else
+				{
+					text += Properties.Resources.IDS_CANNOT_COPY_HTML;
+				}
+				// Each row ends with a tab before the line break, matching the header so columns
+				// line up.
+				text += "\t\r\n";
+			}
+			else
+			{
+				text = this.ToString();
+			}
+			return text;
+		}
+
+		/// <summary>get the header for the clipboard copy, (tabbed)</summary>
+		/// <returns>tabbed header</returns>
+		public static string GetTabbedClipboardHeader()
+		{
+			string text = "";
+
+			text += Properties.Resources.IDS_EVENT_TYPE + "\t";
+			text += Properties.Resources.IDS_EVENT_TIME + "\t";
+			text += Properties.Resources.IDS_EVENT_SOURCE + "\t";
+			text += Properties.Resources.IDS_EVENT_TITLE + "\t";
+			text += Properties.Resources.IDS_EVENT_DETAILS + "\t\r\n";
+
+			return text;
+		}
+
+		/// <summary>
+		/// The sort through IComparable orders by time and ID, while the typed CompareTo orders by
+		/// Tag and Details; the two orderings differ.
+		/// </summary>
+		int IComparable.CompareTo(object obj)
+		{
+			EventItem event2 = obj as EventItem;
+			// Arguments are reversed, so sorting puts the newest events first; equal times fall
+			// back to ID, also descending.
+			int diff = event2.DateTime.CompareTo(DateTime);
+			if (diff != 0)
+				return diff;
+			return event2.ID.CompareTo(ID);
+		}
+
+	}
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace NationalInstruments.SignalExpress.Plugins
+{
+	/// <summary>
+	/// Label that fills its parent. With AutoFont set, it grows its font to fit the text.
+	/// </summary>
+	public class FillLabel : Label
+	{
+		public FillLabel()
+			:
+			base()
+		{
+			this.TextAlign = ContentAlignment.MiddleCenter;
+			this.AutoSize = false;
+			this.ParentChanged += new EventHandler(FillLabel_ParentChanged);
+			this.AutoEllipsis = true;
+			this.MinimumSize = new Size(20, 20);
+		}
+
+		void FillLabel_ParentChanged(object sender, EventArgs e)
+		{
+			if (this.Parent != null)
+			{
+				this.Size = this.Parent.Size;
+				// Keeps matching the parent's size as the parent resizes.
+				this.Parent.SizeChanged += new EventHandler(Parent_SizeChanged);
+			}
+		}
+
+		void Parent_SizeChanged(object sender, EventArgs e)
+		{
+			this.Size = this.Parent.Size;
+		}
+
+		#region Properties
+		public bool AutoFont
+		{
+			get
+			{
+				return m_AutoFont;
+			}
+			set
+			{
+				if (m_AutoFont != value)
+				{
+					m_AutoFont = value;
+					UpdateLabel();
+				}
+			}
+		}
+
+		private bool m_AutoFont = true;
+
+		public override string Text
+		{
+			get
+			{
+				return base.Text;
+			}
+			set
+			{
+				base.Text = value;
+				UpdateLabel();
+			}
+		}
+
+		#endregion
+
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			UpdateLabel();
+		}
+
+		private void UpdateLabel()
+		{
+			using (Graphics g = this.CreateGraphics())
+			{
+				// m_InFontChange guards against re-entry while the font is being replaced.
+				if (this.m_AutoFont && !this.m_InFontChange && this.Text.Length > 0)
+				{
+					m_InFontChange = true;
+					string[] substring = this.Text.Split(new char[] { ' ' });
+					// Starts at 10 points and grows 2 points per pass while the words, stacked one
+					// per line, fit inside Height-10 and Width-40. A pass that leaves the size
+					// unchanged ends the loop. For example, at Height 100 the summed line heights
+					// must stay under 90.
+					Font f = new Font(this.Font.FontFamily, (float)10);
+					float fontSize = 0;
+					while (f.Size != fontSize)
+					{
+						fontSize = f.Size;
+						float width = 0;
+						float height = 0;
+						foreach (string str in substring)
+						{
+							SizeF size = g.MeasureString(str, f);
+							height = Math.Max(size.Width, height);
+							width += size.Height;
+						}
+						if (width < (this.Height - 10) && height < (this.Width - 40))
+						{
+							f = new Font(f.FontFamily, f.Size + 2);
+						}
+					}
+					this.Font = f;
+					m_InFontChange = false;
+				}
+				// Without AutoFont, the minimum height follows the text's measured height and
+				// never drops below 20.
+				if (!this.m_AutoFont)
+				{
+					SizeF size = g.MeasureString(this.Text, this.Font);
+					int height = Math.Max(20, (int)size.Height);
+					Size min = new Size(20,height);
+					if (min != this.MinimumSize)
+					{
+						this.MinimumSize = new Size(20, height);
+					}
+				}
+				else
+				{
+					this.MinimumSize = new Size(20, 20);
+				}
+			}
+		}
+
+		bool m_InFontChange;
+
+	}
+}
