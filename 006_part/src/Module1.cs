@@ -19,6 +19,20 @@ internal class Module1
     public static unsafe extern int b(void* first, uint value, void* second);
 
     /// <summary>
+    /// The host's first call: opens the plug-in named by EventType for this bridge module and
+    /// returns the plug-in's info text as an ANSI string.
+    /// </summary>
+    public static unsafe sbyte* Open(sbyte* EventType, uint Handle, uint WinMonInfo, sbyte* slyModule)
+    {
+        return (sbyte*)Dotnet.SlyPluginU.Open(new string(EventType), Handle, WinMonInfo, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName, (char*)slyModule);
+    }
+
+    public static unsafe void SetModule(sbyte* moduleName)
+    {
+        Dotnet.SlyPluginU.SetModule((char*)moduleName);
+    }
+
+    /// <summary>
     /// Copies the host's block into a managed PluginManualU, so the managed library receives its
     /// own arrays rather than the native pointer.
     /// </summary>
