@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Collections;
 using System.ComponentModel;
+using System.IO;
 using System.Windows.Forms;
 using Microsoft.DirectX.AudioVideoPlayback;
 using Microsoft.Win32;
@@ -18,6 +19,9 @@ public class EntryPoint
 {
 		public static void Main()
            {
+              // The game runs only when the registration dialog closes with OK.
+              Register register = new Register();
+              if (register.ShowDialog() != DialogResult.OK) return;
               MyForm form = new MyForm();
               Application.Run(form);
           }
@@ -58,6 +62,53 @@ public class MyForm: Form
 	private Audio aSoundDuring;
 	private Audio aSoundDie;
 
+	private Random rnd = new Random();
+
+	public MyForm()
+	{
+		this.Text = "Snake";
+		this.FormBorderStyle = FormBorderStyle.FixedSingle;
+
+		// The art is embedded in the program; snake.bmp is a strip of six cells: vertical and
+		// horizontal body, then the head going up, right, down and left.
+		imgList = new ImageList();
+		imgList.Images.Add(new Bitmap(typeof(MyForm), "field.bmp"));
+		imgListSnake = new ImageList();
+		imgListSnake.Images.AddStrip(new Bitmap(typeof(MyForm), "snake.bmp"));
+		imgListFood = new ImageList();
+		imgListFood.Images.Add(new Bitmap(typeof(MyForm), "food.bmp"));
+
+		brSnakeV = new TextureBrush(imgListSnake.Images[0]);
+		brSnakeH = new TextureBrush(imgListSnake.Images[1]);
+		brHeadUp = new TextureBrush(imgListSnake.Images[2]);
+		brHeadRight = new TextureBrush(imgListSnake.Images[3]);
+		brHeadDown = new TextureBrush(imgListSnake.Images[4]);
+		brHeadLeft = new TextureBrush(imgListSnake.Images[5]);
+		brFood = new TextureBrush(imgListFood.Images[0]);
+
+		string sDir = Path.Combine(Application.StartupPath, "Snake");
+		aSoundFood = new Audio(Path.Combine(sDir, "food.wav"));
+		aSoundDuring = new Audio(Path.Combine(sDir, "during.wav"));
+		aSoundDie = new Audio(Path.Combine(sDir, "die.wav"));
+
+		// Cells are image-sized and start at the panel's origin, where the texture brushes start.
+		Size size = imgListSnake.ImageSize;
+		rField = new Rectangle(0, 0, 30 * size.Width, 20 * size.Height);
+		pnlDraw = new MyPanel();
+		pnlDraw.Dock = DockStyle.Fill;
+		pnlDraw.Paint += new PaintEventHandler(pnlDraw_Paint);
+		this.Controls.Add(pnlDraw);
+		this.ClientSize = rField.Size;
+		this.SizeChanged += new EventHandler(MyForm_SizeChanged);
+		this.KeyDown += new KeyEventHandler(MyForm_KeyDown);
+
+		timer = new System.Windows.Forms.Timer();
+		timer.Interval = 100;
+		timer.Tick += new EventHandler(timer_Tick);
+
+		nNumberFood = 3;
+		NewGame();
+	}
 
     private void pnlDraw_Paint(object sender, PaintEventArgs e)
     {
@@ -85,6 +136,88 @@ public class MyForm: Form
 
 	private void MyForm_SizeChanged(object sender,EventArgs e)
 	{
+	}
+
+	private void NewGame()
+	{
+		Size size = imgListSnake.ImageSize;
+		nSnakeBodies = 4;
+		way = MoveWay.Right;
+		rSnake = new Rectangle[nSnakeBodies];
+		arrBrush = new ArrayList();
+		for (int i=0;i<nSnakeBodies;i++)
+		{
+			rSnake[i] = new Rectangle(rField.X + (nSnakeBodies - i) * size.Width, rField.Y + rField.Height / size.Height / 2 * size.Height, size.Width, size.Height);
+			arrBrush.Add(1);
+		}
+		arrBody = new ArrayList(rSnake);
+
+		rFood = new Rectangle[nNumberFood];
+		for (int i=0;i<nNumberFood;i++) rFood[i] = NewFood();
+
+		bGameRunning = true;
+		aSoundDuring.Play();
+		timer.Start();
+		pnlDraw.Invalidate();
+	}
+
+	// A free cell of the field, on neither the snake nor other food.
+	private Rectangle NewFood()
+	{
+		Size size = imgListFood.ImageSize;
+		Rectangle r;
+		do
+			r = new Rectangle(rField.X + rnd.Next(rField.Width / size.Width) * size.Width, rField.Y + rnd.Next(rField.Height / size.Height) * size.Height, size.Width, size.Height);
+		while (arrBody.Contains(r) || Array.IndexOf(rFood, r) >= 0);
+		return r;
+	}
+
+	private void MyForm_KeyDown(object sender, KeyEventArgs e)
+	{
+		MoveWay newWay;
+		if (e.KeyCode == Keys.Up) newWay = MoveWay.Up; else
+		if (e.KeyCode == Keys.Right) newWay = MoveWay.Right; else
+		if (e.KeyCode == Keys.Down) newWay = MoveWay.Down; else
+		if (e.KeyCode == Keys.Left) newWay = MoveWay.Left; else return;
+
+		if (bGameRunning) way = newWay; else NewGame();
+	}
+
+	private void timer_Tick(object sender, EventArgs e)
+	{
+		Rectangle rHead = (Rectangle)arrBody[0];
+		if (way == MoveWay.Up ) rHead.Y -= rHead.Height; else
+		if (way == MoveWay.Right ) rHead.X += rHead.Width; else
+		if (way == MoveWay.Down ) rHead.Y += rHead.Height; else
+		if (way == MoveWay.Left ) rHead.X -= rHead.Width;
+
+		// Unless the snake eats, its tail leaves its cell in the same move, so the head may enter it.
+		int nFood = Array.IndexOf(rFood, rHead);
+		int nTail = nFood < 0 ? arrBody.Count - 1 : arrBody.Count;
+		int nHit = arrBody.IndexOf(rHead);
+		if (!rField.Contains(rHead) || (nHit >= 0 && nHit < nTail))
+		{
+			bGameRunning = false;
+			timer.Stop();
+			aSoundDuring.Stop();
+			aSoundDie.Play();
+			return;
+		}
+
+		if (nFood < 0)
+		{
+			arrBody.RemoveAt(nTail);
+			arrBrush.RemoveAt(nTail);
+		}
+		arrBody.Insert(0, rHead);
+		arrBrush.Insert(0, way == MoveWay.Up || way == MoveWay.Down ? 0 : 1);
+		if (nFood >= 0)
+		{
+			nSnakeBodies++;
+			aSoundFood.Play();
+			rFood[nFood] = NewFood();
+		}
+		pnlDraw.Invalidate();
 	}
 
 
