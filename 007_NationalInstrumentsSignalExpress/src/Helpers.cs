@@ -1,7 +1,5 @@
 using System;
-using NationalInstruments.SignalExpress.DotNetCS;
 using NationalInstruments.SignalExpress.Shared;
-using NationalInstruments.SignalExpress.Shared.Dialogs;
 using NationalInstruments.SignalExpress.Plugins;
 
 namespace NationalInstruments.SignalExpress.API

@@ -4,16 +4,10 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using NationalInstruments.SignalExpress.PluginUtilities;
-using NationalInstruments.MxwSessionUtil;
-using NationalInstruments.DynamicProperties;
-using NI.Signal.PluginBase;
 using NationalInstruments.SignalExpress.Shared;
-using NationalInstruments.SignalExpress.PluginBase;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.Serialization;
-using NationalInstruments.Controls;
 
 namespace NationalInstruments.SignalExpress.Plugins
 {

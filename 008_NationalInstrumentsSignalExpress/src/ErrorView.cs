@@ -5,15 +5,8 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using NationalInstruments.SignalExpress.Common;
-using NationalInstruments.SignalExpress.Common.Data;
-using NationalInstruments.SignalExpress.Common.Services;
-using NationalInstruments.SignalExpress.Common.Services.Context;
 using NationalInstruments.SignalExpress.Shared;
 using NationalInstruments.SignalExpress.Plugins.Properties;
-using NationalInstruments.SignalExpress.ExpressionNode.ViewModel;
-using NationalInstruments.SignalExpress.ExpressionNode.ViewModel.Visualizers;
-using NationalInstruments.SignalExpress.DiagramUI.Services;
 
 namespace NationalInstruments.SignalExpress.Plugins
 {

@@ -715,7 +715,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             {
                 // Going to the source is offered only when the event's source has a non-zero
                 // Unknown handle.
-                if (m_RightClickItem.SourceItem.Unknown != IntPtr.Zero)
+                if (m_RightClickItem.SourceItem.Unknown != 0)
                 {
                     isSourceValid = true;
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using NationalInstruments.SignalExpress.AnalysisSessions.ViewModel;
 using NationalInstruments.SignalExpress.Plugins.Properties;
 
 namespace NationalInstruments.SignalExpress.Plugins

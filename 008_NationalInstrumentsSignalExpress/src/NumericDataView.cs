@@ -7,8 +7,6 @@ using NationalInstruments.UI;
 using NationalInstruments.UI.WindowsForms;
 using NationalInstruments.SignalExpress;
 using NationalInstruments.SignalExpress.Shared;
-using NationalInstruments.Common;
-using NationalInstruments.Common.UI;
 
 namespace NationalInstruments.SignalExpress.Plugins
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using NationalInstruments.SignalExpress.Shared;
-using NationalInstruments.Common;
-using NationalInstruments.SignalExpress.Interop;
 
 namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 {
@@ -65,6 +63,28 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// Writes what the rules see: each block's name, type and handle with the keys and values
+        /// read from its XML (the keys a PARAM's xmlstring names), then this view's rules.
+        /// </summary>
+        private void writeDebugInfoToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
+            foreach (BlockData block in this.BlockData)
+            {
+                text.AppendFormat("Block {0} {1} handle {2}\r\n", block.Name, block.Type.ToString("B"), block.Unknown);
+                foreach (KeyValuePair<string, List<string>> pair in block.KeyValuePairs)
+                {
+                    text.AppendFormat("  {0} = {1}\r\n", pair.Key, string.Join(", ", pair.Value.ToArray()));
+                }
+            }
+            foreach (AnalyzerRule rule in this.Rules)
+            {
+                text.AppendFormat("Rule {0} ({1}): {2}\r\n", rule.ID, rule.Severity, rule.Name);
+            }
+            m_TextBox.Text = text.ToString();
         }
 
         private void AnalyzerDebugView_FormClosing(object sender, FormClosingEventArgs e)

@@ -1,4 +1,3 @@
-using NationalInstruments.SignalExpress.Plugins.Extenders;
 
 namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NationalInstruments.SignalExpress.Plugins.Extenders;
 using NationalInstruments.SignalExpress.Shared;
 using System.Windows.Forms;
 

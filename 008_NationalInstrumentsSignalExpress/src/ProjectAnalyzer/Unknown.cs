@@ -1,4 +1,5 @@
 using System;
+using NationalInstruments.SignalExpress.Shared;
 
 namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 {

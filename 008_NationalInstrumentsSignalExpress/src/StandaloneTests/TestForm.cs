@@ -6,7 +6,6 @@ using NationalInstruments.UI.WindowsForms;
 
 using NationalInstruments.SignalExpress.Shared;
 using NationalInstruments.NetworkVariable;
-using NationalInstruments.NetworkVariable.Restricted;
 using NationalInstruments.Restricted;
 using System.Collections.Generic;
 using System.Reflection;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.ComponentModel.Design;
 using ST = System.Threading;
 using NationalInstruments;
-using NationalInstruments.Common;
 using NationalInstruments.UI;
 using NationalInstruments.UI.WindowsForms;
 using System.CodeDom;

@@ -3,18 +3,12 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
-using NationalInstruments.Common;
 using Infragistics.Win.UltraWinExplorerBar;
 using System.Runtime.InteropServices;
-using NationalInstruments.VI.OperatorInterface;
-using NationalInstruments.UI.CustomClasses;
 using NationalInstruments.UI;
-using NationalInstruments.Shared.ComponentModel.Configuration;
 using System.Security.Permissions;
 using NationalInstruments.SignalExpress.Shared;
 
-using mxOIControl = NationalInstruments.SignalExpress.Plugins.Designer.OperatorInterface.mxwOIControl;
-using Utility = NationalInstruments.Shared.ProgrammingLanguage.Utility;
 
 namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 {
