@@ -35,6 +35,9 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         {
             InitializeComponent();
             m_TextBox.ContextMenuStrip = m_ContextMenu;
+            // Mono's TextBox shows its own edit menu over ContextMenuStrip until ContextMenu is
+            // cleared; on .NET this changes nothing.
+            m_TextBox.ContextMenu = null;
         }
 
 
