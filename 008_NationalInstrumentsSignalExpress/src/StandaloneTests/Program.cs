@@ -9,6 +9,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 	static class Program
 	{
         static MessageSink m_Sink;
+        static TestMain m_Main;
 
 		/// <summary>
 		/// Windows Forms and its common dialogs need a single-threaded apartment.
@@ -29,7 +30,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
             // Debug failures reported through MessageSink arrive at this handler.
             m_Sink.mxwDebugFail += new MessageSink.DebugFailHandler(m_Sink_mxwDebugFail);
 			Application.EnableVisualStyles();
-			Application.Run(new TestMain());
+			Application.Run(m_Main = new TestMain());
 		}
 
 		static void m_Sink_mxwDebugFail(object sender, Shared.ExceptionEventArgs args)
@@ -38,6 +39,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			string message = "Debug failure.";
 			if (args.Exception != null)
 				message = args.Exception.Message;
+			m_Main.AddOutput(message);
 		}
 	}
 }

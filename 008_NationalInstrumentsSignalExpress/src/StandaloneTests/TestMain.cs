@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using NationalInstruments.SignalExpress.Plugins.Designer;
 using NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer;
+using NationalInstruments.SignalExpress.Shared;
 
 namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 {
@@ -14,6 +15,8 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 	{
 		const long TaskHandle = 1;
 		const long AnalyzerTaskHandle = 2;
+		const long ApiTaskHandle = 3;
+		const long UnknownTaskHandle = 99;
 		static readonly Guid GenerateStep = new Guid("{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}");
 		static readonly Guid AcquireStep = new Guid("{382169D0-064C-4440-801C-BBB517355204}");
 
@@ -46,6 +49,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			AddButton("Shared variables", OpenSharedVariables);
 			AddButton("Front panel designer", OpenDesigner);
 			AddButton("Analyzer", OpenAnalyzer);
+			AddButton("API and view wrapper", OpenApiHelpers);
 		}
 
 		void AddButton(string text, EventHandler click)
@@ -137,6 +141,46 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			}
 			lines.Add(m_Engine.Rules.Count + " rules, " + (lines.Count) + " met.");
 			m_Output.Lines = lines.ToArray();
+		}
+
+		/// <summary>
+		/// As the host does: a property view registered with its task and shown in a view wrapper
+		/// gets a channel's properties through the API, which gives them back; then the API is asked
+		/// for an unknown task, whose failure the program's debug-failure handler adds below.
+		/// </summary>
+		void OpenApiHelpers(object sender, EventArgs e)
+		{
+			PropertyView.RegisterWithTask(ApiTaskHandle);
+			PropertyView properties = new PropertyView();
+			properties.Init(ApiTaskHandle);
+			ViewWrapper wrapper = new ViewWrapper();
+			wrapper.Dock = DockStyle.Fill;
+			HostWindow("API and view wrapper", wrapper).Show();
+			wrapper.SwitchTo(properties.Handle.ToInt32());
+
+			PropertyBag channel = new PropertyBag();
+			channel.Properties.Add(new PropertySpec("Name", typeof(string), "Channel", "Physical channel.", "Dev1/ai0"));
+			channel.Properties.Add(new PropertySpec("Rate", typeof(double), "Timing", "Samples per second.", 1000.0));
+			API.Helpers.SetSelectedObjects(ApiTaskHandle, new object[] { channel }, this);
+			object[] objects;
+			object owner;
+			API.Helpers.GetSelectedObjects(ApiTaskHandle, out objects, out owner);
+			System.Drawing.Rectangle rect;
+			int sized = wrapper.SizeToContent(out rect);
+			m_Output.Lines = new string[] { "Task " + ApiTaskHandle + ": " + objects.Length + " object(s) back, " + channel["Name"] + " "
+				+ (objects[0] == channel ? "is" : "is not") + " the one set, owner " + (owner == this ? "TestMain" : "other") + ".",
+				"View wrapper: " + properties.Parent.GetType().Name + " shows the property view; SizeToContent " + sized + " " + rect
+					+ " (only a host view answers the size message).",
+				"Task " + UnknownTaskHandle + " (unknown): " };
+			API.Helpers.GetSelectedObjects(UnknownTaskHandle, out objects, out owner);
+		}
+
+		/// <summary>
+		/// Adds a line to the output box; any thread may call it.
+		/// </summary>
+		public void AddOutput(string line)
+		{
+			BeginInvoke(new MethodInvoker(delegate { m_Output.AppendText(line + Environment.NewLine); }));
 		}
 
 		static BlockData SampleStep(long handle, string name, Guid type, string settings)
