@@ -10,6 +10,8 @@ namespace NationalInstruments.SignalExpress.Plugins
     public partial class AddMyStepDlg : Form
     {
         private TreeNode m_Root;
+        // Mono's TreeView forgets its selection with its handle, which closing the dialog destroys.
+        private TreeNode m_ClosingSelection;
      
         public AddMyStepDlg()
         {
@@ -104,6 +106,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
+            m_ClosingSelection = m_Palette.SelectedNode;
         }
 
         TreeNode GetNode(string path)
@@ -153,7 +156,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                 // FullPath joins labels with the tree's backslash separator, so dropping the first
                 // segment removes the root label. For example, "My Steps\Filters\Low" gives
                 // "Filters\Low", and the root alone gives "". SelectedNode must not be null here.
-                string path = m_Palette.SelectedNode.FullPath;
+                TreeNode selected = m_Palette.IsHandleCreated || m_ClosingSelection == null ? m_Palette.SelectedNode : m_ClosingSelection;
+                string path = selected.FullPath;
                 int idx = path.IndexOf('\\');
                 if (idx > 0)
                 {

@@ -529,6 +529,12 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             view.Task = Task;
             view.Info = (DataViewInfo) Info.Clone();
+            // A child added later joins the range its autoscaled siblings share.
+            NumericViewInfo nv = view.Info as NumericViewInfo;
+            if(nv != null && nv.AutoScale && m_AutoScaleRange != null)
+            {
+                nv.Range = m_AutoScaleRange;
+            }
             view.MouseClick += new MouseEventHandler(view_MouseClick);
             view.DoubleClick += new EventHandler(view_DoubleClick);
         }

@@ -789,7 +789,12 @@ namespace NationalInstruments.SignalExpress.Plugins
             // AddColumns has added any columns.
             if (m_ListView.Columns.Count > 0)
             {
-                m_ListView.AutoResizeColumn(m_ListView.Columns.Count - 1, ColumnHeaderAutoResizeStyle.HeaderSize);
+                // HeaderSize on the last column fills the rest of the view. Mono measures the rows
+                // instead, which a virtual list cannot hand out, so the width is set here.
+                int others = 0;
+                for (int i = 0; i < m_ListView.Columns.Count - 1; i++)
+                    others += m_ListView.Columns[i].Width;
+                m_ListView.Columns[m_ListView.Columns.Count - 1].Width = Math.Max(m_ListView.ClientSize.Width - others, 60);
             }
             if (m_SummaryView.Columns.Count > 0)
             {
@@ -854,7 +859,9 @@ namespace NationalInstruments.SignalExpress.Plugins
             if (m_SummaryListVisible[title] != isChecked)
             {
                 m_SummaryListVisible[title] = isChecked;
-                RefreshView();
+                // The rebuild replaces the summary rows, so it waits until the list (Mono's among
+                // them) has finished checking this row.
+                BeginInvoke((Func)RefreshView);
             }
         }
 

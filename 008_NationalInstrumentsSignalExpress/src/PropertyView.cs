@@ -140,8 +140,13 @@ namespace NationalInstruments.SignalExpress.Plugins
             // If we find a corresponding PropertySpec, use it to show the help text, otherwise use the attributes of the PropertyDescriptor.
             if (itemSpec != null)
             {
-                // A spec's description is always treated as an HTML file, whatever its extension.
-                m_HelpWnd.ShowHTMLFile(itemSpec.Description);
+                // A spec's description names its HTML help page, whatever its extension; one that
+                // names no page (plain text) is shown as text.
+                Uri page;
+                if (Uri.TryCreate(itemSpec.Description, UriKind.Absolute, out page) || itemSpec.Description.Contains("::"))
+                    m_HelpWnd.ShowHTMLFile(itemSpec.Description);
+                else
+                    m_HelpWnd.ShowRichText(itemSpec.Description);
             }
             else if (e.NewSelection.PropertyDescriptor != null)
             {

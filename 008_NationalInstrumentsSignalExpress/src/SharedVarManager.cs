@@ -191,10 +191,9 @@ namespace NationalInstruments.SignalExpress.Plugins
                 m_SharedVars.Add(path, sharedVarInfo);
             }
             
-            // The rate is set before acquire. If SetAcquire raises ItemAdded, handlers see the new
-            // rate.
-            sharedVarInfo.SetUpdateRate(rate);
+            // Acquire is set before the rate, because a rate is only taken while acquiring.
 			sharedVarInfo.SetAcquire(acquire, true);
+            sharedVarInfo.SetUpdateRate(rate);
 
             return sharedVarInfo;
 		}

@@ -26,6 +26,8 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// owning view.
         /// </summary>
         private Guid m_OwningViewID = Guid.NewGuid();
+        /// <summary>Where Serialize and SaveProperties write the viewer's settings.</summary>
+        static readonly string s_SettingsFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t.tmp");
         
         public TestViewers()
         {
@@ -131,7 +133,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         void m_Viewer_SaveProperties(object sender, EventArgs e)
         {
             m_Viewer.Serialize(out m_DefaultData);
-            System.IO.File.WriteAllBytes("C:\\t.tmp", m_DefaultData);
+            System.IO.File.WriteAllBytes(s_SettingsFile, m_DefaultData);
         }
 
         void m_Viewer_MouseClick(object sender, MouseEventArgs e)
@@ -180,7 +182,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         private void serializeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             m_Viewer.Serialize(out m_SerializedData);
-            System.IO.File.WriteAllBytes("C:\\t.tmp", m_SerializedData);
+            System.IO.File.WriteAllBytes(s_SettingsFile, m_SerializedData);
         }
 
         private void deserializeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -189,7 +191,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             // serialized in this session.
             if (m_SerializedData == null)
             {
-                m_SerializedData = System.IO.File.ReadAllBytes("c:\\t.tmp");
+                m_SerializedData = System.IO.File.ReadAllBytes(s_SettingsFile);
             }
             m_Viewer.Deserialize(m_SerializedData, false);
         }

@@ -2,6 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
+using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace NationalInstruments.SignalExpress.Plugins
@@ -18,6 +21,12 @@ namespace NationalInstruments.SignalExpress.Plugins
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// Mono's WebBrowser renders nothing, as it needs a browser engine that Mono does not ship.
+		/// There the page's text is shown in the text box instead.
+		/// </summary>
+		static readonly bool s_CanRender = Type.GetType("Mono.Runtime") == null;
+
 		public void ShowHTMLFile(string fileName)
 		{
 			// A "::" marks a topic inside a compiled help file, which needs the ms-its: scheme.
@@ -26,6 +35,11 @@ namespace NationalInstruments.SignalExpress.Plugins
 			{
 				fileName = "ms-its:" + fileName;
 			}
+			if (!s_CanRender)
+			{
+				ShowRichText(File.Exists(fileName) ? HTMLText(File.ReadAllText(fileName)) : fileName);
+				return;
+			}
 			m_WebBrowser.Url = new Uri(fileName);
 			m_WebBrowser.Visible = true;
 			m_TextBox.Visible = false;
@@ -33,9 +47,25 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 		public void ShowHTMLString(string htmlString)
 		{
+			if (!s_CanRender)
+			{
+				ShowRichText(HTMLText(htmlString));
+				return;
+			}
 			m_WebBrowser.Visible = true;
 			m_TextBox.Visible = false;
 			m_WebBrowser.DocumentText = htmlString;
+		}
+
+		/// <summary>
+		/// The text of a page: no head, scripts or tags, a line break for each break, paragraph,
+		/// heading, list item or table row, and the entities decoded.
+		/// </summary>
+		static string HTMLText(string html)
+		{
+			html = Regex.Replace(html, @"<(head|script|style)\b.*?(</\1>|$)", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			html = Regex.Replace(html, @"<(br|/p|/div|/h\d|/li|/tr)\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+			return WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", "")).Trim();
 		}
 
 		public void ShowRichText(string text)

@@ -248,8 +248,9 @@ namespace NationalInstruments.SignalExpress.Plugins
             if ( !m_ChangingObjects )
             {
                 // An edit that leaves the value unchanged, such as re-entering the same number,
-                // sends no end-changes event.
-                if ( !object.Equals( e.OldValue, e.ChangedItem.Value ) )
+                // sends no end-changes event. Mono's grid passes the new value as OldValue, but
+                // raises this event only for a value that changed.
+                if ( !object.Equals( e.OldValue, e.ChangedItem.Value ) || Type.GetType( "Mono.Runtime" ) != null )
                 {
                     this.Observer.SendEndChangesEventForPropertyGrid();
                 }

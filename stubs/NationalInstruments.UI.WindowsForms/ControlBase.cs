@@ -24,6 +24,12 @@ namespace NationalInstruments.UI.WindowsForms
                 | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
         }
 
+        /// <summary>The size a control has when the designer places it.</summary>
+        protected override Size DefaultSize
+        {
+            get { return new Size(100, 100); }
+        }
+
         /// <summary>The text shown above the control when CaptionVisible is true.</summary>
         public string Caption
         {

@@ -53,10 +53,11 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         {
             base.PreFilterProperties(properties);
 
-            // Remove Locked property...
-            if (properties.Contains("Locked"))
+            // Hide Locked property (Mono's designer reads it for the selection rules, so it stays)...
+            PropertyDescriptor locked = properties["Locked"] as PropertyDescriptor;
+            if (locked != null)
             {
-                properties.Remove("Locked");
+                properties["Locked"] = TypeDescriptor.CreateProperty(locked.ComponentType, locked, BrowsableAttribute.No);
             }
         }
 

@@ -194,6 +194,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         protected override void Write(CodeCompileUnit unit)
         {
             m_CodeCompileUnit = unit;
+            CodeGen.AddConstructor(unit);
         }
 
         /// <summary>

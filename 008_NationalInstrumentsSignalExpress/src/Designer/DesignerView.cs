@@ -432,8 +432,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // Removes the shared manager, so a later view for this task creates a new one.
-            m_Task.ServiceContainer.RemoveService(typeof(HostSurfaceManager));
+            // Removes the shared manager, so a later view for this task creates a new one; a view
+            // that Init never reached has none.
+            if (m_Task != null)
+                m_Task.ServiceContainer.RemoveService(typeof(HostSurfaceManager));
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -14,6 +14,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
     public class TreeSelector : Form
     {
         private Guid m_CurrentValue = Guid.Empty;
+        private mxwProgrammaticParameter m_Value = null;
         private ImxwDesignerControl m_Ctrl = null;
         private mxwProgrammaticParameterBindingCollection
             m_AllowCollection = new mxwProgrammaticParameterBindingCollection();
@@ -92,18 +93,12 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         }
 
         /// <summary>
-        /// Null when nothing is selected or when the selected node is a step.
+        /// Null when nothing is selected or when the selected node is a step. Kept from AfterSelect,
+        /// because Mono's tree view drops its selection when the dialog closes.
         /// </summary>
         public mxwProgrammaticParameter Value
         {
-            get
-            {
-                if (m_Tree.SelectedNode != null)
-                {
-                    return m_Tree.SelectedNode.Tag as mxwProgrammaticParameter;
-                }
-                else return null;
-            }
+            get { return m_Value; }
         }
 
         /// <summary>
@@ -190,6 +185,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             if (e.Node != null)
             {
                 mxwProgrammaticParameter pm = e.Node.Tag as mxwProgrammaticParameter;
+                m_Value = pm;
 
                 // Containers kept only for their children can be selected, but they leave OK
                 // disabled unless their own type matches.

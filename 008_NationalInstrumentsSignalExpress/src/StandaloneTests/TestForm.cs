@@ -110,6 +110,8 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
             DotNetObserver obs = m_Task.Observer;
             m_ChannelView.Observer = obs;
             m_ChannelView.PropertyGrid = grid1;
+            // The shared-variable table browses through the task's SharedVarManager.
+            m_ChannelView.Task = m_Task;
             m_ChannelView.SharedVarTable.Dock = DockStyle.Fill;
 
             InitDemoOptions();
@@ -184,6 +186,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
         void removeMachine_Click(object sender, EventArgs e)
         {
             AddMachine am = new AddMachine();
+            am.DeleteDialog = true;
             if (am.ShowDialog() == DialogResult.OK)
             {
                 m_ChannelView.SharedVarTable.RemoveMachine(am.MachineName);
@@ -192,6 +195,8 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 
         void m_SharedVarViewItem_Click(object sender, EventArgs e)
         {
+            // The demo variables: TestVar (holding 5.3) and TestWaveVar in TestProc.
+            WriteVariableTest();
             // Switch the visible view before refreshing, so the refresh fills the shared variable
             // table that is now shown.
             m_ChannelView.VisibleViewType = ChannelView.s_SharedVarType;

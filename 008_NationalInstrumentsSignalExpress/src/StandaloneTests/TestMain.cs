@@ -42,9 +42,20 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			AddButton("Event viewer", delegate { new TestEventViewer().Show(); });
 			AddButton("Viewers", delegate { new TestViewers().Show(); });
 			AddButton("My Steps", delegate { new MyStepTest().Show(); });
-			AddButton("Error list", delegate { new ErrorViewDlg { Debug = true }.Show(); });
-			AddButton("Display properties", delegate { new PropertyDlg(new mswGauge { Task = TaskManager.Manager.GetTask(TaskHandle) }).Show(); });
-			AddButton("Options", delegate { new OptionsDlg { Debug = true }.Show(); });
+			AddButton("Error list", delegate
+			{
+				ErrorViewDlg errors = new ErrorViewDlg { Debug = true };
+				errors.ErrorView.GoToItemSource += delegate(object view, long source) { m_Output.AppendText("Go to the source " + source + ".\r\n"); };
+				errors.Show();
+			});
+			AddButton("Display properties", OpenDisplayProperties);
+			AddButton("Options", delegate
+			{
+				// As the host, answer Restore Defaults by handing the dialog its default options again.
+				OptionsDlg options = new OptionsDlg { Debug = true };
+				options.OnRestoreDefaults += delegate { options.Debug = true; };
+				options.Show();
+			});
 			AddButton("Log", OpenLog);
 			AddButton("Shared variables", OpenSharedVariables);
 			AddButton("Front panel designer", OpenDesigner);
@@ -73,6 +84,29 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			return form;
 		}
 
+		/// <summary>
+		/// Gauges on two signals in a window, and their display properties opened on them as the
+		/// host opens them: a change made there shows on the gauges.
+		/// </summary>
+		void OpenDisplayProperties(object sender, EventArgs e)
+		{
+			mxwTask task = TaskManager.Manager.GetTask(TaskHandle);
+			mxwBlock block = task.GetBlock(4, "Create Signal", GenerateStep, Guid.NewGuid(), 0);
+			List<mxwData> signals = new List<mxwData>();
+			for (int i = 0; i < 2; i++)
+			{
+				signals.Add(block.GetData(i, "Dev1_ai" + i, Helpers.g_LVDoubleType, Guid.NewGuid(), 0));
+				signals[i].Value = 2.5 * (i + 1);
+			}
+			DataView1OrN view = new DataView1OrN { Task = task, Dock = DockStyle.Fill };
+			view.ViewerType = typeof(mswGauge);
+			Form form = HostWindow("Display", view);
+			form.Show();
+			view.Info.SetData(signals);
+			view.DataChanged();
+			new PropertyDlg(view).Show(form);
+		}
+
 		void OpenLog(object sender, EventArgs e)
 		{
 			LogEventViewer log = new LogEventViewer();
@@ -84,29 +118,99 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			form.Show();
 		}
 
+		/// <summary>
+		/// A shared-variable step's configuration over the demo variables TestVar (holding 5.3) and
+		/// TestWaveVar of TestProc; each change applied lists its paths below as the task's
+		/// SharedVarManager finds them.
+		/// </summary>
 		void OpenSharedVariables(object sender, EventArgs e)
 		{
+			DotNetCSHelpers.CreateVariable("TestProc", "TestVar", true, false);
+			DotNetCSHelpers.CreateVariable("TestProc", "TestWaveVar", true, false);
+			DotNetCSHelpers.WriteToSharedVar(@"\\localhost\TestProc\TestVar", 5.3);
+			SharedVarManager manager = SharedVarManager.GetManager(TaskManager.Manager.GetTask(TaskHandle));
 			mxwSharedVariableView view = new mxwSharedVariableView();
+			view.ApplyEvent += delegate
+			{
+				List<string> lines = new List<string> { "Sample period " + view.UpdateRate + " s:" };
+				foreach (string path in view.NetworkPathList)
+				{
+					SharedVarInfo info = manager.GetSharedVar(path);
+					lines.Add(path + (info == null ? ": does not exist" : info.IsSharedVariable() ? ": " + info.Validate() : ": not a variable"));
+				}
+				m_Output.Lines = lines.ToArray();
+			};
 			view.Dock = DockStyle.Fill;
 			Form form = HostWindow("Shared variables", view);
 			view.ParentWnd = form.Handle;
 			form.Show();
 		}
 
+		byte[] m_Layout;
+		mxwBlock m_Step;
+
+		/// <summary>
+		/// The designer with its toolbox and property view, and the host's commands: Run, Design,
+		/// Undo, Redo, Save (the layout, kept here and opened by the next designer window), Reload,
+		/// and Remove step (takes the sample step that controls bind to out of the task, or puts it
+		/// back). Parameter changes are shown in the output box.
+		/// </summary>
 		void OpenDesigner(object sender, EventArgs e)
 		{
+			mxwTask task = TaskManager.Manager.GetTask(TaskHandle);
+			if (m_Step == null)
+			{
+				m_Step = task.GetBlock(3, "Sine generator", GenerateStep, Guid.NewGuid(), 0);
+				AddParameter(31, "Frequency", Helpers.g_LVDoubleType, 1, 1000, 100.0);
+				AddParameter(32, "Amplitude", Helpers.g_LVDoubleType, 0, 10, 1.0);
+				AddParameter(33, "Enabled", Helpers.g_LVBooleanType, 0, 0, true);
+				AddParameter(34, "Waveform", Helpers.g_LVEnumType, 0, 0, "Sine", "Sine", "Square", "Triangle");
+				task.Blocks.Add(m_Step);
+			}
 			PropertyView.RegisterWithTask(TaskHandle);
 			DesignerView designer = new DesignerView();
 			Toolbox toolbox = new Toolbox();
 			PropertyView properties = new PropertyView();
+			ToolStrip commands = new ToolStrip();
 			designer.Dock = DockStyle.Fill;
 			toolbox.Dock = DockStyle.Left;
+			toolbox.Width = 120;
 			properties.Dock = DockStyle.Right;
-			Form form = HostWindow("Front panel designer", designer, toolbox, properties);
+			commands.Items.Add("Run", null, delegate { designer.Run(); });
+			commands.Items.Add("Design", null, delegate { designer.Design(); });
+			commands.Items.Add("Undo", null, delegate { designer.Undo(); });
+			commands.Items.Add("Redo", null, delegate { designer.Redo(); });
+			commands.Items.Add("Save", null, delegate { m_Layout = designer.Serialize(); m_Output.AppendText("Layout saved.\r\n"); });
+			commands.Items.Add("Reload", null, delegate { if (m_Layout != null) { designer.Design(); designer.Deserialize(m_Layout); } });
+			commands.Items.Add("Remove step", null, delegate(object item, EventArgs args)
+			{
+				bool removed = task.Blocks.Remove(m_Step);
+				if (!removed)
+					task.Blocks.Add(m_Step);
+				((ToolStripItem)item).Text = removed ? "Put step back" : "Remove step";
+			});
+			Form form = HostWindow("Front panel designer", designer, toolbox, properties, commands);
+			// The task's property grid outlives this window, as it does in the host.
+			form.FormClosed += delegate { properties.PropertyGrid.Parent = null; };
+			if (m_Layout != null)
+				designer.Deserialize(m_Layout);
 			properties.Init(TaskHandle);
 			designer.Init(TaskHandle);
 			toolbox.Init(TaskHandle);
 			form.Show();
+		}
+
+		void AddParameter(long handle, string name, Guid type, double min, double max, object value, params string[] stringVals)
+		{
+			mxwProgrammaticParameter parameter;
+			m_Step.TryCreatePP(handle, name, name, null, type, Guid.NewGuid(), -1, out parameter);
+			parameter.CanUseInOI = true;
+			parameter.StringVals = stringVals;
+			if (min < max)
+				parameter.SetMinMax(min, max);
+			parameter.Value = value;
+			parameter.ValueChanged += delegate { m_Output.AppendText(name + " = " + parameter.Value + "\r\n"); };
+			m_Step.Parameters.Add(parameter);
 		}
 
 		/// <summary>
