@@ -50,25 +50,13 @@ namespace Tests
 			Assert.Null(mxwPropertyGrid.GetPropertyGrid(TaskManager.Manager.GetTask(1402)));
 		}
 
-		// A host view answers the size message.
-		class HostView : Control
-		{
-			protected override void WndProc(ref Message m)
-			{
-				if (m.Msg == Win32Helpers.s_SizeToContentsMsg)
-					m.Result= new IntPtr(1);
-				else
-					base.WndProc(ref m);
-			}
-		}
-
 		[Fact]
 		public void ViewWrapperShowsTheViewItSwitchesToAndSizesToIt()
 		{
 			using var form= new Form { ClientSize= new Size(300,200) };
 			var wrapper= new ViewWrapper { Dock= DockStyle.Fill };
 			form.Controls.Add(wrapper);
-			var first= new HostView();
+			var first= new SharedTests.View();
 			var second= new Control();
 			form.Show();
 

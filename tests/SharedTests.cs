@@ -228,7 +228,8 @@ namespace Tests
 			Assert.Equal(new[]{null,"a","b"},list.Select(b => b.GetRootProperty() == null ? null : Name(b)));
 		}
 
-		class View : Control
+		// A view that answers the size message, as a host view does.
+		internal class View : Control
 		{
 			protected override void WndProc(ref Message m)
 			{
