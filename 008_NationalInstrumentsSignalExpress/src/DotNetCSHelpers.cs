@@ -180,6 +180,19 @@ namespace NationalInstruments.SignalExpress.Plugins
 			return value;
 		}
 
+        /// <summary>
+        /// Stretches the last column over the rest of the list view, as HeaderSize does on Windows.
+        /// Mono's HeaderSize measures the rows, which a virtual list cannot hand out, so the width
+        /// is set here.
+        /// </summary>
+        public static void FillLastColumn(ListView listView)
+        {
+            int others = 0;
+            for (int i = 0; i < listView.Columns.Count - 1; i++)
+                others += listView.Columns[i].Width;
+            listView.Columns[listView.Columns.Count - 1].Width = Math.Max(listView.ClientSize.Width - others, 60);
+        }
+
         public static Control.ControlCollection RecurseGetControls(Control ctrl)
         {
             return null;

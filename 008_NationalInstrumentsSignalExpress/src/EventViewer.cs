@@ -789,12 +789,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             // AddColumns has added any columns.
             if (m_ListView.Columns.Count > 0)
             {
-                // HeaderSize on the last column fills the rest of the view. Mono measures the rows
-                // instead, which a virtual list cannot hand out, so the width is set here.
-                int others = 0;
-                for (int i = 0; i < m_ListView.Columns.Count - 1; i++)
-                    others += m_ListView.Columns[i].Width;
-                m_ListView.Columns[m_ListView.Columns.Count - 1].Width = Math.Max(m_ListView.ClientSize.Width - others, 60);
+                DotNetCSHelpers.FillLastColumn(m_ListView);
             }
             if (m_SummaryView.Columns.Count > 0)
             {

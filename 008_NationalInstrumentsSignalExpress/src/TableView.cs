@@ -189,13 +189,9 @@ namespace NationalInstruments.SignalExpress.Plugins
             // This skips resizing until the info exists and columns are present.
             if (MyInfo != null && m_ListView.Columns.Count > 0)
             {
-                // The last column is stretched to fill the remaining width of the list view. This
-                // is set here, as Mono's HeaderSize measures the rows, which a virtual list cannot
-                // hand out.
-                int others = 0;
-                for (int i = 0; i < m_ListView.Columns.Count - 1; i++)
-                    others += m_ListView.Columns[i].Width;
-                m_ListView.Columns[m_ListView.Columns.Count - 1].Width = Math.Max(m_ListView.ClientSize.Width - others, 60);
+                // With HeaderSize, the last column is stretched to fill the remaining width of the
+                // list view.
+                DotNetCSHelpers.FillLastColumn(m_ListView);
             }
             
         }
