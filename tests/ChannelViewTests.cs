@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Part 008, issue 9: the channel view (ChannelView, PropertyBagTable, mxwDataGrid over the tree
+	// Part 008: the channel view (ChannelView, PropertyBagTable, mxwDataGrid over the tree
 	// grid) and the property view (PropertyView, mxwPropertyGrid).
 	public class ChannelViewTests
 	{
@@ -237,8 +237,14 @@ namespace Tests
 			var grid= Filled(Devices().Take(2).ToList());
 			grid.Nodes[0].Expand();
 			TreeGridNode dev2= grid.Nodes[1], ai0= dev2.Nodes[0];
+			grid.Columns[0].Width= 5;
 			grid.ClickCell(dev2,4);
 			Assert.True(dev2.IsExpanded);
+			// The Name column is refit to the rows now shown, as Expand All refits it.
+			int width= grid.Columns[0].Width;
+			grid.AutoResizeColumn(0);
+			Assert.NotEqual(5,width);
+			Assert.Equal(grid.Columns[0].Width,width);
 			grid.ClickCell(dev2,40);
 			Assert.True(dev2.IsExpanded);
 			// A channel's glyph column is one indent further in, and it has no glyph.

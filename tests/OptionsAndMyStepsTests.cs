@@ -30,7 +30,7 @@ namespace Tests
 		}
 
 		// Opens a modal dialog and works it from its message loop; a failure there fails the test.
-		static void InDialog<T>(Action open, Action<T> action) where T : Form
+		internal static void InDialog<T>(Action open, Action<T> action) where T : Form
 		{
 			Exception failure= null;
 			var timer= new Timer { Interval= 50 };
@@ -175,7 +175,7 @@ namespace Tests
 		}
 
 		// The test window's Add and Manage, as a user works them: a step added into a new folder,
-		// then moved, renamed and another deleted in the manage dialog.
+		// then moved, renamed and another deleted in the manage dialog; a deletion cancelled.
 		[Fact]
 		public void StepsAreAddedIntoFoldersAndManaged()
 		{
@@ -210,6 +210,14 @@ namespace Tests
 					Find<Button>(dlg,"m_Delete").PerformClick();
 					Assert.Same(tree.Nodes[0],tree.SelectedNode);
 					Find<Button>(dlg,"m_OK").PerformClick();
+				});
+				// A deletion cancelled is not kept.
+				InDialog<ManageMyStepsDlg>(manage.PerformClick,dlg =>
+				{
+					var tree= Find<TreeView>(dlg,"m_Palette");
+					tree.SelectedNode= Node(tree,"My Steps\\Filters\\Low pass 1 kHz");
+					Find<Button>(dlg,"m_Delete").PerformClick();
+					Find<Button>(dlg,"m_Cancel").PerformClick();
 				});
 				InDialog<ManageMyStepsDlg>(manage.PerformClick,dlg =>
 				{

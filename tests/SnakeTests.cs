@@ -142,8 +142,10 @@ namespace Tests
 		[Fact]
 		public void ACodeThreeDaysAfterTheInstallDayCancels()
 		{
-			// 2000000000/1988/1988 is 506, which matches no install day.
-			Assert.Equal("Cancel 2",Ok("2000000000",DateTime.Now.Day-3));
+			// 2000000000/1988/1988 is 506, which matches no install day. The install day is three days
+			// before today, or three days after it in a month's first three days.
+			int today= DateTime.Now.Day;
+			Assert.Equal("Cancel 2",Ok("2000000000",today>3 ? today-3 : today+3));
 		}
 	}
 }

@@ -5,7 +5,7 @@ using DotNet;
 
 // Example of the participant dialogs: the menu item, and the toolbar button linked to it, open CreateNewPerson;
 // on OK its fields go into a Person and a MyListViewItem, ListDialog lists the names, and EditPerson opens
-// filled from the Person.
+// filled from the Person; on its OK the edited fields go back into both.
 public class PersonDialogsExample : Form
 {
 	List<Person> persons = new List<Person>();
@@ -34,12 +34,14 @@ public class PersonDialogsExample : Form
 	void CreatePerson(object sender, EventArgs e)
 	{
 		Person person;
+		MyListViewItem item;
 		using (CreateNewPerson dlg = new CreateNewPerson())
 		{
 			if (dlg.ShowDialog(this) != DialogResult.OK) return;
 			person = new Person { PersonName = dlg.PersonName, Weight = dlg.Weight, Age = dlg.Age, Sex = dlg.Sex, Number = dlg.Number };
-			view.Items.Add(new MyListViewItem { Text = dlg.PersonName, PersonName = dlg.PersonName, Weight = dlg.Weight,
-																					Age = dlg.Age, Sex = dlg.Sex, Number = dlg.Number });
+			item = new MyListViewItem { Text = dlg.PersonName, PersonName = dlg.PersonName, Weight = dlg.Weight,
+																	Age = dlg.Age, Sex = dlg.Sex, Number = dlg.Number };
+			view.Items.Add(item);
 		}
 		persons.Add(person);
 
@@ -51,7 +53,11 @@ public class PersonDialogsExample : Form
 		{
 			edit.PersonName = person.PersonName; edit.Weight = person.Weight; edit.Age = person.Age;
 			edit.Sex = person.Sex; edit.Number = person.Number;
-			edit.ShowDialog(this);
+			if (edit.ShowDialog(this) != DialogResult.OK) return;
+			person.PersonName = edit.PersonName; person.Weight = edit.Weight; person.Age = edit.Age;
+			person.Sex = edit.Sex; person.Number = edit.Number;
+			item.Text = item.PersonName = edit.PersonName; item.Weight = edit.Weight; item.Age = edit.Age;
+			item.Sex = edit.Sex; item.Number = edit.Number;
 		}
 	}
 

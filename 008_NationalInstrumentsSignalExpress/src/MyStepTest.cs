@@ -88,9 +88,9 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             ManageMyStepsDlg dlg = new ManageMyStepsDlg();
             dlg.Init(items);
-            // The dialog result is not checked. Whatever list the dialog exposes afterwards
-            // replaces this one, whichever way it was closed.
-            dlg.ShowDialog();
+            // Only OK replaces this list with the one the dialog exposes; Cancel keeps it.
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return;
             items.Clear();
             items = dlg.Items;
         }

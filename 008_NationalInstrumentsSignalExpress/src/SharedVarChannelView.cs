@@ -206,7 +206,8 @@ namespace NationalInstruments.SignalExpress.Plugins
         }
 
         /// <summary>
-        /// An item's acquire or rate changed (from the property grid or through its folder).
+        /// An item's acquire or rate changed (from the property grid or through its folder): its row
+        /// and the property view show its values again.
         /// </summary>
         void Manager_ItemChanged(object sender, SharedVarInfoChangedEventArgs e)
         {
@@ -215,6 +216,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                 if (node.Tag == e.Item)
                     UpdateNode(node);
             }
+            if (PropertyGrid != null)
+                PropertyGrid.Refresh();
         }
 
         void Grid_SelectionChanged(object sender, EventArgs e)

@@ -189,8 +189,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             // This skips resizing until the info exists and columns are present.
             if (MyInfo != null && m_ListView.Columns.Count > 0)
             {
-                // With HeaderSize, the last column is stretched to fill the remaining width of the
-                // list view.
+                // The last column is stretched to fill the remaining width of the list view.
                 DotNetCSHelpers.FillLastColumn(m_ListView);
             }
             

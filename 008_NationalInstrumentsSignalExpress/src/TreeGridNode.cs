@@ -226,7 +226,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             graphics.Restore(state);
         }
 
-        /// <summary>A left click on a node's expand glyph expands or collapses it.</summary>
+        /// <summary>A left click on a node's expand glyph expands or collapses it and refits the Name column.</summary>
         protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
         {
             TreeGridNode node = OwningNode;
@@ -239,6 +239,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                     node.Collapse();
                 else
                     node.Expand();
+                // As Expand All does, the Name column is refit to the rows now shown.
+                node._grid.AutoResizeColumn(0);
                 return;
             }
             base.OnMouseDown(e);

@@ -37,32 +37,25 @@ namespace NationalInstruments
         }
     }
 
-    /// <summary>Regular timing of a waveform: the start time and the interval between samples.</summary>
+    /// <summary>Regular timing of a waveform: the interval between samples.</summary>
     [Serializable]
     public sealed class WaveformTiming
     {
         private readonly TimeSpan m_SampleInterval;
-        private readonly DateTime m_StartTime;
 
-        private WaveformTiming(TimeSpan sampleInterval, DateTime startTime)
+        private WaveformTiming(TimeSpan sampleInterval)
         {
             m_SampleInterval = sampleInterval;
-            m_StartTime = startTime;
         }
 
         public static WaveformTiming CreateWithRegularInterval(TimeSpan sampleInterval, DateTime startTime)
         {
-            return new WaveformTiming(sampleInterval, startTime);
+            return new WaveformTiming(sampleInterval);
         }
 
         public TimeSpan SampleInterval
         {
             get { return m_SampleInterval; }
-        }
-
-        public DateTime StartTime
-        {
-            get { return m_StartTime; }
         }
     }
 

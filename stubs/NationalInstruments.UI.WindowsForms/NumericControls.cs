@@ -112,7 +112,7 @@ namespace NationalInstruments.UI.WindowsForms
 
     /// <summary>
     /// A numeric control drawn as a bar (vertical when taller than wide) filled from the range's
-    /// minimum up to the value, in OutOfRangeColor when the value is outside the range and
+    /// minimum up to the value, in red when the value is outside the range and
     /// OutOfRangeMode is UseOutOfRangeColor. Where the user may change the value, dragging or
     /// clicking on the bar sets it.
     /// </summary>
@@ -121,7 +121,7 @@ namespace NationalInstruments.UI.WindowsForms
         private readonly ScaleDivisions m_MajorDivisions = new ScaleDivisions();
         private Color m_FillColor = Color.SteelBlue;
         private Color m_PointerColor = Color.Black;
-        private Color m_OutOfRangeColor = Color.Red;
+        private readonly Color m_OutOfRangeColor = Color.Red;
 
         protected ScaleNumericControl()
             : base(new Range(0, 10))
@@ -146,12 +146,6 @@ namespace NationalInstruments.UI.WindowsForms
         {
             get { return m_PointerColor; }
             set { m_PointerColor = value; Invalidate(); }
-        }
-
-        public Color OutOfRangeColor
-        {
-            get { return m_OutOfRangeColor; }
-            set { m_OutOfRangeColor = value; Invalidate(); }
         }
 
         /// <summary>Whether the user may set the value with the mouse.</summary>
