@@ -185,6 +185,32 @@ namespace Tests
 			Assert.Same(before, view.Info);
 		}
 
+		// A test window on task 5 anew, as TestMain opens each.
+		static TestViewers NewTestViewers()
+		{
+			TaskManager.Manager.ReleaseTask(5);
+			return new TestViewers();
+		}
+
+		// SetNumSignals holds an update rate of 0 to the timer's 1 ms.
+		[Fact]
+		public void SetNumSignalsHoldsTheUpdateRateToOneMillisecondAtLeast()
+		{
+			using (var window= NewTestViewers())
+			{
+				window.Initialize(new DataView1OrN(), typeof(mswGauge));
+				ToolStripItem setNumSignals= window.Controls.OfType<PropertyView>().Single().ContextMenuStrip.Items["setNumSignalsToolStripMenuItem"];
+				OptionsAndMyStepsTests.InDialog<subViewerAddSignal>(setNumSignals.PerformClick, dlg=>
+				{
+					Find<NumericEdit>(dlg, "m_UpdateRate").Value= 0;
+					Find<Button>(dlg, "m_OK").PerformClick();
+				});
+				var timer= (Timer)typeof(TestViewers).GetField("m_UpdateTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(window);
+				Assert.Equal(1, timer.Interval);
+				timer.Stop();
+			}
+		}
+
 		// The settings' Save Properties command, as a property grid finds it, makes them the defaults
 		// of the next viewer the test window creates, and writes them to the settings file.
 		[Fact]
@@ -192,7 +218,7 @@ namespace Tests
 		{
 			string file= System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t.tmp");
 			System.IO.File.Delete(file);
-			using (var window= new TestViewers())
+			using (var window= NewTestViewers())
 			{
 				window.Initialize(new DataView1OrN(), typeof(mswTank));
 				var info= (NumericViewInfo)window.Controls.OfType<DataView1OrN>().Single().Info;

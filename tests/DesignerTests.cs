@@ -1,7 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Drawing.Design;
+using System.Linq;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using NationalInstruments.SignalExpress.Plugins;
 using NationalInstruments.SignalExpress.Plugins.Designer;
 using NationalInstruments.SignalExpress.Plugins.Designer.Components;
@@ -94,6 +97,80 @@ namespace Tests
 			designer.Design();
 			Assert.False(designer.Running);
 			Assert.Contains("knob1.BoundParameters.Add", ((CodeDomHostLoader)((HostSurface)designer.HostSurfaceMgr.ActiveDesignSurface).Loader).GetCode());
+			designer.Dispose();
+		}
+
+		/// <summary>What a property grid hands a control's bindings editor: the editor's form is shown and worked.</summary>
+		class BindingsEditorContext : ITypeDescriptorContext, IWindowsFormsEditorService
+		{
+			public IComponent Control;
+			public Action<Form> Work;
+			public IContainer Container => null;
+			public object Instance => Control;
+			public PropertyDescriptor PropertyDescriptor => TypeDescriptor.GetProperties(Control)["BoundParameters"];
+			public object GetService(Type type) => type == typeof(IWindowsFormsEditorService) ? this : Control.Site.GetService(type);
+			public void OnComponentChanged() { }
+			public bool OnComponentChanging() => true;
+			public void CloseDropDown() { }
+			public void DropDownControl(Control control) { }
+			public DialogResult ShowDialog(Form form) { form.Show(); Work(form); return DialogResult.OK; }
+		}
+
+		static void EditBindings(IComponent control, Action<Form> work)
+		{
+			var context = new BindingsEditorContext { Control = control, Work = work };
+			var editor = (UITypeEditor)context.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+			editor.EditValue(context, context, context.PropertyDescriptor.GetValue(control));
+		}
+
+		static Button Button(Control form, string text) => form.Controls.OfType<Button>().Single(b => b.Text == text);
+
+		/// <summary>The parameters the parameter selector offers a control.</summary>
+		static int Offered(mxwTask task, ImxwDesignerControl control)
+		{
+			using (var selector = new TreeSelector())
+			{
+				selector.Init(task, control, Guid.Empty);
+				return selector.Controls.OfType<TreeView>().Single().GetNodeCount(true);
+			}
+		}
+
+		// A parameter added in a control's bindings editor is no longer offered to another control;
+		// once removed there, it is offered again.
+		[Fact]
+		public void ParameterBoundInTheBindingsEditorIsOfferedToNoOtherControlUntilRemoved()
+		{
+			mxwBlock step;
+			mxwTask task = NewTask(out step);
+			mxwProgrammaticParameter frequency = Parameter(step, "Frequency", Helpers.g_LVDoubleType, 1, 1000);
+			DesignerView designer = Designer(task, null);
+			var host = (IDesignerHost)designer.HostSurfaceMgr.ActiveDesignSurface.GetService(typeof(IDesignerHost));
+			var knob = (Knob)host.CreateComponent(typeof(Knob));
+			var numeric = (Numeric)host.CreateComponent(typeof(Numeric));
+			designer.DesignerControl.Controls.Add(knob);
+			designer.DesignerControl.Controls.Add(numeric);
+			Assert.Equal(2, Offered(task, numeric));
+
+			EditBindings(knob, form =>
+			{
+				OptionsAndMyStepsTests.InDialog<TreeSelector>(Button(form, "Add").PerformClick, selector =>
+				{
+					TreeView tree = selector.Controls.OfType<TreeView>().Single();
+					tree.SelectedNode = tree.Nodes[0].Nodes[0];
+					Button(selector, "OK").PerformClick();
+				});
+				Button(form, "OK").PerformClick();
+			});
+			Assert.True(knob.BoundParameters.Contains(frequency));
+			Assert.Equal(0, Offered(task, numeric));
+
+			EditBindings(knob, form =>
+			{
+				Button(form, "Remove").PerformClick();
+				Button(form, "OK").PerformClick();
+			});
+			Assert.Empty(knob.BoundParameters);
+			Assert.Equal(2, Offered(task, numeric));
 			designer.Dispose();
 		}
 

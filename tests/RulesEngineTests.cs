@@ -61,11 +61,12 @@ namespace Tests
 		}
 
 		// A rule typed into the debug view brings its own block definitions; it binds only to a
-		// block whose type and parameter value meet it.
+		// block whose type and parameter value meet it. A rule whose operator the reader refused
+		// is kept but never met.
 		[Fact]
 		public void TypedRuleBindsOnlyMatchingBlocks()
 		{
-			var rules= new RulesReader(@"<BLOCK alias=""Gen"" type=""{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"">
+			var rules= new RulesReader(@"<RULE id=""BAD"" compare=""true""><OPERATOR type=""LESS""></OPERATOR></RULE><BLOCK alias=""Gen"" type=""{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"">
 				<PARAM alias=""Amp"" xmlstring=""//LvVariant/Cluster/DBL[Name='Amplitude']/Val"" type=""number""></PARAM></BLOCK>
 				<RULE id=""LOUD"" compare=""true""><DEFINE class=""Gen"" name=""g""></DEFINE>
 				<OPERATOR type=""GREATER""><VAR>g.Amp</VAR><VALUE type=""number"">5</VALUE></OPERATOR></RULE>").Parse();

@@ -172,8 +172,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 
                 m_Viewer.Info.SetData(data);
                 m_Viewer.Focus();
-                // UpdateRate is in seconds, so 0.25 gives 250 ms. It must be at least 0.001 so the
-                // interval is not below 1 ms.
+                // UpdateRate is in seconds, so 0.25 gives 250 ms. The dialog holds it to at least
+                // 0.001, so the interval is not below 1 ms.
                 m_UpdateTimer.Interval = (int)(1000 * m_AddSignalsForm.UpdateRate);
                 m_UpdateTimer.Start();
             }

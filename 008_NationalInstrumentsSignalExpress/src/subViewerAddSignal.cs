@@ -51,7 +51,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 		public double UpdateRate
 		{
-			// Held between 0 and positive infinity, starting at 1.
+			// Held between 0.001 and int.MaxValue / 1000 seconds (an update timer's 1 ms to
+			// int.MaxValue ms), starting at 1.
 			get {return m_UpdateRate.Value;}
 		}
 		/// <summary>
@@ -125,7 +126,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 			// 
 			this.m_UpdateRate.Location = new System.Drawing.Point(12, 110);
 			this.m_UpdateRate.Name = "m_UpdateRate";
-			this.m_UpdateRate.Range = new NationalInstruments.UI.Range(0, double.PositiveInfinity);
+			this.m_UpdateRate.Range = new NationalInstruments.UI.Range(0.001, int.MaxValue / 1000);
 			this.m_UpdateRate.Size = new System.Drawing.Size(120, 20);
 			this.m_UpdateRate.TabIndex = 0;
 			this.m_UpdateRate.Value = 1;

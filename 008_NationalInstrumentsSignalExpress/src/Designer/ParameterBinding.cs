@@ -179,6 +179,16 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             if (ItemRemoved != null)
                 ItemRemoved(this, new ParamRemovedEventArgs());
         }
+
+        /// <summary>
+        /// Clear, which the collection editor's OK does before it adds the kept bindings back,
+        /// removes each binding as Remove does.
+        /// </summary>
+        protected override void ClearItems()
+        {
+            while (Count > 0)
+                RemoveItem(Count - 1);
+        }
     }
 
     /// <summary>
@@ -194,12 +204,15 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         }
 
         /// <summary>
-        /// The edit is announced as a change of the control's property, which Mono's collection
-        /// form does not do, so the control takes its bound parameters' range.
+        /// The bindings kept are bound to the control, so the parameter selector no longer offers
+        /// their parameters. The edit is announced as a change of the control's property, which
+        /// Mono's collection form does not do, so the control takes its bound parameters' range.
         /// </summary>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             object result = base.EditValue(context, provider, value);
+            foreach (mxwProgrammaticParameterBinding binding in (mxwProgrammaticParameterBindingCollection)result)
+                binding.Init((mxwTask)context.GetService(typeof(mxwTask)), (ImxwDesignerControl)context.Instance);
             IComponentChangeService changeService = (IComponentChangeService)context.GetService(typeof(IComponentChangeService));
             changeService.OnComponentChanged(context.Instance, context.PropertyDescriptor, null, null);
             return result;

@@ -122,6 +122,10 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
       // this code is for enumerating the bindings and testing 
       // every scenario - it can be slow and does a lot of String
       // to object conversion
+      // A rule without an operation (its operator was refused by the reader) is not met, as a
+      // rule that throws is not.
+      if (rule.Operation == null)
+        return false;
       InitializeOperands(rule.Operation);
       // Operands need Engine set first, since their Eval reads engine state.
       m_VariableBindings = VarBinding.FindAllBindings(rule, DataList.ConvertAll<IData>(ConvertBindable));

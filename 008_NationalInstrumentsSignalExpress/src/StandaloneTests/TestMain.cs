@@ -38,9 +38,11 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			Controls.Add(m_Output);
 			Controls.Add(m_Buttons);
 
-			AddButton("Channel view", delegate { new TestForm().Show(); });
+			// TestForm and TestViewers register their property grid with tasks 3 and 5: each window
+			// gets that task anew, as each view gets a task of its own in the host.
+			AddButton("Channel view", delegate { TaskManager.Manager.ReleaseTask(3); new TestForm().Show(); });
 			AddButton("Event viewer", delegate { new TestEventViewer().Show(); });
-			AddButton("Viewers", delegate { new TestViewers().Show(); });
+			AddButton("Viewers", delegate { TaskManager.Manager.ReleaseTask(5); new TestViewers().Show(); });
 			AddButton("My Steps", delegate { new MyStepTest().Show(); });
 			AddButton("Error list", delegate
 			{
@@ -86,7 +88,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 
 		/// <summary>
 		/// Gauges on two signals in a window, and their display properties opened on them as the
-		/// host opens them: a change made there shows on the gauges.
+		/// host opens them: a format or font change made there shows on the gauges.
 		/// </summary>
 		void OpenDisplayProperties(object sender, EventArgs e)
 		{
@@ -148,16 +150,20 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 
 		byte[] m_Layout;
 		mxwBlock m_Step;
+		long m_DesignerTaskHandle = 100;
 
 		/// <summary>
 		/// The designer with its toolbox and property view, and the host's commands: Run, Design,
 		/// Undo, Redo, Save (the layout, kept here and opened by the next designer window), Reload,
 		/// and Remove step (takes the sample step that controls bind to out of the task, or puts it
-		/// back). Parameter changes are shown in the output box.
+		/// back). Parameter changes are shown in the output box. Each designer window has a task of
+		/// its own (its design surfaces, toolbox and property grid are the task's services), which
+		/// holds the sample step.
 		/// </summary>
 		void OpenDesigner(object sender, EventArgs e)
 		{
-			mxwTask task = TaskManager.Manager.GetTask(TaskHandle);
+			long handle = m_DesignerTaskHandle++;
+			mxwTask task = TaskManager.Manager.GetTask(handle);
 			if (m_Step == null)
 			{
 				m_Step = task.GetBlock(3, "Sine generator", GenerateStep, Guid.NewGuid(), 0);
@@ -165,9 +171,9 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 				AddParameter(32, "Amplitude", Helpers.g_LVDoubleType, 0, 10, 1.0);
 				AddParameter(33, "Enabled", Helpers.g_LVBooleanType, 0, 0, true);
 				AddParameter(34, "Waveform", Helpers.g_LVEnumType, 0, 0, "Sine", "Sine", "Square", "Triangle");
-				task.Blocks.Add(m_Step);
 			}
-			PropertyView.RegisterWithTask(TaskHandle);
+			task.Blocks.Add(m_Step);
+			PropertyView.RegisterWithTask(handle);
 			DesignerView designer = new DesignerView();
 			Toolbox toolbox = new Toolbox();
 			PropertyView properties = new PropertyView();
@@ -194,9 +200,9 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			form.FormClosed += delegate { properties.PropertyGrid.Parent = null; };
 			if (m_Layout != null)
 				designer.Deserialize(m_Layout);
-			properties.Init(TaskHandle);
-			designer.Init(TaskHandle);
-			toolbox.Init(TaskHandle);
+			properties.Init(handle);
+			designer.Init(handle);
+			toolbox.Init(handle);
 			form.Show();
 		}
 
