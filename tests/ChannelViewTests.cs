@@ -121,7 +121,7 @@ namespace Tests
 			Assert.Equal(0,grid.ColumnCount);
 		}
 
-		static GridItem Item(GridItem item, string label)
+		internal static GridItem Item(GridItem item, string label)
 		{
 			if (item.Label == label)
 				return item;

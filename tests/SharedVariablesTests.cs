@@ -92,8 +92,6 @@ namespace Tests
 			((SharedVarInfo)Row(view,"Pressure").Tag).SetAcquire(false);
 		}
 
-		static GridItem Item(GridItem item, string label)=> item.Label==label ? item : item.GridItems.Cast<GridItem>().Select(i=> Item(i,label)).FirstOrDefault(i=> i!=null);
-
 		// Acquire set in the property view brings the rate it now acquires at into the view at once.
 		[Fact]
 		public void AcquireSetInThePropertyViewShowsTheRateThereAtOnce()
@@ -112,15 +110,15 @@ namespace Tests
 				GridItem root= propertyGrid.SelectedGridItem;
 				while (root.Parent!=null)
 					root= root.Parent;
-				Assert.Null(Item(root,"UpdateRate"));
-				GridItem acquire= Item(root,"Acquire");
+				Assert.Null(ChannelViewTests.Item(root,"UpdateRate"));
+				GridItem acquire= ChannelViewTests.Item(root,"Acquire");
 				propertyGrid.SelectedGridItem= acquire;
 				object[] args= { true, null };
 				Assert.True((bool)acquire.GetType().GetMethod("SetValue",System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.NonPublic).Invoke(acquire,args));
 				root= propertyGrid.SelectedGridItem;
 				while (root.Parent!=null)
 					root= root.Parent;
-				Assert.Equal(0.1,Item(root,"UpdateRate").Value);
+				Assert.Equal(0.1,ChannelViewTests.Item(root,"UpdateRate").Value);
 				((SharedVarInfo)Row(view,"Pressure").Tag).SetAcquire(false);
 			}
 			finally { form.Dispose(); }
