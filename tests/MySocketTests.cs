@@ -33,10 +33,13 @@ namespace Tests
 				using(var client= new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp))
 				{
 					client.Connect(listener.LocalEndPoint);
-					client.Send(Encoding.UTF8.GetBytes("hal"));
-					client.Send(Encoding.UTF8.GetBytes("lo"));
+					// The second read starts inside the three bytes of 好.
+					byte[] text= Encoding.UTF8.GetBytes("hallo好");
+					client.Send(text,0,6,SocketFlags.None);
+					System.Threading.Thread.Sleep(300);
+					client.Send(text,6,2,SocketFlags.None);
 				}
-				Assert.Matches(@"^\d\d:\d\d:\d\d \d{3} 3-Server 收到：hallo$",server.StandardOutput.ReadLine());
+				Assert.Matches(@"^\d\d:\d\d:\d\d \d{3} 3-Server 收到：hallo好$",server.StandardOutput.ReadLine());
 			}
 			finally { server.Kill(); }
 		}

@@ -39,6 +39,9 @@ namespace MySocket.Demo.Server
 			DotNet.Net.MySocket tmp= ((object[])sender)[0] as DotNet.Net.MySocket;
 			string tag= ((object[])sender)[1] as string;
 			byte[] rdTmp= new byte[8192];
+			// One decoder for the whole connection keeps a character whose bytes arrive in two reads.
+			System.Text.Decoder dec= System.Text.Encoding.UTF8.GetDecoder();
+			char[] chTmp= new char[rdTmp.Length];
 			string str= "";
 			while(true)
 			{
@@ -48,7 +51,7 @@ namespace MySocket.Demo.Server
 					// A zero-byte read means the client closed the connection, so collection ends
 					// here.
 					if(rd==0)break;
-					str+= System.Text.Encoding.UTF8.GetString(rdTmp,0,rd);
+					str+= new string(chTmp,0,dec.GetChars(rdTmp,0,rd,chTmp,0));
 				}
 				catch(System.Net.Sockets.SocketException)
 				{

@@ -15,7 +15,7 @@ namespace MySocket.Demo.Client
                 {
                     // A new socket is needed each pass, because a closed Socket cannot be
                     // reconnected.
-                    var server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    using var server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                     server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress,true);
                     server.Connect("127.0.0.1", 8888);
                     server.Send(Encoding.UTF8.GetBytes("hallo"));

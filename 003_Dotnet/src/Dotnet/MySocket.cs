@@ -35,7 +35,8 @@ namespace DotNet.Net
 		}
 
 		/// <summary>
-		/// Returns the bytes read, 0 when the peer closed the connection.
+		/// Returns the bytes read, 0 when the peer closed the connection. The socket is closed then,
+		/// and when the read fails.
 		/// </summary>
 		public int Receive(byte[] buffer,int offset,int size,SocketFlags flags)
 		{
@@ -44,7 +45,7 @@ namespace DotNet.Net
 			try
 			{
 				long rd= recv(fd,h.AddrOfPinnedObject()+offset,(IntPtr)size,(int)flags).ToInt64();
-				if(rd==0)close(fd);
+				if(rd<=0)close(fd);
 				return Check((int)rd);
 			}
 			finally
