@@ -22,7 +22,11 @@ namespace Tests
 
 		static readonly Type Module1= typeof(TPluginManual).Assembly.GetType("Module1",true);
 		static readonly List<(int message,IntPtr wParam,IntPtr lParam)> Messages= new List<(int,IntPtr,IntPtr)>();
-		static readonly WindowProc Window= (window,message,wParam,lParam)=> { Messages.Add((message,wParam,lParam)); return IntPtr.Zero; };
+		// What the host reads of each message while it handles it (the plug-in frees the blocks once
+		// SendMessage returns): the log text; an event's type, ID and EXT mark; the count and slots of a
+		// reply or of an event's extra parameters, numbers as digits.
+		static readonly List<string[]> Read= new List<string[]>();
+		static readonly WindowProc Window= (window,message,wParam,lParam)=> { Messages.Add((message,wParam,lParam)); Read.Add(ReadBlocks(message,wParam,lParam)); return IntPtr.Zero; };
 		const uint Handle=0x10A2E;
 
 		static PluginChainTests()=> RegisterWindowProc((IntPtr)Handle,Window);
@@ -38,13 +42,14 @@ namespace Tests
 			return (int)r;
 		}
 
-		static unsafe string Open()
+		static unsafe string Open(string plugin="ups.dll")
 		{
 			// Without it the backslash path to the plug-in is not found and SlyPluginU shows a
 			// message box, which would wait forever under Xvfb.
 			Assert.True(Environment.GetEnvironmentVariable("MONO_IOMAP")=="all","run the tests with MONO_IOMAP=all");
 			Messages.Clear();
-			object info= Call("Open",(IntPtr)LowAnsi("ups.dll"),Handle,0u,(IntPtr)LowAnsi("SlyHost"));
+			Read.Clear();
+			object info= Call("Open",(IntPtr)LowAnsi(plugin),Handle,0u,(IntPtr)LowAnsi("SlyHost"));
 			return Marshal.PtrToStringAnsi((IntPtr)Pointer.Unbox(info));
 		}
 
@@ -61,6 +66,29 @@ namespace Tests
 
 		static PluginManualU ManualAt(IntPtr address)=> (PluginManualU)Marshal.PtrToStructure(address,typeof(PluginManualU));
 
+		static string[] Slots(IntPtr address)
+		{
+			PluginManualU pu= ManualAt(address);
+			var r= new List<string>{ pu.Count.ToString() };
+			for(int i=0;i<4;i++)
+				r.Add(pu.IsData[i]==1 ? pu.Data[i].ToString() : Marshal.PtrToStringAnsi(pu.Data[i]));
+			return r.ToArray();
+		}
+
+		static string[] ReadBlocks(int message,IntPtr wParam,IntPtr lParam)
+		{
+			if(message==SlyPlugin.WM_SLY_LOG)
+				return new[]{ Marshal.PtrToStringAnsi(wParam) };
+			if(message==SlyPlugin.WM_SLY_ACTION_EX)
+				return Slots(lParam);
+			if(message!=SlyPlugin.WM_SLY_EVENT)
+				return null;
+			var pe= (PluginEventU)Marshal.PtrToStructure(wParam,typeof(PluginEventU));
+			var r= new List<string>{ Encoding.ASCII.GetString(pe.Type).TrimEnd('\0'),Encoding.ASCII.GetString(pe.ID).TrimEnd('\0'),Encoding.ASCII.GetString(pe.IsExt) };
+			r.AddRange(Slots(pe.ExtData));
+			return r.ToArray();
+		}
+
 		[Fact]
 		public void OpenThroughTheBridgeReturnsThePluginsInfo()
 		{
@@ -76,10 +104,7 @@ namespace Tests
 			Assert.Equal(new[]{ SlyPlugin.WM_SLY_ACTION_EX,SlyPlugin.WM_SLY_ACTION },Messages.ConvertAll(m=> m.message));
 			Assert.Equal(new IntPtr(2),Messages[0].wParam);
 			Assert.Equal(new IntPtr(2),Messages[1].wParam);
-			PluginManualU reply= ManualAt(Messages[0].lParam);
-			Assert.Equal(1,reply.Count);
-			Assert.Equal(0,reply.IsData[0]);
-			Assert.Equal("box has 7 items",Marshal.PtrToStringAnsi(reply.Data[0]));
+			Assert.Equal(new[]{ "1","box has 7 items","0","0","0" },Read[0]);
 		}
 
 		[Fact]
@@ -115,6 +140,35 @@ namespace Tests
 			Assert.IsType<NullReferenceException>(closed.InnerException);
 		}
 
+		// A plug-in of the test's own, opened through the bridge as ups.dll is: it answers StartManual
+		// and StopManual with the count it was given, and names a preset file for each index.
+		[PluginClass]
+		public class PresetPlugin: SlyPlugin
+		{
+			public override void StartManual(PluginManual Params)=> ReturnAction(Params.Count,1);
+			public override void StopManual(PluginManual Params)=> ReturnAction(Params.Count,2);
+			public override bool EnumActionPreset(int Index,ref string FileName,int MaxLen) { FileName= "action"+Index+".ini"; return true; }
+			public override bool EnumEventPreset(int Index,ref string FileName,int MaxLen) { FileName= "event"+Index+".ini"; return true; }
+		}
+
+		[Fact]
+		public unsafe void PluginNamesPresetsInTheHostsBufferAndTakesManualStartAndStop()
+		{
+			// Plugins\..\Tests.dll: this assembly, beside the Plugins folder.
+			Open(@"..\Tests.dll");
+			IntPtr buffer= (IntPtr)LowAnsi("");
+			Assert.Equal(1,Call("EnumActionPreset",3,buffer,8));
+			Assert.Equal("action3",Marshal.PtrToStringAnsi(buffer));
+			Assert.Equal(1,Call("EnumEventPreset",2,buffer,64));
+			Assert.Equal("event2.ini",Marshal.PtrToStringAnsi(buffer));
+
+			TPluginManual block= new TPluginManual { Count= 2 };
+			Call("StartManual",(IntPtr)(&block));
+			block.Count= 3;
+			Call("StopManual",(IntPtr)(&block));
+			Assert.Equal(new[]{ (SlyPlugin.WM_SLY_ACTION,new IntPtr(1),new IntPtr(2)),(SlyPlugin.WM_SLY_ACTION,new IntPtr(2),new IntPtr(3)) },Messages);
+		}
+
 		[Fact]
 		public void PluginMessagesReachTheHostWindow()
 		{
@@ -122,6 +176,7 @@ namespace Tests
 			SlyPlugin plug= SlyPlugin.GetMainClassFromAsm(SlyPlugin.LoadAssembly("ups.dll"),"Dotnet.PluginClass",@"Plugins\ups.dll");
 			plug.Open("ups.dll",Handle,0);
 			Messages.Clear();
+			Read.Clear();
 			PluginManual manual= new PluginManual();
 			manual.Init();
 			manual.IsData[0]= false;
@@ -133,15 +188,10 @@ namespace Tests
 			plug.ReturnAction(4,1);
 
 			Assert.Equal(new[]{ SlyPlugin.WM_SLY_LOG,SlyPlugin.WM_SLY_EVENT,SlyPlugin.WM_SLY_EVENT,SlyPlugin.WM_SLY_ACTION },Messages.ConvertAll(m=> m.message));
-			Assert.Equal("log line",Marshal.PtrToStringAnsi(Messages[0].wParam));
-			var plain= (PluginEventU)Marshal.PtrToStructure(Messages[1].wParam,typeof(PluginEventU));
-			Assert.Equal("ups",Encoding.ASCII.GetString(plain.Type).TrimEnd('\0'));
-			Assert.Equal("Broken",Encoding.ASCII.GetString(plain.ID).TrimEnd('\0'));
-			Assert.Equal(new byte[4],plain.IsExt);
+			Assert.Equal(new[]{ "log line" },Read[0]);
+			Assert.Equal(new[]{ "ups","Broken","\0\0\0\0","0","0","0","0","0" },Read[1]);
 			Assert.Equal(new IntPtr(2),Messages[1].lParam);
-			var extended= (PluginEventU)Marshal.PtrToStructure(Messages[2].wParam,typeof(PluginEventU));
-			Assert.Equal("EXT\0",Encoding.ASCII.GetString(extended.IsExt));
-			Assert.Equal("extra",Marshal.PtrToStringAnsi(ManualAt(extended.ExtData).Data[0]));
+			Assert.Equal(new[]{ "ups","Passed","EXT\0","0","extra","0","0","0" },Read[2]);
 			Assert.Equal((new IntPtr(1),new IntPtr(4)),(Messages[3].wParam,Messages[3].lParam));
 		}
 

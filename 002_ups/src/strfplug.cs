@@ -44,9 +44,9 @@ namespace ups
             // text rather than data.
             if (Params.Count > 1 && !Params.IsData[0])
             {
-                // Slot 0 holds the pattern, so the values start at slot 1; a sixth value would
-                // overrun args.
-                for (int i = 1; i < Params.Count; i ++)
+                // Slot 0 holds the pattern, so the values start at slot 1; a Count past the four
+                // slots that arrive gives no more values.
+                for (int i = 1; i < Params.Count && i < Params.IsData.Length; i ++)
                 {
                     if (!Params.IsData[i])
                     {

@@ -93,8 +93,10 @@ namespace Dotnet
 			}
 			catch(Exception e)
 			{
-				// On failure the event is still returned, with ExtData left as IntPtr.Zero.
+				// On failure the event is still returned, with ExtData left as IntPtr.Zero and no
+				// EXT mark, so the host does not read the missing block.
 				MessageBox.Show(e.Message);
+				r.IsExt=null;
 			}
 
 			return r;
@@ -110,9 +112,9 @@ namespace Dotnet
 			byte[] r=null;
 			if(str!=null)
 			{
-				// Over-long text is cut to len-1 characters, so after padding it always ends in at
-				// least one zero byte.
-				if(str.Length>len)
+				// Text of len characters or more is cut to len-1 characters, so after padding it
+				// always ends in at least one zero byte.
+				if(str.Length>=len)
 					str=str.Substring(0,len-1);
 				while(str.Length<len)
 					str+='\0';
@@ -277,7 +279,7 @@ namespace Dotnet
 		/// Не вызывается при активации на кнопке.
 		/// </summary>
 		/// <param name="Params">Параметры вызова.</param>
-		public void StartManual(PluginManual Params)
+		public virtual void StartManual(PluginManual Params)
 		{
 		}
 		/// <summary>
@@ -287,7 +289,7 @@ namespace Dotnet
 		/// Не вызывается при деактивации на кнопке.
 		/// </summary>
 		/// <param name="Params">Параметры вызова.</param>
-		public void StopManual(PluginManual Params)
+		public virtual void StopManual(PluginManual Params)
 		{
 		}
 		/// <summary>
@@ -314,7 +316,7 @@ namespace Dotnet
 		/// <param name="Index">Текущий номер заготовки.</param>
 		/// <param name="FileName">Буфер для полного имени файла заготовки (file name with extension).</param>
 		/// <param name="MaxLen">Максимальная длина строки в буфере с учетом завершающего символа.</param>
-		public bool EnumActionPreset(int Index,string FileName,int MaxLen)
+		public virtual bool EnumActionPreset(int Index,ref string FileName,int MaxLen)
 		{
 			return false;
 		}
@@ -326,7 +328,7 @@ namespace Dotnet
 		/// <param name="Index">Текущий номер заготовки.</param>
 		/// <param name="FileName">Буфер для полного имени файла заготовки (file name with extension).</param>
 		/// <param name="MaxLen">Максимальная длина строки в буфере с учетом завершающего символа.</param>
-		public bool EnumEventPreset(int Index,string FileName,int MaxLen)
+		public virtual bool EnumEventPreset(int Index,ref string FileName,int MaxLen)
 		{
 			return false;
 		}
@@ -337,8 +339,10 @@ namespace Dotnet
 		public void WriteLogMsg(string message)
 		{
 			// Blocks until the host window handles the message. The text is passed as the address
-			// of an unmanaged ANSI copy.
-			Native.SendMessage((IntPtr)SlyHandle,WM_SLY_LOG,Marshal.StringToHGlobalAnsi(message),IntPtr.Zero);
+			// of an unmanaged ANSI copy, freed once the host has handled it.
+			IntPtr text=Marshal.StringToHGlobalAnsi(message);
+			Native.SendMessage((IntPtr)SlyHandle,WM_SLY_LOG,text,IntPtr.Zero);
+			Marshal.FreeHGlobal(text);
 		}
 		/// <summary>
 		/// Отправить в Сатурн событие.
@@ -364,6 +368,7 @@ namespace Dotnet
 			Marshal.StructureToPtr(peu,buff,true);
 
 			Native.SendMessage((IntPtr)SlyHandle,WM_SLY_EVENT,buff,(IntPtr)cnt);
+			FreeEvent(buff,peu);
 		}
 
 		/// <summary>
@@ -387,6 +392,30 @@ namespace Dotnet
 			Marshal.StructureToPtr(peu,buff,true);
 
 			Native.SendMessage((IntPtr)SlyHandle,WM_SLY_EVENT,buff,(IntPtr)cnt);
+			FreeEvent(buff,peu);
+		}
+
+		/// <summary>
+		/// Frees the text slots that PluginManual.ToPU copied to unmanaged memory.
+		/// </summary>
+		private static void FreeSlots(PluginManualU pu)
+		{
+			for(int i=0;i<4;i++)
+				if(pu.IsData[i]==0)
+					Marshal.FreeHGlobal(pu.Data[i]);
+		}
+
+		/// <summary>
+		/// Frees an event block once the host has handled it, with its ExtData block and text.
+		/// </summary>
+		private static void FreeEvent(IntPtr buff,PluginEventU peu)
+		{
+			if(peu.ExtData!=IntPtr.Zero)
+			{
+				FreeSlots((PluginManualU)Marshal.PtrToStructure(peu.ExtData,typeof(PluginManualU)));
+				Marshal.FreeHGlobal(peu.ExtData);
+			}
+			Marshal.FreeHGlobal(buff);
 		}
 
 		/// <summary>
@@ -435,7 +464,8 @@ namespace Dotnet
 
 		/// <summary>
 		/// A result with parameters goes out as WM_SLY_ACTION_EX. wParam is the action type and
-		/// lParam is the address of the marshalled PluginManualU.
+		/// lParam is the address of the marshalled PluginManualU, freed with its text once
+		/// SendMessage returns.
 		/// </summary>
 		public void ReturnAction(PluginManual man,uint WParam)
 		{
@@ -445,6 +475,8 @@ namespace Dotnet
 			IntPtr buff=Marshal.AllocHGlobal(Marshal.SizeOf(pu));
 			Marshal.StructureToPtr(pu,buff,true);
 			Native.SendMessage((IntPtr)SlyHandle,WM_SLY_ACTION_EX,(IntPtr)WParam,buff);
+			FreeSlots(pu);
+			Marshal.FreeHGlobal(buff);
 		}
 
 		public void ReturnAction(int cnt,uint WParam)

@@ -130,7 +130,7 @@ namespace Dotnet
 				{
 					if(rootModulePath.EndsWith(".dll"))
 					{
-						int temppos=moduleName.LastIndexOf("\\");
+						int temppos=rootModulePath.LastIndexOf("\\");
 						EventType=rootModulePath.Substring(temppos+1);
 						EventType=EventType.Substring(0,EventType.Length-4);
 						EventType+="L.dll";
@@ -337,10 +337,11 @@ namespace Dotnet
 		/// <returns>Найден или нет файл заготовки события</returns>
 		public unsafe static bool EnumActionPreset(int Index,char *FileName,int MaxLen,string rootModulePath)
 		{
-			// The plugin receives a managed copy of the buffer text and cannot write back into
-			// FileName.
-			return ((SlyPlugin)modules[rootModulePath]).EnumActionPreset(Index,
-				Marshal.PtrToStringAnsi((IntPtr)FileName),MaxLen);
+			// The plugin receives the buffer text, and the name it finds goes back into FileName.
+			string fileName=Marshal.PtrToStringAnsi((IntPtr)FileName);
+			bool found=((SlyPlugin)modules[rootModulePath]).EnumActionPreset(Index,ref fileName,MaxLen);
+			if(found)ToBuffer(fileName,FileName,MaxLen);
+			return found;
 		}
 
 		/// <summary>
@@ -354,8 +355,21 @@ namespace Dotnet
 		/// <param name="rootModulePath">Полный путь к основному модулю плагина</param>
 		public unsafe static bool EnumEventPreset(int Index,char *FileName,int MaxLen,string rootModulePath)
 		{
-			return ((SlyPlugin)modules[rootModulePath]).EnumEventPreset(Index,
-				Marshal.PtrToStringAnsi((IntPtr)FileName),MaxLen);
+			string fileName=Marshal.PtrToStringAnsi((IntPtr)FileName);
+			bool found=((SlyPlugin)modules[rootModulePath]).EnumEventPreset(Index,ref fileName,MaxLen);
+			if(found)ToBuffer(fileName,FileName,MaxLen);
+			return found;
+		}
+
+		/// <summary>
+		/// Writes text into the host's ANSI buffer, cut to MaxLen-1 bytes and a terminating zero.
+		/// </summary>
+		private unsafe static void ToBuffer(string text,char *buffer,int MaxLen)
+		{
+			byte[] bytes=System.Text.Encoding.Default.GetBytes(text);
+			int len=Math.Min(bytes.Length,MaxLen-1);
+			Marshal.Copy(bytes,0,(IntPtr)buffer,len);
+			((byte*)buffer)[len]=0;
 		}
 
 		#endregion //dll functions

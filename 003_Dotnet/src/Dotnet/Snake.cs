@@ -119,6 +119,7 @@ public class MyForm: Form
 		Brush brFondo = new TextureBrush(imgList.Images[0],WrapMode.TileFlipXY);
 
 		g.FillRectangle(brFondo,rField);
+		brFondo.Dispose();
 
 		g.FillRectangles(brFood,rFood);
 		
