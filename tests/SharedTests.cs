@@ -91,6 +91,19 @@ namespace Tests
 			Assert.False(observer.SendEndChangesEvent(this));
 			Assert.Equal(3,ends);
 			Assert.Equal(2,batches.Received.Count);
+
+			// A listener still at work keeps its session's batch while the next session edits.
+			var gate= new ManualResetEventSlim();
+			var held= new DotNetObserver();
+			held.SetValues+= (s, list) => gate.Wait(5000);
+			var heldBatches= new Batches(held);
+			held.SendBeginChangesEvent(this);
+			held.SendSetValueEvent(this,new PropertySpecEventArgs(spec,4.0));
+			Assert.True(held.SendEndChangesEvent(this));
+			held.SendBeginChangesEvent(this);
+			held.SendSetValueEvent(this,new PropertySpecEventArgs(spec,5.0));
+			gate.Set();
+			Assert.Equal(new[]{"Rate=4"},heldBatches.Next());
 		}
 
 		[Fact]
@@ -156,6 +169,8 @@ namespace Tests
 			Assert.Equal(10.0,Convert.ToDouble(bag["Gain"]));
 			bag["Gain"]= -3;
 			Assert.Equal(0.0,Convert.ToDouble(bag["Gain"]));
+			bag["Gain"]= 4;
+			Assert.Equal(4,bag["Gain"]);
 			var converter= props["Type"].Converter;
 			Assert.IsType<StringEnumConverter>(converter);
 			Assert.Equal(new[]{"Voltage","Current"},converter.GetStandardValues(new Context(props["Type"])).Cast<string>());

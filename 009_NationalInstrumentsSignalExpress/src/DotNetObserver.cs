@@ -107,9 +107,10 @@ namespace NationalInstruments.SignalExpress.Shared
 			// Don't start batched changes until all nested changes are ended.
 			if (m_NestedChangeCount == 0 && SetValues != null && m_BatchedSetValueArgs.Count > 0)
 			{
-                // SetValues listeners run on a thread pool thread and receive the collecting list
-                // itself, which the next outermost begin clears.
-                System.Threading.ThreadPool.QueueUserWorkItem(s_SendBatchChanges, this);
+                // SetValues listeners run on a thread pool thread and receive this session's list;
+                // later edits go to a new one.
+                System.Threading.ThreadPool.QueueUserWorkItem(s_SendBatchChanges, new object[] { this, m_BatchedSetValueArgs });
+                m_BatchedSetValueArgs = new List<PropertySpecEventArgs>();
                 return true;
 			}
             // False for inner ends, and when nothing was collected or nobody listens for
@@ -134,13 +135,13 @@ namespace NationalInstruments.SignalExpress.Shared
 
         private static void s_SendBatchChanges(object stateInfo)
         {
-            DotNetObserver dotNetObserver = stateInfo as DotNetObserver;
+            DotNetObserver dotNetObserver = ((object[])stateInfo)[0] as DotNetObserver;
             if (dotNetObserver != null)
             {
-                dotNetObserver.DoSendBatchChangesEvent();
+                dotNetObserver.DoSendBatchChangesEvent(((object[])stateInfo)[1] as List<PropertySpecEventArgs>);
             }
         }
-        private void DoSendBatchChangesEvent()
+        private void DoSendBatchChangesEvent(List<PropertySpecEventArgs> batch)
         {
             // A listener exception is swallowed here; left unhandled on a pool thread it would end
             // the process.
@@ -148,7 +149,7 @@ namespace NationalInstruments.SignalExpress.Shared
             {
                 if (SetValues != null)
                 {
-                    SetValues(null, m_BatchedSetValueArgs);
+                    SetValues(null, batch);
                 }
             }
             catch(Exception)

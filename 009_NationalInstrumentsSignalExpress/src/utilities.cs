@@ -176,9 +176,10 @@ namespace NationalInstruments.SignalExpress.Shared
 			Type type = coercedValue.GetType();
 			double num = 0.0;
 			bool result = false;
-			if (CoerceValueToType(typeof(double), ref coercedValue))
+			object asDouble = coercedValue;
+			if (CoerceValueToType(typeof(double), ref asDouble))
 			{
-				num = (double)coercedValue;
+				num = (double)asDouble;
 				if (num < min)
 				{
 					num = min;
@@ -336,6 +337,7 @@ namespace NationalInstruments.SignalExpress.Shared
 					bool flag2 = CopyToClipboard(owner, data[num]);
 					if (!flag2)
 					{
+						flag = false;
 						break;
 					}
 					if (obj4 == null)
