@@ -105,6 +105,15 @@ namespace Tests
 			tree.SelectedNode.EndEdit(false);
 		}
 
+		// Hands a key to the control as the message loop does: first to the key handling of the
+		// control and its form, then to the control itself.
+		static void Press(Control control, Keys key)
+		{
+			Message m= Message.Create(control.Handle,0x100,(IntPtr)key,IntPtr.Zero);
+			if (!control.PreProcessMessage(ref m))
+				control.WindowTarget.OnMessage(ref m);
+		}
+
 		static ManageMyStepsDlg ShowManage(params MyStepTreeItem[] items)
 		{
 			var dlg= new ManageMyStepsDlg();
@@ -257,6 +266,28 @@ namespace Tests
 				Find<Button>(dlg,"m_Delete").PerformClick();
 				Assert.Equal("My Steps(s3,B(s1),C)",Tree(tree.Nodes));
 				Assert.Equal("|s3,B|s1",Steps(dlg.Items));
+			}
+		}
+
+		// The Delete key deletes the selected step, but while its label is edited it deletes a
+		// character of the label.
+		[Fact]
+		public void DeleteKeyDeletesTheSelectedStepExceptInItsLabel()
+		{
+			using (var dlg= ShowManage(Step("","a"),Step("","bc")))
+			{
+				var tree= Find<TreeView>(dlg,"m_Palette");
+				tree.SelectedNode= Node(tree,"My Steps\\bc");
+				Find<Button>(dlg,"m_Rename").PerformClick();
+				var edit= tree.Controls.OfType<TextBox>().First(t => t.Visible);
+				edit.Select(0,0);
+				Press(edit,Keys.Delete);
+				tree.SelectedNode.EndEdit(false);
+				Assert.Equal("My Steps(a,c)",Tree(tree.Nodes));
+
+				tree.SelectedNode= Node(tree,"My Steps\\a");
+				Press(tree,Keys.Delete);
+				Assert.Equal("My Steps(c)",Tree(tree.Nodes));
 			}
 		}
 

@@ -131,12 +131,12 @@ namespace NationalInstruments.SignalExpress.Plugins
         #region OnProcessCmdKey event handler
 
         /// <summary>
-        /// Delete acts like the Delete button on the selected node, and the key still goes on to
-        /// the base handling.
+        /// Delete acts like the Delete button on the selected node, except while that node's label
+        /// is being edited, where the key is the editor's; it still goes on to the base handling.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.Delete)
+            if (keyData == Keys.Delete && (m_Palette.SelectedNode == null || !m_Palette.SelectedNode.IsEditing))
                 m_Delete_Click(null, null);
             return base.ProcessCmdKey(ref msg, keyData);
         }
