@@ -55,9 +55,13 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         void m_Palette_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            // Label is null when the edit is abandoned. Cancelling and setting Text truncates an
-            // overlong name to the same 64 characters as the step name.
-            if (e.Label != null && e.Label.Length > 64)
+            // Label is null when the edit is abandoned. A name that is empty or holds the path
+            // separator is refused, since StepPath would split the folder into others or drop it.
+            // Cancelling and setting Text truncates an overlong name to the same 64 characters as
+            // the step name.
+            if (e.Label != null && (e.Label.Length == 0 || e.Label.IndexOf('\\') >= 0))
+                e.CancelEdit = true;
+            else if (e.Label != null && e.Label.Length > 64)
             {
                 e.CancelEdit = true;
                 e.Node.Text = e.Label.Substring(0, 64);

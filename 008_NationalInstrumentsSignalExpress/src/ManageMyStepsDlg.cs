@@ -151,7 +151,11 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 			if (e.Label != null)
 			{
-				if (e.Label.Length > 64)
+				// A folder name that is empty or holds the path separator is refused, since the
+				// next Init would split the folder into others or drop it.
+				if (!(e.Node.Tag is MyStepTreeItem) && (e.Label.Length == 0 || e.Label.IndexOf('\\') >= 0))
+					e.CancelEdit = true;
+				else if (e.Label.Length > 64)
 				{
 					// Over-long names are cut to 64 characters rather than rejected: the edit is
 					// cancelled and the text is set directly. A null Label means the edit was
