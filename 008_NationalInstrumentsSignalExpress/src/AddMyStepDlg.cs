@@ -35,6 +35,11 @@ namespace NationalInstruments.SignalExpress.Plugins
             // used by the root.
             m_Palette.ImageList.Images.Add(Resources.IDI_FOLDER);
             m_Palette.ImageList.Images.Add(Resources.IDI_STAR);
+            // Neither the tree nor the picture box disposes the image list or image it is given;
+            // both let go of them when they are disposed, so they are held here.
+            ImageList images = m_Palette.ImageList;
+            Image picture = m_Picture.Image;
+            Disposed += delegate { images.Dispose(); picture.Dispose(); };
             m_Palette.AfterSelect += m_Palette_AfterSelect;
             m_Palette.BeforeLabelEdit += m_Palette_BeforeLabelEdit;
             m_Palette.AfterLabelEdit += m_Palette_AfterLabelEdit;

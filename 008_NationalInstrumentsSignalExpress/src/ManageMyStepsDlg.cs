@@ -63,6 +63,12 @@ namespace NationalInstruments.SignalExpress.Plugins
             m_Palette.ImageList.ImageSize = new Size(16, 16);
             m_Palette.ImageList.Images.Add(Resources.IDI_FOLDER);
             m_Palette.ImageList.Images.Add(Resources.IDI_STAR);
+            // Neither the tree nor the picture box disposes the image list or image it is given;
+            // both let go of them when they are disposed, so they are held here. The hidden help
+            // form is this dialog's to dispose.
+            ImageList images = m_Palette.ImageList;
+            Image picture = m_Picture.Image;
+            Disposed += delegate { images.Dispose(); picture.Dispose(); m_HelpForm.Dispose(); };
 
 			
 			// tree events
