@@ -63,6 +63,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                m_Owner.AfterImport -= new System.EventHandler(m_Owner_AfterImport);
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -129,6 +129,8 @@ namespace NationalInstruments.SignalExpress.Plugins
             // keep this selected if possible
             string oldSelectedName = m_TreeView.SelectedNode == null ? "" : m_TreeView.SelectedNode.Text;
 
+            foreach (TreeNode node in m_TreeView.Nodes)
+                ((PropertyBag)node.Tag).SetValue -= new PropertySpecEventHandler(Bag_SetValue);
             m_TreeView.Nodes.Clear();
             foreach (PropertyBag bag in list)
             {

@@ -333,6 +333,8 @@ namespace NationalInstruments.SignalExpress.Plugins
         // Clean up any resources being used.
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (components != null))
+                components.Dispose();
             base.Dispose(disposing);
         }
 

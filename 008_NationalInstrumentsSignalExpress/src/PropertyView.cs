@@ -190,6 +190,9 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             if ( disposing )
             {
+                // The grid is the task's and may outlive this view.
+                if (m_PropertyGrid != null)
+                    m_PropertyGrid.SelectedGridItemChanged -= new SelectedGridItemChangedEventHandler(m_PropertyGrid_SelectedGridItemChanged);
                 if (components != null)
                 {
                     components.Dispose();
