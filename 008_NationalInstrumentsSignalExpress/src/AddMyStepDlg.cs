@@ -35,6 +35,11 @@ namespace NationalInstruments.SignalExpress.Plugins
             // used by the root.
             m_Palette.ImageList.Images.Add(Resources.IDI_FOLDER);
             m_Palette.ImageList.Images.Add(Resources.IDI_STAR);
+            // Neither the tree nor the picture box disposes the image list or image it is given;
+            // both let go of them when they are disposed, so they are held here.
+            ImageList images = m_Palette.ImageList;
+            Image picture = m_Picture.Image;
+            Disposed += delegate { images.Dispose(); picture.Dispose(); };
             m_Palette.AfterSelect += m_Palette_AfterSelect;
             m_Palette.BeforeLabelEdit += m_Palette_BeforeLabelEdit;
             m_Palette.AfterLabelEdit += m_Palette_AfterLabelEdit;
@@ -55,9 +60,13 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         void m_Palette_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            // Label is null when the edit is abandoned. Cancelling and setting Text truncates an
-            // overlong name to the same 64 characters as the step name.
-            if (e.Label != null && e.Label.Length > 64)
+            // Label is null when the edit is abandoned. A name that is empty or holds the path
+            // separator is refused, since StepPath would split the folder into others or drop it.
+            // Cancelling and setting Text truncates an overlong name to the same 64 characters as
+            // the step name.
+            if (e.Label != null && (e.Label.Length == 0 || e.Label.IndexOf('\\') >= 0))
+                e.CancelEdit = true;
+            else if (e.Label != null && e.Label.Length > 64)
             {
                 e.CancelEdit = true;
                 e.Node.Text = e.Label.Substring(0, 64);

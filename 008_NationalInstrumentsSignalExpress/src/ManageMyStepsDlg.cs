@@ -63,6 +63,12 @@ namespace NationalInstruments.SignalExpress.Plugins
             m_Palette.ImageList.ImageSize = new Size(16, 16);
             m_Palette.ImageList.Images.Add(Resources.IDI_FOLDER);
             m_Palette.ImageList.Images.Add(Resources.IDI_STAR);
+            // Neither the tree nor the picture box disposes the image list or image it is given;
+            // both let go of them when they are disposed, so they are held here. The hidden help
+            // form is this dialog's to dispose.
+            ImageList images = m_Palette.ImageList;
+            Image picture = m_Picture.Image;
+            Disposed += delegate { images.Dispose(); picture.Dispose(); m_HelpForm.Dispose(); };
 
 			
 			// tree events
@@ -131,12 +137,12 @@ namespace NationalInstruments.SignalExpress.Plugins
         #region OnProcessCmdKey event handler
 
         /// <summary>
-        /// Delete acts like the Delete button on the selected node, and the key still goes on to
-        /// the base handling.
+        /// Delete acts like the Delete button on the selected node, except while that node's label
+        /// is being edited, where the key is the editor's; it still goes on to the base handling.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.Delete)
+            if (keyData == Keys.Delete && (m_Palette.SelectedNode == null || !m_Palette.SelectedNode.IsEditing))
                 m_Delete_Click(null, null);
             return base.ProcessCmdKey(ref msg, keyData);
         }
@@ -151,7 +157,11 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 			if (e.Label != null)
 			{
-				if (e.Label.Length > 64)
+				// A folder name that is empty or holds the path separator is refused, since the
+				// next Init would split the folder into others or drop it.
+				if (!(e.Node.Tag is MyStepTreeItem) && (e.Label.Length == 0 || e.Label.IndexOf('\\') >= 0))
+					e.CancelEdit = true;
+				else if (e.Label.Length > 64)
 				{
 					// Over-long names are cut to 64 characters rather than rejected: the edit is
 					// cancelled and the text is set directly. A null Label means the edit was
