@@ -72,31 +72,27 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         void AddClick(object sender, EventArgs e)
         {
-            using (AddMyStepDlg dlg = new AddMyStepDlg())
+            using AddMyStepDlg dlg = new AddMyStepDlg();
+            dlg.Init(items, "NewStep");
+            if (dlg.ShowDialog() == DialogResult.OK)
             {
-                dlg.Init(items, "NewStep");
-                if (dlg.ShowDialog() == DialogResult.OK)
-                {
-                    // Each added step gets a fresh Guid, so steps with equal name and path still have
-                    // distinct IDs. The icon is always the shared-variable resource.
-                    MyStepTreeItem item =
-                        new MyStepTreeItem(dlg.StepName, Properties.Resources.IDI_SHARED_VAR, dlg.StepPath, Guid.NewGuid());
-                    items.Add(item);
-                }
+                // Each added step gets a fresh Guid, so steps with equal name and path still have
+                // distinct IDs. The icon is always the shared-variable resource.
+                MyStepTreeItem item =
+                    new MyStepTreeItem(dlg.StepName, Properties.Resources.IDI_SHARED_VAR, dlg.StepPath, Guid.NewGuid());
+                items.Add(item);
             }
         }
 
         void manage_Click(object sender, EventArgs e)
         {
-            using (ManageMyStepsDlg dlg = new ManageMyStepsDlg())
-            {
-                dlg.Init(items);
-                // Only OK replaces this list with the one the dialog exposes; Cancel keeps it.
-                if (dlg.ShowDialog() != DialogResult.OK)
-                    return;
-                items.Clear();
-                items = dlg.Items;
-            }
+            using ManageMyStepsDlg dlg = new ManageMyStepsDlg();
+            dlg.Init(items);
+            // Only OK replaces this list with the one the dialog exposes; Cancel keeps it.
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return;
+            items.Clear();
+            items = dlg.Items;
         }
     }
 
