@@ -97,6 +97,43 @@ namespace Tests
 			Assert.Equal(new[] { first, second }, Children(view).Select(Shown));
 		}
 
+		// The large display's text takes the largest font that fits its label: 2 points more and the
+		// words, stacked one per line, would not fit.
+		[Fact]
+		public void LargeDisplayTakesTheLargestFontThatFits()
+		{
+			mxwTask task= NewTask();
+			DataView1OrN view= Viewer(typeof(LargeDataView), task, 300);
+			view.Info.SetData(Signals(task, Helpers.g_LVDoubleType, 2.5));
+			FillLabel label= Find<FillLabel>(view);
+			Func<float, bool> fits= size=>
+			{
+				using (Graphics g= label.CreateGraphics())
+				using (var font= new Font(label.Font.FontFamily, size))
+				{
+					SizeF[] words= label.Text.Split(' ').Select(w=> g.MeasureString(w, font)).ToArray();
+					return words.Sum(w=> w.Height) < label.Height - 10 && words.Max(w=> w.Width) < label.Width - 40;
+				}
+			};
+			Assert.True(label.Font.Size > 10);
+			Assert.True(fits(label.Font.Size));
+			Assert.False(fits(label.Font.Size + 2));
+		}
+
+		// A label taken out of its parent no longer follows the parent's size.
+		[Fact]
+		public void FillLabelOutOfItsParentKeepsItsSize()
+		{
+			using (var parent= new Panel { Size= new Size(200, 100) })
+			{
+				var label= new FillLabel();
+				parent.Controls.Add(label);
+				parent.Controls.Remove(label);
+				parent.Size= new Size(300, 150);
+				Assert.Equal(new Size(200, 100), label.Size);
+			}
+		}
+
 		// One plot per waveform signal; signals of other types get none.
 		[Fact]
 		public void GraphPlotsEachWaveformSignal()

@@ -22,6 +22,10 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 		void FillLabel_ParentChanged(object sender, EventArgs e)
 		{
+			// The former parent's resizes no longer reach the label.
+			if (m_Parent != null)
+				m_Parent.SizeChanged -= new EventHandler(Parent_SizeChanged);
+			m_Parent = this.Parent;
 			if (this.Parent != null)
 			{
 				this.Size = this.Parent.Size;
@@ -34,6 +38,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 		{
 			this.Size = this.Parent.Size;
 		}
+
+		Control m_Parent;
 
 		#region Properties
 		public bool AutoFont
@@ -85,26 +91,30 @@ namespace NationalInstruments.SignalExpress.Plugins
 					m_InFontChange = true;
 					string[] substring = this.Text.Split(new char[] { ' ' });
 					// Starts at 10 points and grows 2 points per pass while the words, stacked one
-					// per line, fit inside Height-10 and Width-40. A pass that leaves the size
-					// unchanged ends the loop. For example, at Height 100 the summed line heights
-					// must stay under 90.
+					// per line, fit inside Height-10 and Width-40 at the larger size. A pass that
+					// leaves the size unchanged ends the loop. For example, at Height 100 the summed
+					// line heights must stay under 90.
 					Font f = new Font(this.Font.FontFamily, (float)10);
 					float fontSize = 0;
 					while (f.Size != fontSize)
 					{
 						fontSize = f.Size;
+						Font next = new Font(f.FontFamily, f.Size + 2);
 						float width = 0;
 						float height = 0;
 						foreach (string str in substring)
 						{
-							SizeF size = g.MeasureString(str, f);
+							SizeF size = g.MeasureString(str, next);
 							height = Math.Max(size.Width, height);
 							width += size.Height;
 						}
 						if (width < (this.Height - 10) && height < (this.Width - 40))
 						{
-							f = new Font(f.FontFamily, f.Size + 2);
+							f.Dispose();
+							f = next;
 						}
+						else
+							next.Dispose();
 					}
 					this.Font = f;
 					m_InFontChange = false;
