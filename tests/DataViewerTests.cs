@@ -369,5 +369,29 @@ namespace Tests
 			var error= Assert.Throws<Exception>(()=> new NumericFormatTabPage(new GraphDataView()));
 			Assert.Contains("invalid dataView.Info", error.Message);
 		}
+
+		// A repaint of part of the error list's drop-down button draws there what a full paint draws:
+		// the glyph keeps its place at the button's right edge.
+		[Fact]
+		public void DropDownButtonGlyphStaysInPlaceInAPartialRepaint()
+		{
+			using (var button= new DropDownButton { Size= new Size(100, 24) })
+			{
+				Func<Rectangle, Bitmap> paint= clip=>
+				{
+					var bitmap= new Bitmap(100, 24);
+					using (Graphics g= Graphics.FromImage(bitmap))
+					{
+						g.SetClip(clip);
+						typeof(Control).GetMethod("OnPaint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(button, new object[] { new PaintEventArgs(g, clip) });
+					}
+					return bitmap;
+				};
+				var part= new Rectangle(40, 0, 50, 24);
+				Bitmap full= paint(button.ClientRectangle), partial= paint(part);
+				var points= Enumerable.Range(part.Left, part.Width).SelectMany(x=> Enumerable.Range(part.Top, part.Height).Select(y=> new Point(x, y)));
+				Assert.DoesNotContain(points, p=> full.GetPixel(p.X, p.Y) != partial.GetPixel(p.X, p.Y));
+			}
+		}
 	}
 }

@@ -96,10 +96,11 @@ namespace NationalInstruments.SignalExpress.Plugins
 			{
 				Font font = new Font("Webdings", 9f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(2)));
 				Brush brush = System.Drawing.Brushes.Black;
-				// The position comes from the clip rectangle: 18 pixels left of its right edge and
+				// The position comes from the button's bounds: 18 pixels left of its right edge and
 				// 2 below its top.
-				System.Drawing.Point point = new System.Drawing.Point(pevent.ClipRectangle.Right - 18, pevent.ClipRectangle.Top + 2);
+				System.Drawing.Point point = new System.Drawing.Point(this.ClientRectangle.Right - 18, this.ClientRectangle.Top + 2);
 				pevent.Graphics.DrawString("6", font, brush, point);
+				font.Dispose();
 			}
 
 		}
