@@ -359,10 +359,11 @@ namespace NationalInstruments.SignalExpress.Plugins
                 min = GetNewMinBoundUnrounded(min);
                 max = GetNewMaxBoundUnrounded(max);
                 
-                // max is still the unrounded value here, so both bounds are rounded with the same
-                // span step.
-                min = GetNewMinBound(min, max);
+                // Both bounds are rounded from the unrounded pair, so they share the same span
+                // step.
+                double roundedMin = GetNewMinBound(min, max);
                 max = GetNewMaxBound(min, max);
+                min = roundedMin;
                 
                 m_MinRange = min;
                 m_MaxRange = max;
@@ -513,6 +514,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                     DataView dv = m_Views[i - 1];
                     m_Views.Remove(dv);
                     Controls.Remove(dv);
+                    dv.Dispose();
                 }
                 UpdateViewsToScrollbar();
             }
