@@ -88,9 +88,9 @@ namespace NationalInstruments.SignalExpress.Plugins
                 int height = Height - Description.Height - Digital.Height;
                 int width = s_DefaultWidth + 20;
                 slideSize = new Size(width, height);
-                // This centres the slide using its current width, not the new one. Math.Max keeps
-                // it at 0 when the control is narrower, for example (100 - 80) / 2 = 10.
-                int xLocation = (Width - m_Slide.Width)/2;
+                // This centres the slide using its new width. Math.Max keeps it at 0 when the
+                // control is narrower, for example (100 - 80) / 2 = 10.
+                int xLocation = (Width - slideSize.Width)/2;
                 xLocation = Math.Max(0, xLocation);
                 slideLocation = new Point(xLocation, Description.Height);
                 minSize = new Size(s_DefaultWidth, s_DefaultLength);
@@ -99,7 +99,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             {
                 slideScalePosition = NumericScalePosition.Left;
                 slideSize = new Size(Width, s_DefaultWidth);
-                int yLocation = (Height - m_Slide.Height)/2;
+                int yLocation = (Height - slideSize.Height)/2;
                 yLocation = Math.Max(0, yLocation);
                 slideLocation = new Point(0, yLocation);
                 // Horizontal needs room for the slide's thickness plus the description and the
