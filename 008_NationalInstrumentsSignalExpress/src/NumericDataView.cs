@@ -173,6 +173,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                     StringFormat sf = new StringFormat();                
                     sf.Trimming = StringTrimming.None;	
                     int desiredSize = (int) g.MeasureString(m_Description.Text, NumericInfo.Font, m_Description.Width, sf).Height + 2;
+                    sf.Dispose();
                     
                     if(m_Description.Height != desiredSize)
                     {

@@ -417,7 +417,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                     myBrush = new SolidBrush(SystemColors.InactiveCaption);
                     Point start = new Point(e.Bounds.X, e.Bounds.Y + e.Bounds.Height / 2);
                     Point end = new Point(e.Bounds.X + e.Bounds.Size.Width, e.Bounds.Y + e.Bounds.Height / 2);
-                    e.Graphics.DrawLine(new Pen(myBrush), start, end);
+                    using (Pen pen = new Pen(myBrush))
+                        e.Graphics.DrawLine(pen, start, end);
                     break;
                 case 6:
                 case 9:

@@ -123,6 +123,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 				{
 					components.Dispose();
 				}
+				m_HelpForm.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -75,6 +75,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                     {
                         value = dlg.Font;
                     }
+                    dlg.Dispose();
 
                 }
             }
