@@ -282,8 +282,9 @@ namespace NationalInstruments.SignalExpress.Plugins
                 // reset.
                 m_ListView.VirtualListSize = NumberOfSignals;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Shared.MessageSink.Sink.DebugFail(this, ex);
             }
             ResizeLastColumn();
             //Refresh the view.
