@@ -34,7 +34,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             InitializeComponent();
 
             m_AddSignalsForm = new subViewerAddSignal();
-            m_UpdateTimer = new Timer();
+            m_UpdateTimer = new Timer(components);
             m_UpdateTimer.Tick += new EventHandler(m_UpdateTimer_Tick);
 
             // The task and block are set up before any viewer exists; every signal this window
@@ -92,6 +92,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             if (m_Viewer != null)
             {
                 this.Controls.Remove(m_Viewer);
+                m_Viewer.Dispose();
             }
 
             m_Viewer = d;
