@@ -100,6 +100,24 @@ namespace Tests
 			designer.Dispose();
 		}
 
+		// A layout loaded while the panel runs leaves the running panel shown alone; Design then
+		// shows the new design surface in its place.
+		[Fact]
+		public void LayoutLoadedWhileRunningIsShownOnDesign()
+		{
+			mxwBlock step;
+			mxwTask task = NewTask(out step);
+			DesignerView designer = Designer(task, null);
+			byte[] layout = designer.Serialize();
+			designer.Run();
+			designer.Deserialize(layout);
+			Assert.Same(designer.RunningControl, designer.Controls.Cast<Control>().Single());
+
+			designer.Design();
+			Assert.IsType<HostControl>(designer.Controls.Cast<Control>().Single());
+			designer.Dispose();
+		}
+
 		/// <summary>What a property grid hands a control's bindings editor: the editor's form is shown and worked.</summary>
 		class BindingsEditorContext : ITypeDescriptorContext, IWindowsFormsEditorService
 		{

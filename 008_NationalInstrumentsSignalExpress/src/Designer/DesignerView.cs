@@ -313,8 +313,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
             m_UndoEngine.Enabled = true;
 
-            // Added last, so the surface appears only once it is fully configured.
-            this.Controls.Add(m_HostControl);
+            // Added last, so the surface appears only once it is fully configured. While the
+            // panel runs, Design adds it instead.
+            if (!m_Running)
+                this.Controls.Add(m_HostControl);
 
         }
 
