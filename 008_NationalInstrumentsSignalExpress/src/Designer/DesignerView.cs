@@ -438,6 +438,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             // that Init never reached has none.
             if (m_Task != null)
                 m_Task.ServiceContainer.RemoveService(typeof(HostSurfaceManager));
+            // A running panel is finalized and the design host put back, so the host is disposed
+            // with the other controls.
+            if (disposing && m_Running)
+                Design();
             if (disposing && (components != null))
             {
                 components.Dispose();
