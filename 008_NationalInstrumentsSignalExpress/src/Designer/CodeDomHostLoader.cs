@@ -184,6 +184,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 stream.Close();
             }
 
+            designSurface.Dispose();
             return m_CodeCompileUnit;
         }
 
