@@ -245,7 +245,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             MemoryStream stream = new MemoryStream();
             BinaryFormatter f = new BinaryFormatter();
             f.Serialize(stream, m_CodeCompileUnit);
-            m_Data = stream.GetBuffer();
+            m_Data = stream.ToArray();
             stream.Close();
         }
 
