@@ -314,8 +314,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
         protected override void Dispose(bool disposing)
         {
-            // Removes the task's IToolboxService entry whenever Init has run.
-            if (m_Task != null)
+            // Removes the task's IToolboxService entry when it is this toolbox.
+            if (m_Task != null && m_Task.ServiceContainer.GetService(typeof(IToolboxService)) == this)
                 m_Task.ServiceContainer.RemoveService(typeof(IToolboxService));
             if (disposing && (components != null))
             {
