@@ -273,6 +273,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         {
             get
             {
+                if (m_Toolbox.SelectedGroup == null)
+                    return null;
                 return m_Toolbox.SelectedGroup.Text;
             }
             set
