@@ -431,7 +431,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
         public Type GetType(string name)
         {
-            return GetType(name, true);
+            return GetType(name, false);
         }
 
         public Type GetType(string name, bool throwOnError)
@@ -460,10 +460,13 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 for (int i = 0; i < assems.Length; i++)
                 {
                     Assembly ass = Assembly.Load(assems[i]);
-                    Type[] types = ass.GetTypes();
+                    Type[] types;
+                    // An assembly with types that cannot be loaded still offers the ones that can.
+                    try { types = ass.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types; }
                     foreach (Type type in types)
                     {
-                        if (type.FullName == name)
+                        if (type != null && type.FullName == name)
                         {
                             ht[name] = type;
                             return type;
@@ -472,6 +475,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 }
                 //..not found
                 NationalInstruments.SignalExpress.Shared.MessageSink.Sink.DebugFail(this, "Couldn't find type.");
+                if (throwOnError)
+                    throw new TypeLoadException("Couldn't find type " + name + ".");
                 return null;
             }
 
