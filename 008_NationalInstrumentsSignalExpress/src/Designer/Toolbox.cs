@@ -397,6 +397,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
                         value = newProgrammaticBinding;
                     }
+                    treeSelector.Dispose();
                 }
             }
             return value;

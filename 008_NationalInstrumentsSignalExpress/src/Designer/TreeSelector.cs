@@ -211,6 +211,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 				{
 					components.Dispose();
 				}
+				m_HelpForm.Dispose();
 			}
 			base.Dispose( disposing );
 		}
