@@ -18,6 +18,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         /// The menu items are created once and reused each time a context menu is shown.
         /// </summary>
         private ToolStripMenuItem m_Cut, m_Copy, m_Paste, m_Delete, m_Properties, m_Toolbox;
+        /// <summary>
+        /// The context menu shown last; it is disposed when the next one is built.
+        /// </summary>
+        private ContextMenuStrip m_Menu;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DesignerCommandService"/> class.
@@ -74,7 +78,13 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         /// <param name="y">The y-coordinate at which to display the context menu.</param>
         public override void ShowContextMenu(CommandID menuID, int x, int y)
         {
-            ContextMenuStrip cms = new ContextMenuStrip();
+            // The reused items are taken off the old menu first, so they are not disposed with it.
+            if (m_Menu != null)
+            {
+                m_Menu.Items.Clear();
+                m_Menu.Dispose();
+            }
+            ContextMenuStrip cms = m_Menu = new ContextMenuStrip();
 
             // Background menu: Paste only when a paste command is registered, then Toolbox and
             // Properties.
