@@ -184,6 +184,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 stream.Close();
             }
 
+            designSurface.Dispose();
             return m_CodeCompileUnit;
         }
 
@@ -244,7 +245,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             MemoryStream stream = new MemoryStream();
             BinaryFormatter f = new BinaryFormatter();
             f.Serialize(stream, m_CodeCompileUnit);
-            m_Data = stream.GetBuffer();
+            m_Data = stream.ToArray();
             stream.Close();
         }
 

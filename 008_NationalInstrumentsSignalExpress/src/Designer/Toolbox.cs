@@ -273,6 +273,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         {
             get
             {
+                if (m_Toolbox.SelectedGroup == null)
+                    return null;
                 return m_Toolbox.SelectedGroup.Text;
             }
             set
@@ -314,8 +316,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
         protected override void Dispose(bool disposing)
         {
-            // Removes the task's IToolboxService entry whenever Init has run.
-            if (m_Task != null)
+            // Removes the task's IToolboxService entry when it is this toolbox.
+            if (m_Task != null && m_Task.ServiceContainer.GetService(typeof(IToolboxService)) == this)
                 m_Task.ServiceContainer.RemoveService(typeof(IToolboxService));
             if (disposing && (components != null))
             {
@@ -395,6 +397,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
                         value = newProgrammaticBinding;
                     }
+                    treeSelector.Dispose();
                 }
             }
             return value;
@@ -429,7 +432,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
         public Type GetType(string name)
         {
-            return GetType(name, true);
+            return GetType(name, false);
         }
 
         public Type GetType(string name, bool throwOnError)
@@ -458,10 +461,13 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 for (int i = 0; i < assems.Length; i++)
                 {
                     Assembly ass = Assembly.Load(assems[i]);
-                    Type[] types = ass.GetTypes();
+                    Type[] types;
+                    // An assembly with types that cannot be loaded still offers the ones that can.
+                    try { types = ass.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types; }
                     foreach (Type type in types)
                     {
-                        if (type.FullName == name)
+                        if (type != null && type.FullName == name)
                         {
                             ht[name] = type;
                             return type;
@@ -470,6 +476,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 }
                 //..not found
                 NationalInstruments.SignalExpress.Shared.MessageSink.Sink.DebugFail(this, "Couldn't find type.");
+                if (throwOnError)
+                    throw new TypeLoadException("Couldn't find type " + name + ".");
                 return null;
             }
 
