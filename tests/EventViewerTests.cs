@@ -101,6 +101,19 @@ namespace Tests
 			}
 		}
 
+		// An event built through its properties has no source: its row and its copy show an empty one.
+		[Fact]
+		public void EventWithoutSourceListsAndCopiesWithAnEmptySource()
+		{
+			using (var form= new Form())
+			{
+				var item= new EventItem{ ID= 7,Type= EventType.mxwEventInfo,Timestamp= "11/14/2006 10:00:00",Tag= "Bare",Details= "No source",MsgType= MsgType.mxwMsgTypeTextString };
+				EventViewer viewer= Host<EventViewer>(form,item);
+				Assert.Equal("Information|11/14/2006 10:00:00||Bare",Rows(viewer));
+				Assert.EndsWith("\r\nInformation\t11/14/2006 10:00:00\t\tBare\tNo source\t\r\n",(string)Call(viewer,"GetAllEventsClipboardText"));
+			}
+		}
+
 		[Fact]
 		public void LogEventViewerShowsLoggedEventsOldestFirstWithTheirDetails()
 		{

@@ -31,6 +31,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 		public EventItem()
 		{
+			m_Items = new List<mxwItem>();
 		}
 
         public EventItem(int id, long unkn, EventType type, string time, string source, string tag, string details, MsgType msgType)
@@ -86,8 +87,6 @@ namespace NationalInstruments.SignalExpress.Plugins
                 {
                     return SourceItems[0];
                 }//else
-                // Items built with the parameterless constructor have no list, so SourceItems is
-                // null for them.
                 return mxwItem.EmptyItem;
 			}
 		}
