@@ -60,6 +60,19 @@ namespace Tests
 			Assert.Equal("Sine,Fast",Names(found[1]));
 		}
 
+		// A self-closed element in a step's settings keeps the keys of the elements after it.
+		[Fact]
+		public void EmptyElementLeavesTheStepsFollowingKeysInPlace()
+		{
+			var engine= new RulesEngine();
+			new GlobalData(engine);
+			engine.Rules.AddRange(RulesManager.Mgr.DefaultRules.Take(3));
+			engine.DataList.Add(Block(21,"Sine",Generate,"<Path/>"+Dbl("Frequency",1000)+Dbl("Amplitude",1)));
+			engine.DataList.Add(Block(22,"Slow",Acquire,"<Unit></Unit><Tags/>"+Dbl("Rate",1000)));
+
+			Assert.Equal("Sine,Slow",Names(Assert.Single(engine.Eval())));
+		}
+
 		// A rule typed into the debug view brings its own block definitions; it binds only to a
 		// block whose type and parameter value meet it. A rule whose operator the reader refused
 		// is kept but never met.

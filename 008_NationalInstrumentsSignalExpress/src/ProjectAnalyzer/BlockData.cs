@@ -289,7 +289,9 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 
         default:
           cur += "/" + elementName;
-          m_CurrentObject.Push(cur);
+          // A self-closed element gets no end tag to pop it, so it is not pushed.
+          if (!m_Reader.IsEmptyElement)
+            m_CurrentObject.Push(cur);
           break;
       }
     }
