@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using NationalInstruments.SignalExpress.Plugins;
 using NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer;
@@ -71,6 +73,29 @@ namespace Tests
 			engine.DataList.Add(Block(22,"Slow",Acquire,"<Unit></Unit><Tags/>"+Dbl("Rate",1000)));
 
 			Assert.Equal("Sine,Slow",Names(Assert.Single(engine.Eval())));
+		}
+
+		// Under a comma-decimal culture the numbers of a rule and of a step keep their decimal point.
+		[Fact]
+		public void FractionalNumbersAreReadWhateverTheCulture()
+		{
+			CultureInfo culture= Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture= new CultureInfo("de-DE");
+			try
+			{
+				var rules= new RulesReader(@"<BLOCK alias=""Gen"" type=""{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"">
+					<PARAM alias=""Amp"" xmlstring=""//LvVariant/Cluster/DBL[Name='Amplitude']/Val"" type=""number""></PARAM></BLOCK>
+					<RULE id=""HIGH"" compare=""true""><DEFINE class=""Gen"" name=""g""></DEFINE>
+					<OPERATOR type=""GREATER""><VAR>g.Amp</VAR><VALUE type=""number"">2.5</VALUE></OPERATOR></RULE>").Parse();
+				var engine= new RulesEngine();
+				new GlobalData(engine);
+				engine.Rules.AddRange(rules);
+				engine.DataList.Add(Block(31,"Low",Generate,"<DBL><Name>Amplitude</Name><Val>2.25</Val></DBL>"));
+				engine.DataList.Add(Block(32,"High",Generate,"<DBL><Name>Amplitude</Name><Val>2.75</Val></DBL>"));
+
+				Assert.Equal("High",Names(Assert.Single(engine.Eval())));
+			}
+			finally { Thread.CurrentThread.CurrentCulture= culture; }
 		}
 
 		// A rule typed into the debug view brings its own block definitions; it binds only to a

@@ -164,14 +164,14 @@ namespace NationalInstruments.SignalExpress.Plugins
 		}
 
 		/// <summary>
-		/// Parsing uses the current culture and throws on malformed text. Types other than double
-		/// and bool get the string back unchanged.
+		/// Numbers are read with a decimal point whatever the culture; parsing throws on malformed
+		/// text. Types other than double and bool get the string back unchanged.
 		/// </summary>
 		public static object GetStringAsType(Type t, string value)
 		{
 			if (t.Equals(typeof(double)))
 			{
-				return Double.Parse(value);
+				return Double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			if (t.Equals(typeof(bool)))
 			{

@@ -204,10 +204,10 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
             switch (type)
             {
                 case "number":
-                    // Double.Parse uses the current culture and throws on text that is not a
-                    // number; the boolean case likewise throws unless the text is "true" or
-                    // "false" in any letter case.
-                    val = new StaticOperand(Double.Parse(op)); break;
+                    // Rule text writes numbers with a decimal point whatever the culture.
+                    // Double.Parse throws on text that is not a number; the boolean case likewise
+                    // throws unless the text is "true" or "false" in any letter case.
+                    val = new StaticOperand(Double.Parse(op, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "boolean":
                     val = new StaticOperand(Boolean.Parse(op)); break; 
                 default:
