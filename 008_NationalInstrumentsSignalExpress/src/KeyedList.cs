@@ -32,8 +32,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 		{
 			TValue value;
 			this.TryGetValue(key, out value);
-			this.m_Dictionary.Remove(key);
-			this.m_List.Remove(value);
+			if (this.m_Dictionary.Remove(key))
+				this.m_List.Remove(value);
 		}
 
 		public void Clear()
