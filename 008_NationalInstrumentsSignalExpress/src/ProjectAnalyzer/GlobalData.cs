@@ -51,6 +51,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
       else if ((srcList.Count != otherList.Count) || (srcList.Count != type.Count))
       {
         MessageSink.Sink.DebugFail(this, new Exception("Block Trigger Dependencies data structure invalid."));
+        return;
       }
       for (int i = 0; i < srcList.Count; ++i)
       {
