@@ -92,7 +92,10 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         // otherwise go through the bindings
         if (ret == null)
         {
-          foreach (VarBinding b in bindings)
+          List<VarBinding> level = bindings;
+          // a name that matches no binding leaves none for the names after it
+          bindings = new List<VarBinding>();
+          foreach (VarBinding b in level)
           {
             if (b.Var.Name.CompareTo(n) == 0)
             {
