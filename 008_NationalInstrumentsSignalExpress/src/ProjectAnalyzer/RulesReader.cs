@@ -336,6 +336,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
                 // If the alias is already taken by a non-block entry, TryAdd fails and this new
                 // block is returned without being registered.
                 SymbolTable.TryAdd(a.Alias, a);
+                m_BlockRules.Add(a);
             }
             return a;
         }
