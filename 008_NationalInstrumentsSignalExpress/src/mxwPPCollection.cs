@@ -159,7 +159,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 		/// <summary>
 		/// Non-parameter values become null through the "as" cast, and only the first such null is
-		/// stored. The returned index is always Count - 1, even when nothing was added.
+		/// stored. The returned index is the parameter's position, also when it was already there.
 		/// </summary>
 		public int Add(object value)
 		{
@@ -170,7 +170,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 				m_List.Insert(m_List.Count, curParam);
 			}
 
-			return m_List.Count - 1;
+			return m_List.IndexOf(curParam);
 		}
 
 		/// <summary>
