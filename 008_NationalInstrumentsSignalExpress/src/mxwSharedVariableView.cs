@@ -95,7 +95,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             }
             catch (OverflowException)
             {
-                m_UpdateRateTextbox.Text = double.MaxValue.ToString();
+                m_UpdateRateTextbox.Text = double.MaxValue.ToString("R");
             }
             catch (FormatException)
             {
@@ -395,6 +395,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                     // AfterLabelEdit fires before the item's Text is updated. Setting it here
                     // makes NetworkPathList return the new path inside ApplyEvent handlers.
                     m_VariablesListView.SelectedItems[0].Text = e.Label;
+                    m_VariablesListView.SelectedItems[0].Name = e.Label;
                     if (ApplyEvent != null)
                     {
                         ApplyEvent(this, EventArgs.Empty);
@@ -444,7 +445,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 
             catch (OverflowException)
             {
-                m_UpdateRateTextbox.Text = double.MaxValue.ToString();
+                m_UpdateRateTextbox.Text = double.MaxValue.ToString("R");
                 e.Cancel = true;
                 return;
             }
