@@ -90,9 +90,15 @@ namespace NationalInstruments.SignalExpress.Plugins
 			    // Each call connects, writes one value and disconnects. Failures go to the debug
 			    // sink, not the caller.
 			    NetworkVariableBufferedWriter<object> nvWrapper = new NetworkVariableBufferedWriter<object>(path);
-			    nvWrapper.Connect();
-			    nvWrapper.WriteValue(value);
-			    nvWrapper.Disconnect();
+			    try
+			    {
+			        nvWrapper.Connect();
+			        nvWrapper.WriteValue(value);
+			    }
+			    finally
+			    {
+			        nvWrapper.Disconnect();
+			    }
             }
             catch (Exception ex)
             {

@@ -426,8 +426,14 @@ namespace NationalInstruments.SignalExpress.Plugins {
         {
           NetworkVariableBufferedSubscriber<object> subscriber = new NetworkVariableBufferedSubscriber<object>(this.Path);
           subscriber.Connect();
-          variableType = subscriber.ReadData().GetValue().GetType();
-          subscriber.Disconnect();
+          try
+          {
+            variableType = subscriber.ReadData().GetValue().GetType();
+          }
+          finally
+          {
+            subscriber.Disconnect();
+          }
         }
         // An empty Guid means the type has no mapping and is reported as unsupported.
         this.m_DataType = DotNetCSHelpers.GetLVTypeGuid(variableType);
