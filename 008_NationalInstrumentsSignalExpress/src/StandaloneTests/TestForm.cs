@@ -181,6 +181,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
             {
                 m_ChannelView.SharedVarTable.AddMachine(am.MachineName);
             }
+            am.Dispose();
         }
 
         void removeMachine_Click(object sender, EventArgs e)
@@ -191,6 +192,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
             {
                 m_ChannelView.SharedVarTable.RemoveMachine(am.MachineName);
             }
+            am.Dispose();
         }
 
         void m_SharedVarViewItem_Click(object sender, EventArgs e)
