@@ -90,9 +90,15 @@ namespace NationalInstruments.SignalExpress.Plugins
 			    // Each call connects, writes one value and disconnects. Failures go to the debug
 			    // sink, not the caller.
 			    NetworkVariableBufferedWriter<object> nvWrapper = new NetworkVariableBufferedWriter<object>(path);
-			    nvWrapper.Connect();
-			    nvWrapper.WriteValue(value);
-			    nvWrapper.Disconnect();
+			    try
+			    {
+			        nvWrapper.Connect();
+			        nvWrapper.WriteValue(value);
+			    }
+			    finally
+			    {
+			        nvWrapper.Disconnect();
+			    }
             }
             catch (Exception ex)
             {
@@ -164,14 +170,14 @@ namespace NationalInstruments.SignalExpress.Plugins
 		}
 
 		/// <summary>
-		/// Parsing uses the current culture and throws on malformed text. Types other than double
-		/// and bool get the string back unchanged.
+		/// Numbers are read with a decimal point whatever the culture; parsing throws on malformed
+		/// text. Types other than double and bool get the string back unchanged.
 		/// </summary>
 		public static object GetStringAsType(Type t, string value)
 		{
 			if (t.Equals(typeof(double)))
 			{
-				return Double.Parse(value);
+				return Double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			if (t.Equals(typeof(bool)))
 			{
