@@ -15,7 +15,7 @@ namespace Tests
 	{
 		static readonly Guid Generate= new Guid("{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"), Acquire= new Guid("{382169D0-064C-4440-801C-BBB517355204}");
 
-		static string Dbl(string name,double val)=> $"<DBL><Name>{name}</Name><Val>{val}</Val></DBL>";
+		static string Dbl(string name,double val)=> $"<DBL><Name>{name}</Name><Val>{val.ToString(CultureInfo.InvariantCulture)}</Val></DBL>";
 
 		// A step as the host hands it to the analyzer: the task's block and the XML of its settings.
 		static BlockData Block(long handle,string name,Guid type,string settings)=>
@@ -75,49 +75,32 @@ namespace Tests
 			Assert.Equal("Sine,Slow",Names(Assert.Single(engine.Eval())));
 		}
 
-		// Under a comma-decimal culture the numbers of a rule and of a step keep their decimal point.
+		// A rule typed into the debug view brings its own block definitions; it binds only to a
+		// block whose type and parameter value meet it, the numbers of both read with a decimal
+		// point whatever the culture. A rule whose operator the reader refused is kept but never met.
 		[Fact]
-		public void FractionalNumbersAreReadWhateverTheCulture()
+		public void TypedRuleBindsOnlyMatchingBlocks()
 		{
 			CultureInfo culture= Thread.CurrentThread.CurrentCulture;
 			Thread.CurrentThread.CurrentCulture= new CultureInfo("de-DE");
 			try
 			{
-				var rules= new RulesReader(@"<BLOCK alias=""Gen"" type=""{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"">
+				var rules= new RulesReader(@"<RULE id=""BAD"" compare=""true""><OPERATOR type=""LESS""></OPERATOR></RULE><BLOCK alias=""Gen"" type=""{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"">
 					<PARAM alias=""Amp"" xmlstring=""//LvVariant/Cluster/DBL[Name='Amplitude']/Val"" type=""number""></PARAM></BLOCK>
-					<RULE id=""HIGH"" compare=""true""><DEFINE class=""Gen"" name=""g""></DEFINE>
-					<OPERATOR type=""GREATER""><VAR>g.Amp</VAR><VALUE type=""number"">2.5</VALUE></OPERATOR></RULE>").Parse();
+					<RULE id=""LOUD"" compare=""true""><DEFINE class=""Gen"" name=""g""></DEFINE>
+					<OPERATOR type=""GREATER""><VAR>g.Amp</VAR><VALUE type=""number"">5.5</VALUE></OPERATOR></RULE>").Parse();
 				var engine= new RulesEngine();
 				new GlobalData(engine);
 				engine.Rules.AddRange(rules);
-				engine.DataList.Add(Block(31,"Low",Generate,"<DBL><Name>Amplitude</Name><Val>2.25</Val></DBL>"));
-				engine.DataList.Add(Block(32,"High",Generate,"<DBL><Name>Amplitude</Name><Val>2.75</Val></DBL>"));
+				engine.DataList.Add(Block(11,"Quiet",Generate,Dbl("Amplitude",5.25)));
+				engine.DataList.Add(Block(12,"Loud",Generate,Dbl("Amplitude",5.75)));
+				engine.DataList.Add(Block(13,"Input",Acquire,Dbl("Amplitude",20)));
 
-				Assert.Equal("High",Names(Assert.Single(engine.Eval())));
+				Assert.Equal("Loud",Names(Assert.Single(engine.Eval())));
+				engine.DataList.RemoveAt(1);
+				Assert.Empty(engine.Eval());
 			}
 			finally { Thread.CurrentThread.CurrentCulture= culture; }
-		}
-
-		// A rule typed into the debug view brings its own block definitions; it binds only to a
-		// block whose type and parameter value meet it. A rule whose operator the reader refused
-		// is kept but never met.
-		[Fact]
-		public void TypedRuleBindsOnlyMatchingBlocks()
-		{
-			var rules= new RulesReader(@"<RULE id=""BAD"" compare=""true""><OPERATOR type=""LESS""></OPERATOR></RULE><BLOCK alias=""Gen"" type=""{E4183DB7-DABB-47c5-AD80-06CEE3A4E09B}"">
-				<PARAM alias=""Amp"" xmlstring=""//LvVariant/Cluster/DBL[Name='Amplitude']/Val"" type=""number""></PARAM></BLOCK>
-				<RULE id=""LOUD"" compare=""true""><DEFINE class=""Gen"" name=""g""></DEFINE>
-				<OPERATOR type=""GREATER""><VAR>g.Amp</VAR><VALUE type=""number"">5</VALUE></OPERATOR></RULE>").Parse();
-			var engine= new RulesEngine();
-			new GlobalData(engine);
-			engine.Rules.AddRange(rules);
-			engine.DataList.Add(Block(11,"Quiet",Generate,Dbl("Amplitude",1)));
-			engine.DataList.Add(Block(12,"Loud",Generate,Dbl("Amplitude",10)));
-			engine.DataList.Add(Block(13,"Input",Acquire,Dbl("Amplitude",20)));
-
-			Assert.Equal("Loud",Names(Assert.Single(engine.Eval())));
-			engine.DataList.RemoveAt(1);
-			Assert.Empty(engine.Eval());
 		}
 
 		[Fact]
