@@ -7,21 +7,20 @@ namespace MySocket.Demo.Server
 	{
 		static void Main(string[] args)
 		{
-			IntPtr pCliNum= new IntPtr(Convert.ToInt32(args[0]));
+			IntPtr listenHandle= new IntPtr(Convert.ToInt32(args[0]));
 			string tag= args[1];
 			Console.WriteLine(tag+"-Server启动");
-			DotNet.Net.MySocket svrs= new DotNet.Net.MySocket();
+			DotNet.Net.MySocket listener= new DotNet.Net.MySocket();
 			while(true)
 			{
 				try
 				{
-					DotNet.Net.MySocket tmp= svrs.Accept(pCliNum,new System.Net.IPEndPoint(System.Net.IPAddress.Any,8888));
-					System.Threading.Thread trun;
-					trun= new System.Threading.Thread(MainThread);
+					DotNet.Net.MySocket client= listener.Accept(listenHandle,new System.Net.IPEndPoint(System.Net.IPAddress.Any,8888));
+					System.Threading.Thread thread= new System.Threading.Thread(ConnectionThread);
 					// Background threads do not keep the process alive once Main exits.
-					trun.IsBackground= true;
-					// MainThread unpacks this array by position: socket first, tag second.
-					trun.Start(new object[]{tmp,tag});
+					thread.IsBackground= true;
+					// ConnectionThread unpacks this array by position: socket first, tag second.
+					thread.Start(new object[]{client,tag});
 				}
 				catch(Exception ex)
 				{
@@ -34,24 +33,24 @@ namespace MySocket.Demo.Server
 			
 		}
 		
-		static void MainThread(object sender)
+		static void ConnectionThread(object state)
 		{
-			DotNet.Net.MySocket tmp= ((object[])sender)[0] as DotNet.Net.MySocket;
-			string tag= ((object[])sender)[1] as string;
-			byte[] rdTmp= new byte[8192];
+			DotNet.Net.MySocket client= ((object[])state)[0] as DotNet.Net.MySocket;
+			string tag= ((object[])state)[1] as string;
+			byte[] buffer= new byte[8192];
 			// One decoder for the whole connection keeps a character whose bytes arrive in two reads.
-			System.Text.Decoder dec= System.Text.Encoding.UTF8.GetDecoder();
-			char[] chTmp= new char[rdTmp.Length];
-			string str= "";
+			System.Text.Decoder decoder= System.Text.Encoding.UTF8.GetDecoder();
+			char[] chars= new char[buffer.Length];
+			string text= "";
 			while(true)
 			{
 				try
 				{
-					int rd= tmp.Receive(rdTmp,0,rdTmp.Length,System.Net.Sockets.SocketFlags.None);
+					int read= client.Receive(buffer,0,buffer.Length,System.Net.Sockets.SocketFlags.None);
 					// A zero-byte read means the client closed the connection, so collection ends
 					// here.
-					if(rd==0)break;
-					str+= new string(chTmp,0,dec.GetChars(rdTmp,0,rd,chTmp,0));
+					if(read==0)break;
+					text+= new string(chars,0,decoder.GetChars(buffer,0,read,chars,0));
 				}
 				catch(System.Net.Sockets.SocketException)
 				{
@@ -61,7 +60,7 @@ namespace MySocket.Demo.Server
 				}
 			}
 			//接收完毕
-			Console.WriteLine("{0} {1}-Server 收到：{2}",DateTime.Now.ToString("HH:mm:ss fff"),tag,str);
+			Console.WriteLine("{0} {1}-Server 收到：{2}",DateTime.Now.ToString("HH:mm:ss fff"),tag,text);
 		}
 	}
 }
