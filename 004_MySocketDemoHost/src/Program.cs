@@ -20,14 +20,14 @@ namespace MySocket.Demo.Host
             for (var i = 0; i < 5; i++)
             {
                 var fileName = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "MySocket.Demo.Server.exe";
-                var workDireory = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
+                var workDirectory = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
                 // Each worker gets the raw socket handle and its index as two space-separated
                 // arguments; the handle is only usable in the child because UseShellExecute is
                 // false.
                 ProcessStartInfo startInfo = new ProcessStartInfo(fileName, _serverSocket.Handle + " " + i.ToString())
                 {
                     UseShellExecute = false,
-                    WorkingDirectory = workDireory
+                    WorkingDirectory = workDirectory
                 };
                 Process.Start(startInfo);
             }
