@@ -57,16 +57,16 @@ namespace ups
                         args[k++] = Params.Data[i];
                     }
                 }
-                PluginManual man = new PluginManual();
-                man.Init();
+                PluginManual reply = new PluginManual();
+                reply.Init();
                 // The reply is always a single text slot.
-                man.Count = 1;
-                man.IsData[0] = false;
+                reply.Count = 1;
+                reply.IsData[0] = false;
                 // Params.Str[0] is the format pattern and the values fill {0} to {4}. A
                 // placeholder index past the values supplied gets null, which string.Format writes
                 // as empty text.
-                man.Str[0] = string.Format(Params.Str[0], args);
-                ReturnAction(man, WParam);
+                reply.Str[0] = string.Format(Params.Str[0], args);
+                ReturnAction(reply, WParam);
             }
 
             base.ActionManual(Params, WParam);
