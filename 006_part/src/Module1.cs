@@ -40,20 +40,20 @@ internal class Module1
     {
         // All four slots are copied whatever Count holds. Count is passed through and never used
         // as a bound.
-        var temp = new PluginManualU
+        var manual = new PluginManualU
         {
             Count = Params->Count,
             IsData = new int[] { Params->IsData[0], Params->IsData[1], Params->IsData[2], Params->IsData[3] }
         };
         // Each int in Data is widened to an IntPtr with the same value, so 7 becomes an IntPtr of
         // 7.
-        temp.Data = new IntPtr[]
+        manual.Data = new IntPtr[]
         {
             new IntPtr(Params->Data[0]), new IntPtr(Params->Data[1]), new IntPtr(Params->Data[2]), new IntPtr(Params->Data[3])
         };
         // The full path of this assembly's first module is passed on every call, so the managed
         // library knows which bridge module called it.
-        Dotnet.SlyPluginU.ActionManual(temp, WParam, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+        Dotnet.SlyPluginU.ActionManual(manual, WParam, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
     }
 
     public static void Setup()
@@ -108,16 +108,16 @@ internal class Module1
     /// </summary>
     public static unsafe void StartManual(TPluginManual* Params)
     {
-        var temp = new PluginManualU
+        var manual = new PluginManualU
         {
             Count = Params->Count,
             IsData = new int[] { Params->IsData[0], Params->IsData[1], Params->IsData[2], Params->IsData[3] }
         };
-        temp.Data = new IntPtr[]
+        manual.Data = new IntPtr[]
         {
             new IntPtr(Params->Data[0]), new IntPtr(Params->Data[1]), new IntPtr(Params->Data[2]), new IntPtr(Params->Data[3])
         };
-        Dotnet.SlyPluginU.StartManual(temp, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+        Dotnet.SlyPluginU.StartManual(manual, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
     }
 
     /// <summary>
@@ -125,16 +125,16 @@ internal class Module1
     /// </summary>
     public static unsafe void StopManual(TPluginManual* Params)
     {
-        var temp = new PluginManualU
+        var manual = new PluginManualU
         {
             Count = Params->Count,
             IsData = new int[] { Params->IsData[0], Params->IsData[1], Params->IsData[2], Params->IsData[3] }
         };
-        temp.Data = new IntPtr[]
+        manual.Data = new IntPtr[]
         {
             new IntPtr(Params->Data[0]), new IntPtr(Params->Data[1]), new IntPtr(Params->Data[2]), new IntPtr(Params->Data[3])
         };
-        Dotnet.SlyPluginU.StopManual(temp, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+        Dotnet.SlyPluginU.StopManual(manual, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
     }
 
     /// <summary>
@@ -143,15 +143,15 @@ internal class Module1
     /// </summary>
     public static unsafe int EnumActionPreset(int Index, sbyte* FileName, int MaxLen)
     {
-        bool c = Dotnet.SlyPluginU.EnumActionPreset(Index, (char*)FileName, MaxLen, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-        return c ? 1 : 0;
+        bool found = Dotnet.SlyPluginU.EnumActionPreset(Index, (char*)FileName, MaxLen, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+        return found ? 1 : 0;
     }
     /// <summary>
     /// Same bool-to-int mapping as EnumActionPreset.
     /// </summary>
     public static unsafe int EnumEventPreset(int Index, sbyte* FileName, int MaxLen)
     {
-        bool c = Dotnet.SlyPluginU.EnumEventPreset(Index, (char*)FileName, MaxLen, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-        return c ? 1 : 0;
+        bool found = Dotnet.SlyPluginU.EnumEventPreset(Index, (char*)FileName, MaxLen, System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+        return found ? 1 : 0;
     }
 }
