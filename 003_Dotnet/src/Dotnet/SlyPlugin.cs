@@ -434,14 +434,14 @@ namespace Dotnet
 			//Находим все типы в сборке.
 			Type[] types=asm.GetTypes();		
 
-			int temppos;
-			string temppath=Path.GetFullPath(modulePath);
+			int lastSlash;
+			string pluginFolder=Path.GetFullPath(modulePath);
 
 			//Получаем полный путь к текущей папке плагина.
-			temppos=temppath.LastIndexOf("\\");
-			if(temppos>0)
+			lastSlash=pluginFolder.LastIndexOf("\\");
+			if(lastSlash>0)
 			{
-				temppath=temppath.Substring(0,temppos);
+				pluginFolder=pluginFolder.Substring(0,lastSlash);
 			}
 
 			//Проходим по всем типам.

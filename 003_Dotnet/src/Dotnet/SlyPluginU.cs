@@ -130,13 +130,13 @@ namespace Dotnet
 				{
 					if(rootModulePath.EndsWith(".dll"))
 					{
-						int temppos=rootModulePath.LastIndexOf("\\");
-						EventType=rootModulePath.Substring(temppos+1);
+						int slash=rootModulePath.LastIndexOf("\\");
+						EventType=rootModulePath.Substring(slash+1);
 						EventType=EventType.Substring(0,EventType.Length-4);
 						EventType+="L.dll";
 
-						temppos=EventType.IndexOf("\\");
-						EventType=EventType.Substring(temppos+1);
+						slash=EventType.IndexOf("\\");
+						EventType=EventType.Substring(slash+1);
 					}
 				}
 				// A name ending in .dll is loaded directly from the Plugins folder.
