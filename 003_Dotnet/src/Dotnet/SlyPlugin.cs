@@ -469,8 +469,7 @@ namespace Dotnet
 		/// </summary>
 		public void ReturnAction(PluginManual man,uint WParam)
 		{
-			PluginManualU pu=new PluginManualU();
-			pu=man.ToPU();
+			PluginManualU pu=man.ToPU();
 
 			IntPtr buff=Marshal.AllocHGlobal(Marshal.SizeOf(pu));
 			Marshal.StructureToPtr(pu,buff,true);
@@ -498,8 +497,7 @@ namespace Dotnet
 			if(!fileName.ToLower().EndsWith(".dll"))
 				fileName+="\\plug.dll";
 
-			System.Reflection.Assembly asm=System.Reflection.Assembly.LoadFrom(fileName);
-			return asm;
+			return System.Reflection.Assembly.LoadFrom(fileName);
 		}
 	}
 }
