@@ -22,8 +22,7 @@ public class EntryPoint
               // The game runs only when the registration dialog closes with OK.
               Register register = new Register();
               if (register.ShowDialog() != DialogResult.OK) return;
-              MyForm form = new MyForm();
-              Application.Run(form);
+              Application.Run(new MyForm());
           }
 }
 
