@@ -434,14 +434,14 @@ namespace Dotnet
 			//Находим все типы в сборке.
 			Type[] types=asm.GetTypes();		
 
-			int temppos;
-			string temppath=Path.GetFullPath(modulePath);
+			int lastSlash;
+			string pluginFolder=Path.GetFullPath(modulePath);
 
 			//Получаем полный путь к текущей папке плагина.
-			temppos=temppath.LastIndexOf("\\");
-			if(temppos>0)
+			lastSlash=pluginFolder.LastIndexOf("\\");
+			if(lastSlash>0)
 			{
-				temppath=temppath.Substring(0,temppos);
+				pluginFolder=pluginFolder.Substring(0,lastSlash);
 			}
 
 			//Проходим по всем типам.
@@ -469,8 +469,7 @@ namespace Dotnet
 		/// </summary>
 		public void ReturnAction(PluginManual man,uint WParam)
 		{
-			PluginManualU pu=new PluginManualU();
-			pu=man.ToPU();
+			PluginManualU pu=man.ToPU();
 
 			IntPtr buff=Marshal.AllocHGlobal(Marshal.SizeOf(pu));
 			Marshal.StructureToPtr(pu,buff,true);
@@ -498,8 +497,7 @@ namespace Dotnet
 			if(!fileName.ToLower().EndsWith(".dll"))
 				fileName+="\\plug.dll";
 
-			System.Reflection.Assembly asm=System.Reflection.Assembly.LoadFrom(fileName);
-			return asm;
+			return System.Reflection.Assembly.LoadFrom(fileName);
 		}
 	}
 }
