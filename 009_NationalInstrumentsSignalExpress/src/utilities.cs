@@ -230,79 +230,78 @@ namespace NationalInstruments.SignalExpress.Shared
 
 		public static bool CopyToExcel(IWin32Window owner, string sheetName)
 		{
-			bool flag = true;
-			object obj = null;
-			object obj2 = null;
-			object obj3 = null;
-			object obj4 = null;
-			object obj5 = null;
+			bool succeeded = true;
+			object excel = null;
+			object workbook = null;
+			object workbooks = null;
+			object sheet = null;
+			object worksheets = null;
 			try
 			{
 				CultureInfo provider = new CultureInfo("en-US");
 				Type typeFromProgID = Type.GetTypeFromProgID("Excel.Application");
-				obj = Activator.CreateInstance(typeFromProgID);
+				excel = Activator.CreateInstance(typeFromProgID);
 				object[] args = new object[1]
 				{
 					true
 				};
-				obj.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, obj, args, provider);
-				obj2 = obj.GetType().InvokeMember("ActiveWorkbook", BindingFlags.GetProperty, null, obj, null, provider);
-				if (obj2 == null)
+				excel.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, excel, args, provider);
+				workbook = excel.GetType().InvokeMember("ActiveWorkbook", BindingFlags.GetProperty, null, excel, null, provider);
+				if (workbook == null)
 				{
-					obj3 = obj.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, obj, null, provider);
-					obj2 = obj3.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, obj3, null, provider);
-					obj4 = obj2.GetType().InvokeMember("ActiveSheet", BindingFlags.GetProperty, null, obj2, null, provider);
+					workbooks = excel.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, excel, null, provider);
+					workbook = workbooks.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, workbooks, null, provider);
+					sheet = workbook.GetType().InvokeMember("ActiveSheet", BindingFlags.GetProperty, null, workbook, null, provider);
 				}
 				else
 				{
-					obj5 = obj2.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, obj2, null, provider);
-					obj4 = obj5.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, obj5, null, provider);
+					worksheets = workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, workbook, null, provider);
+					sheet = worksheets.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, worksheets, null, provider);
 				}
-				obj4.GetType().InvokeMember("Paste", BindingFlags.InvokeMethod, null, obj4, null, provider);
+				sheet.GetType().InvokeMember("Paste", BindingFlags.InvokeMethod, null, sheet, null, provider);
 				args[0] = sheetName;
-				int num;
-				for (num = 1; num < 20; num++)
+				for (int i = 1; i < 20; i++)
 				{
 					try
 					{
-						obj4.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, obj4, args, provider);
+						sheet.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, sheet, args, provider);
 						break;
 					}
 					catch (Exception)
 					{
 					}
-					args[0] = sheetName + " " + num;
+					args[0] = sheetName + " " + i;
 				}
 			}
 			catch (Exception)
 			{
-				flag = false;
+				succeeded = false;
 				MessageBox.Show(owner, Resources.IDS_COPY_EXCEL_ERROR, Resources.IDS_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			finally
 			{
-				if (obj != null)
+				if (excel != null)
 				{
-					Marshal.ReleaseComObject(obj);
+					Marshal.ReleaseComObject(excel);
 				}
-				if (obj2 != null)
+				if (workbook != null)
 				{
-					Marshal.ReleaseComObject(obj2);
+					Marshal.ReleaseComObject(workbook);
 				}
-				if (obj3 != null)
+				if (workbooks != null)
 				{
-					Marshal.ReleaseComObject(obj3);
+					Marshal.ReleaseComObject(workbooks);
 				}
-				if (obj4 != null)
+				if (sheet != null)
 				{
-					Marshal.ReleaseComObject(obj4);
+					Marshal.ReleaseComObject(sheet);
 				}
-				if (obj5 != null)
+				if (worksheets != null)
 				{
-					Marshal.ReleaseComObject(obj5);
+					Marshal.ReleaseComObject(worksheets);
 				}
 			}
-			return flag;
+			return succeeded;
 		}
 
 		public static bool CopyToExcel(IWin32Window owner, string[] data, string[] sheetNames)
@@ -312,88 +311,87 @@ namespace NationalInstruments.SignalExpress.Shared
 				MessageSink.Sink.DebugFail(null, "Number of elements in data array must equal number of sheet names.");
 				return false;
 			}
-			bool flag = true;
-			object obj = null;
-			object obj2 = null;
-			object obj3 = null;
-			object obj4 = null;
-			object obj5 = null;
+			bool succeeded = true;
+			object excel = null;
+			object workbook = null;
+			object workbooks = null;
+			object sheet = null;
+			object worksheets = null;
 			try
 			{
 				CultureInfo provider = new CultureInfo("en-US");
 				Type typeFromProgID = Type.GetTypeFromProgID("Excel.Application");
-				obj = Activator.CreateInstance(typeFromProgID);
+				excel = Activator.CreateInstance(typeFromProgID);
 				object[] args = new object[1]
 				{
 					true
 				};
-				obj.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, obj, args, provider);
-				obj3 = obj.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, obj, null, provider);
-				obj2 = obj3.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, obj3, null, provider);
-				obj4 = obj2.GetType().InvokeMember("ActiveSheet", BindingFlags.GetProperty, null, obj2, null, provider);
-				obj5 = obj2.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, obj2, null, provider);
-				for (int num = data.Length - 1; num >= 0; num--)
+				excel.GetType().InvokeMember("Visible", BindingFlags.SetProperty, null, excel, args, provider);
+				workbooks = excel.GetType().InvokeMember("Workbooks", BindingFlags.GetProperty, null, excel, null, provider);
+				workbook = workbooks.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, workbooks, null, provider);
+				sheet = workbook.GetType().InvokeMember("ActiveSheet", BindingFlags.GetProperty, null, workbook, null, provider);
+				worksheets = workbook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, workbook, null, provider);
+				for (int index = data.Length - 1; index >= 0; index--)
 				{
-					bool flag2 = CopyToClipboard(owner, data[num]);
-					if (!flag2)
+					if (!CopyToClipboard(owner, data[index]))
 					{
-						flag = false;
+						succeeded = false;
 						break;
 					}
-					if (obj4 == null)
+					if (sheet == null)
 					{
-						obj4 = obj5.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, obj5, null, provider);
+						sheet = worksheets.GetType().InvokeMember("Add", BindingFlags.InvokeMethod, null, worksheets, null, provider);
 					}
-					obj4.GetType().InvokeMember("Paste", BindingFlags.InvokeMethod, null, obj4, null, provider);
-					args[0] = sheetNames[num];
+					sheet.GetType().InvokeMember("Paste", BindingFlags.InvokeMethod, null, sheet, null, provider);
+					args[0] = sheetNames[index];
 					for (int i = 1; i < 20; i++)
 					{
 						try
 						{
-							obj4.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, obj4, args, provider);
+							sheet.GetType().InvokeMember("Name", BindingFlags.SetProperty, null, sheet, args, provider);
 							break;
 						}
 						catch (Exception)
 						{
 						}
-						args[0] = sheetNames[num] + " " + i;
+						args[0] = sheetNames[index] + " " + i;
 					}
-					if (obj4 != null)
+					if (sheet != null)
 					{
-						Marshal.ReleaseComObject(obj4);
-						obj4 = null;
+						Marshal.ReleaseComObject(sheet);
+						sheet = null;
 					}
 				}
 			}
 			catch (Exception)
 			{
-				flag = false;
+				succeeded = false;
 				MessageBox.Show(owner, Resources.IDS_COPY_EXCEL_ERROR, Resources.IDS_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			finally
 			{
-				if (obj != null)
+				if (excel != null)
 				{
-					Marshal.ReleaseComObject(obj);
+					Marshal.ReleaseComObject(excel);
 				}
-				if (obj2 != null)
+				if (workbook != null)
 				{
-					Marshal.ReleaseComObject(obj2);
+					Marshal.ReleaseComObject(workbook);
 				}
-				if (obj3 != null)
+				if (workbooks != null)
 				{
-					Marshal.ReleaseComObject(obj3);
+					Marshal.ReleaseComObject(workbooks);
 				}
-				if (obj4 != null)
+				if (sheet != null)
 				{
-					Marshal.ReleaseComObject(obj4);
+					Marshal.ReleaseComObject(sheet);
 				}
-				if (obj5 != null)
+				if (worksheets != null)
 				{
-					Marshal.ReleaseComObject(obj5);
+					Marshal.ReleaseComObject(worksheets);
 				}
 			}
-			return flag;
+			return succeeded;
 		}
 
 		public static MemoryStream SerializeBinary(object request)
