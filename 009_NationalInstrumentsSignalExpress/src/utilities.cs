@@ -174,25 +174,25 @@ namespace NationalInstruments.SignalExpress.Shared
 		public static bool CoerceValueToRange(ref object coercedValue, double min, double max)
 		{
 			Type type = coercedValue.GetType();
-			double num = 0.0;
+			double number = 0.0;
 			bool result = false;
 			object asDouble = coercedValue;
 			if (CoerceValueToType(typeof(double), ref asDouble))
 			{
-				num = (double)asDouble;
-				if (num < min)
+				number = (double)asDouble;
+				if (number < min)
 				{
-					num = min;
+					number = min;
 					result = true;
 				}
-				else if (num > max)
+				else if (number > max)
 				{
-					num = max;
+					number = max;
 					result = true;
 				}
 				if (result)
 				{
-					object value = num;
+					object value = number;
 					if (CoerceValueToType(type, ref value))
 					{
 						coercedValue = value;
@@ -202,30 +202,30 @@ namespace NationalInstruments.SignalExpress.Shared
 			return result;
 		}
 
-		public static bool CopyToClipboard(IWin32Window owner, string str)
+		public static bool CopyToClipboard(IWin32Window owner, string text)
 		{
-			bool flag = true;
+			bool succeeded = true;
 			try
 			{
-				Clipboard.SetText(str);
-				return flag;
+				Clipboard.SetText(text);
+				return succeeded;
 			}
 			catch (Exception)
 			{
-				flag = false;
+				succeeded = false;
 				MessageBox.Show(owner, Resources.IDS_COPY_CLIPBOARD_ERROR, Resources.IDS_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-				return flag;
+				return succeeded;
 			}
 		}
 
 		public static bool CopyToExcel(IWin32Window owner, string data, string sheetName)
 		{
-			bool flag = CopyToClipboard(owner, data);
-			if (flag)
+			bool succeeded = CopyToClipboard(owner, data);
+			if (succeeded)
 			{
-				flag = CopyToExcel(owner, sheetName);
+				succeeded = CopyToExcel(owner, sheetName);
 			}
-			return flag;
+			return succeeded;
 		}
 
 		public static bool CopyToExcel(IWin32Window owner, string sheetName)
