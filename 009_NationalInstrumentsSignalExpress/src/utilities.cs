@@ -430,7 +430,7 @@ namespace NationalInstruments.SignalExpress.Shared
 
 		public static void SendEvent(Delegate d, object sender, EventArgs args)
 		{
-			if (!(d == null))
+			if (d != null)
 			{
 				try
 				{
