@@ -37,8 +37,7 @@ namespace NationalInstruments.SignalExpress.API
                 mxwPropertyGrid pg = mxwPropertyGrid.GetPropertyGrid(t);
                 if (pg != null)
                 {
-                    // The cast fails if the grid's selection is not an Object array.
-                    objects = (Object[])pg.SelectedObjects;
+                    objects = pg.SelectedObjects;
                     owner = pg.CurrentOwner;
                 } else
                      MessageSink.Sink.DebugFail(null, "Could not get grid for GetSelectedObjects");
