@@ -89,34 +89,34 @@ namespace NationalInstruments.SignalExpress.Plugins
 				if (this.m_AutoFont && !this.m_InFontChange && this.Text.Length > 0)
 				{
 					m_InFontChange = true;
-					string[] substring = this.Text.Split(new char[] { ' ' });
+					string[] words = this.Text.Split(new char[] { ' ' });
 					// Starts at 10 points and grows 2 points per pass while the words, stacked one
 					// per line, fit inside Height-10 and Width-40 at the larger size. A pass that
 					// leaves the size unchanged ends the loop. For example, at Height 100 the summed
 					// line heights must stay under 90.
-					Font f = new Font(this.Font.FontFamily, (float)10);
+					Font font = new Font(this.Font.FontFamily, 10);
 					float fontSize = 0;
-					while (f.Size != fontSize)
+					while (font.Size != fontSize)
 					{
-						fontSize = f.Size;
-						Font next = new Font(f.FontFamily, f.Size + 2);
-						float width = 0;
-						float height = 0;
-						foreach (string str in substring)
+						fontSize = font.Size;
+						Font next = new Font(font.FontFamily, font.Size + 2);
+						float totalHeight = 0;
+						float maxWidth = 0;
+						foreach (string word in words)
 						{
-							SizeF size = g.MeasureString(str, next);
-							height = Math.Max(size.Width, height);
-							width += size.Height;
+							SizeF size = g.MeasureString(word, next);
+							maxWidth = Math.Max(size.Width, maxWidth);
+							totalHeight += size.Height;
 						}
-						if (width < (this.Height - 10) && height < (this.Width - 40))
+						if (totalHeight < (this.Height - 10) && maxWidth < (this.Width - 40))
 						{
-							f.Dispose();
-							f = next;
+							font.Dispose();
+							font = next;
 						}
 						else
 							next.Dispose();
 					}
-					this.Font = f;
+					this.Font = font;
 					m_InFontChange = false;
 				}
 				// Without AutoFont, the minimum height follows the text's measured height and
