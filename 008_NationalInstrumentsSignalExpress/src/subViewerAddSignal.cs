@@ -30,22 +30,22 @@ namespace NationalInstruments.SignalExpress.Plugins
 		{
 			get
 			{
-				Guid field = Helpers.g_LVDoubleType;
+				Guid type = Helpers.g_LVDoubleType;
 				// Compared exactly against the item strings in InitializeComponent; renaming an
 				// item, leaving it blank or typing other text all yield the double type.
 				if(m_Type.Text == "Double")
-					field = Helpers.g_LVDoubleType;
+					type = Helpers.g_LVDoubleType;
 				else if(m_Type.Text == "Boolean")
-					field = Helpers.g_LVBooleanType;
+					type = Helpers.g_LVBooleanType;
 				else if(m_Type.Text == "DoubleArray")
-					field = Helpers.g_LVDoubleArrayType;
+					type = Helpers.g_LVDoubleArrayType;
 				else if(m_Type.Text == "String")
-					field = Helpers.g_LVStringType;
+					type = Helpers.g_LVStringType;
 				else if(m_Type.Text == "Waveform")
-					field = Helpers.g_LVWaveformType;
+					type = Helpers.g_LVWaveformType;
 				else if(m_Type.Text == "WaveformArray")
-					field = Helpers.g_LVWaveformArrayType;
-				return field;
+					type = Helpers.g_LVWaveformArrayType;
+				return type;
 			}
 		}
 
