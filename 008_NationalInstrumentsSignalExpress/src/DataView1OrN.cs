@@ -59,8 +59,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                 // Setting the type builds the first child at once, so the type needs a public
                 // parameterless constructor that yields a DataView. Otherwise the invoke or the
                 // cast leaves null and the next line throws.
-                System.Reflection.ConstructorInfo _ctor = m_ViewerType.GetConstructor(Type.EmptyTypes);
-                DataView dv = _ctor.Invoke(new object[] {}) as DataView;
+                System.Reflection.ConstructorInfo constructor = m_ViewerType.GetConstructor(Type.EmptyTypes);
+                DataView dv = constructor.Invoke(new object[] {}) as DataView;
                 // Info is taken from the new child before it is initialized, because
                 // InitializeDataView clones this Info into the child.
                 Info = dv.CreateInfo();
@@ -111,8 +111,8 @@ namespace NationalInstruments.SignalExpress.Plugins
             	// Okay...so it's ugly...but this is the way to make sure
             	// we create a new view type even if we don't acutally keep
             	// a copy around
-                System.Reflection.ConstructorInfo _ctor = m_ViewerType.GetConstructor(Type.EmptyTypes);
-                DataView dv = _ctor.Invoke(new object[] {}) as DataView;
+                System.Reflection.ConstructorInfo constructor = m_ViewerType.GetConstructor(Type.EmptyTypes);
+                DataView dv = constructor.Invoke(new object[] {}) as DataView;
                 // The throwaway view gets the Task before CreateInfo, so its info is made in the
                 // same context as a kept child's.
                 dv.Task = Task;
@@ -182,7 +182,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         private double m_MaxRange;
         private double m_MinRange;
         private bool m_UpdateRanges;
-        private int m_count;
+        private int m_UpdatesSinceRecompute;
         private bool m_DisableResizeControls;
         
         private void m_Scrollbar_Scroll(object sender, ScrollEventArgs e)
@@ -266,11 +266,11 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             // Min equal to max covers both the first call and a collapsed range.
             if(m_MinRange == m_MaxRange ||
-               m_count >= 150)
+               m_UpdatesSinceRecompute >= 150)
             {
                 try
                 {				
-                    m_count = 0;	
+                    m_UpdatesSinceRecompute = 0;	
                     
                     double _min;
                     double _max;
@@ -290,7 +290,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                 }
                 return true;
             }
-            m_count ++;
+            m_UpdatesSinceRecompute ++;
             return false;
         }
         
@@ -328,9 +328,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                 NumericViewInfo nv = dv.Info as NumericViewInfo;
                 if(nv != null && nv.AutoScale == true)
                 {
-                    object val = nv.FirstSignalValue;
-                    double dVal = Convert.ToDouble(val);
-                    allValues.Add(dVal);
+                    allValues.Add(Convert.ToDouble(nv.FirstSignalValue));
                 }
             }
             if(allValues.Count > 0)
@@ -379,15 +377,15 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         private double GetNewMaxBound(double min, double max)
         {	
-            double tempVal = max - min;
+            double step = max - min;
 
-            tempVal = Math.Log10(tempVal);
-            tempVal = Math.Floor(tempVal);
-            tempVal = Math.Pow(10, tempVal);
+            step = Math.Log10(step);
+            step = Math.Floor(step);
+            step = Math.Pow(10, step);
 
-            double retVal = max /tempVal;
+            double retVal = max /step;
             retVal = Math.Ceiling(retVal);
-            retVal*=tempVal;
+            retVal*=step;
             return retVal ;
         }
         
@@ -397,14 +395,14 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         private double GetNewMinBound(double min, double max)
         {
-            double tempVal = max - min;
-            tempVal = Math.Log10(tempVal);
-            tempVal = Math.Floor(tempVal);
-            tempVal = Math.Pow(10, tempVal);
+            double step = max - min;
+            step = Math.Log10(step);
+            step = Math.Floor(step);
+            step = Math.Pow(10, step);
             
-            double retVal = min / tempVal;
+            double retVal = min / step;
             retVal = Math.Floor(retVal);
-            retVal *= tempVal;
+            retVal *= step;
             return retVal;	
         }
         
@@ -502,8 +500,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                 for(int i = m_Views.Count; i < numberOfGraphs; ++ i)
                 {
                     // Need to create...
-                    System.Reflection.ConstructorInfo _ctor = m_ViewerType.GetConstructor(Type.EmptyTypes);
-                    DataView dv = _ctor.Invoke(new object[] {}) as DataView;
+                    System.Reflection.ConstructorInfo constructor = m_ViewerType.GetConstructor(Type.EmptyTypes);
+                    DataView dv = constructor.Invoke(new object[] {}) as DataView;
                     InitializeDataView(dv);
                     AddView(dv);
                 }
@@ -593,17 +591,17 @@ namespace NationalInstruments.SignalExpress.Plugins
                     mxwData data;
                     int signal;
                     Info.GetDataFromIndex(scrollIndex ++, out data, out signal);
-                    dv.Info.SetData((mxwData) data, signal);
+                    dv.Info.SetData(data, signal);
                 }
             }
         }
         
-        private void SizeView(DataView c)
+        private void SizeView(DataView view)
         {
             if(m_DisableResizeControls)
                 return;
                 
-            int idx = m_Views.IndexOf(c);
+            int idx = m_Views.IndexOf(view);
             // Each slot is the container size over the child count, less one Border for the gap.
             // The child is then one more Border smaller. For example, a width of 256 and 2 graphs
             // give a step of 112, children at 0 and 128, each 96 wide.
@@ -616,17 +614,17 @@ namespace NationalInstruments.SignalExpress.Plugins
             
             if(Orientation == Orientation.Vertical)
             {
-                c.Left = idx * (step + Border);
-                c.Top = 0;
-                c.Height = this.Height - (2 * Border);
-                c.Width = step - Border;
+                view.Left = idx * (step + Border);
+                view.Top = 0;
+                view.Height = this.Height - (2 * Border);
+                view.Width = step - Border;
             }
             else
             {
-                c.Left = 0;
-                c.Top = idx * (step + Border);
-                c.Width = this.Width - (2 * Border);
-                c.Height = step - Border;
+                view.Left = 0;
+                view.Top = idx * (step + Border);
+                view.Width = this.Width - (2 * Border);
+                view.Height = step - Border;
             }
         }
         #endregion
