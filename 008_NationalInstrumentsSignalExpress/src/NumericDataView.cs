@@ -82,9 +82,9 @@ namespace NationalInstruments.SignalExpress.Plugins
             {
                 m_Digital.Visible = NumericInfo.ShowNumericValue;
             }
-            mxwData sig = NumericInfo.FirstSignal;
+            mxwData signal = NumericInfo.FirstSignal;
             // With no signal, value and labels reset, so a reused view shows nothing stale.
-            if(sig == null)
+            if(signal == null)
             {
                 Value = 0;
                 DescriptionText = String.Empty;
@@ -92,16 +92,15 @@ namespace NationalInstruments.SignalExpress.Plugins
             }
             else
             {
-                object val = NumericInfo.FirstSignalValue;
                 // Throws if the signal value can't convert to double.
-                double dVal = Convert.ToDouble(val);
-                SetNewValue(dVal);
+                double value = Convert.ToDouble(NumericInfo.FirstSignalValue);
+                SetNewValue(value);
                 DescriptionText = NumericInfo.FirstSignalName;
                 // When the value display is off, the digital text keeps its old contents while the
                 // label is hidden.
                 if(NumericInfo.ShowNumericValue)
                 {
-                    DigitalText = NumericInfo.NumericFormat.FormatValue(null, new NumericFormatModeArgs(dVal, default(NumericFormatState)));
+                    DigitalText = NumericInfo.NumericFormat.FormatValue(null, new NumericFormatModeArgs(value, default(NumericFormatState)));
                 }
             }
             // Label heights depend on the new text, so layout follows every update.
