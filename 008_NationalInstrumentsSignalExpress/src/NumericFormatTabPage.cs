@@ -15,7 +15,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// <summary>
         /// Exactly one of these three is set by the constructor, matching m_InfoType.
         /// </summary>
-        private NumericViewInfo m_DataViewInfo = null;
+        private NumericViewInfo m_NumericViewInfo = null;
         private LargeDisplayInfo m_LargeDisplayViewInfo = null;
         private TableViewInfo m_TableViewInfo = null;
         private enum InfoType { Numeric, Large, Table };
@@ -51,7 +51,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             // first match.
             if (dataView.Info as NumericViewInfo != null)
             {
-                m_DataViewInfo = dataView.Info as NumericViewInfo;
+                m_NumericViewInfo = dataView.Info as NumericViewInfo;
                 m_InfoType = InfoType.Numeric;
             }
             else if (dataView.Info as LargeDisplayInfo != null)
@@ -72,7 +72,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             }
             
             // DrawItem is raised only when DrawMode is not Normal. The separator and greyed rows
-            // depend on listBoxType_DrawItem.
+            // depend on typeListBox_DrawItem.
             typeListBox.DrawMode = DrawMode.OwnerDrawFixed;
 
             SetupTabPage();
@@ -92,7 +92,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             // Row indices are used directly elsewhere: 0 floating point, 1 scientific/engineering,
             // 2 automatic, 3 SI, 4 separator, 5 hex, 6 octal, 7 binary, 8 separator, 9 absolute
             // time. Moving a row means updating SetupTabPage, both index switches and
-            // listBoxType_DrawItem.
+            // typeListBox_DrawItem.
             typeListBox.Items.Add(Properties.Resources.IDS_PROPDLG_FLOATINGPOINT);
             typeListBox.Items.Add(Properties.Resources.IDS_PROPDLG_SCIENTIFIC);
             typeListBox.Items.Add(Properties.Resources.IDS_PROPDLG_AUTOMATIC);
@@ -105,11 +105,11 @@ namespace NationalInstruments.SignalExpress.Plugins
             typeListBox.Items.Add(Properties.Resources.IDS_PROPDLG_ABSOLUTETIME);     
 
             // Autoscale and min/max apply only to NumericViewInfo. For the other types they are
-            // hidden, which keeps their handlers unreachable when m_DataViewInfo is null.
-            if (m_DataViewInfo != null)
+            // hidden, which keeps their handlers unreachable when m_NumericViewInfo is null.
+            if (m_NumericViewInfo != null)
             {
                 //Auto-scale check box
-                autoscale.Checked = m_DataViewInfo.AutoScale;
+                autoscale.Checked = m_NumericViewInfo.AutoScale;
                 if (autoscale.Checked)
                 {
                     maxVal.Enabled = false;
@@ -125,9 +125,9 @@ namespace NationalInstruments.SignalExpress.Plugins
                     minValLabel.Enabled = true;
                 }
                 //Maximum Value
-                maxVal.Value = m_DataViewInfo.Range.Maximum;                    
+                maxVal.Value = m_NumericViewInfo.Range.Maximum;                    
                 //Minimum Value
-                minVal.Value = m_DataViewInfo.Range.Minimum;
+                minVal.Value = m_NumericViewInfo.Range.Minimum;
             }
             else
             {
@@ -142,7 +142,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             switch (m_InfoType)
             {
                 case InfoType.Numeric:
-                    m_FormatMode = m_DataViewInfo.NumericFormat;
+                    m_FormatMode = m_NumericViewInfo.NumericFormat;
                     break;
                 case InfoType.Large:
                     m_FormatMode = m_LargeDisplayViewInfo.NumericFormat;
@@ -152,11 +152,11 @@ namespace NationalInstruments.SignalExpress.Plugins
                     break;
             }
             
-            string rType = "";
+            string formatType = "";
             bool multipleThree = true;
             decimal numDigits = 0;
 
-            DataViewInfo.ParseNumericFormatMode(m_FormatMode, out rType, out numDigits, out multipleThree);
+            DataViewInfo.ParseNumericFormatMode(m_FormatMode, out formatType, out numDigits, out multipleThree);
             // This raises digitsNumeric_ValueChanged before any row is selected. ResetFormatMode
             // then finds no row type and writes back the m_FormatMode loaded above unchanged,
             // which is why the format is read first.
@@ -170,7 +170,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             }
             // Selecting a row raises typeListBox_SelectedIndexChanged, which rebuilds and stores
             // the format from the controls. A type with no case here leaves no row selected.
-            switch (rType)
+            switch (formatType)
             {
                 case "BinaryMode":
                     // Binary
@@ -274,38 +274,38 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         private void ResetFormatMode()
         {
-            string rType = "";
+            string formatType = "";
 
             switch (typeListBox.SelectedIndex)
             {
                 case 0:                                                      // Floating point
-                    rType = "SimpleDoubleMode";
+                    formatType = "SimpleDoubleMode";
                     break;
                 case 1:                                                      // Engineering or Scientific
                     if (multipleOf3.Checked)
                     {
-                        rType = "EngineeringMode";                           // Engineering
+                        formatType = "EngineeringMode";                      // Engineering
                     }
                     else
                     {
-                        rType = "ScientificMode";                            // Scientific
+                        formatType = "ScientificMode";                       // Scientific
                     }
                     break;
                 case 2:                                                      // Auto
-                    rType = "GenericFormatMode";
+                    formatType = "GenericFormatMode";
                     break;
                 case 3:                                                      // SI notation
-                    rType = "EngineeringMode";
+                    formatType = "EngineeringMode";
                     break;
                 case 4:                                                      // Not an option 
                     break;
                 case 5:                                                      // Hexadecimal
-                    rType = "HexadecimalMode";
+                    formatType = "HexadecimalMode";
                     break;
                 case 6:                                                      // Not an option    
                     break;
                 case 7:                                                      // Binary
-                    rType = "BinaryMode";
+                    formatType = "BinaryMode";
                     break;
                 case 8:                                                      // Not an option
                     break;
@@ -315,17 +315,17 @@ namespace NationalInstruments.SignalExpress.Plugins
 
             // Separator rows and no selection (-1) yield no type, but the previous m_FormatMode is
             // still stored and sent.
-            if (rType != "")
+            if (formatType != "")
             {
                // A box left checked but disabled counts as off. For example, switching from
                // scientific with the box checked to floating point gives SimpleDoubleMode without
                // multiple-of-3. Row 3 always passes false, which SetupTabPage reads back as SI.
-               m_FormatMode = DataViewInfo.CreateFormatMode(rType, digitsNumeric.Value, (multipleOf3.Checked && multipleOf3.Enabled));
+               m_FormatMode = DataViewInfo.CreateFormatMode(formatType, digitsNumeric.Value, (multipleOf3.Checked && multipleOf3.Enabled));
             }
 
-            if (m_DataViewInfo != null)
+            if (m_NumericViewInfo != null)
             {
-                m_DataViewInfo.NumericFormat = m_FormatMode;
+                m_NumericViewInfo.NumericFormat = m_FormatMode;
             }
             else if (m_LargeDisplayViewInfo != null)
             {
@@ -354,15 +354,15 @@ namespace NationalInstruments.SignalExpress.Plugins
         }
 
         /// <summary>
-        /// Reached only when m_DataViewInfo is set, because the box is hidden otherwise.
+        /// Reached only when m_NumericViewInfo is set, because the box is hidden otherwise.
         /// SetupTabPage raises this when the stored AutoScale is true; the info already matches
         /// then, so nothing is sent.
         /// </summary>
         private void autoscale_CheckedChanged(object sender, System.EventArgs e)
         {
-            if (m_DataViewInfo.AutoScale != autoscale.Checked)
+            if (m_NumericViewInfo.AutoScale != autoscale.Checked)
             {
-                m_DataViewInfo.AutoScale = autoscale.Checked;
+                m_NumericViewInfo.AutoScale = autoscale.Checked;
                 SendChangesForPropertyDialog(); //only want to do this if there was an actual change
             }
 
@@ -381,8 +381,8 @@ namespace NationalInstruments.SignalExpress.Plugins
                 minVal.Enabled = true;
                 minValLabel.Enabled = true;
                 // initialize the min/max values
-                maxVal.Value = m_DataViewInfo.Range.Maximum;
-                minVal.Value = m_DataViewInfo.Range.Minimum;
+                maxVal.Value = m_NumericViewInfo.Range.Maximum;
+                minVal.Value = m_NumericViewInfo.Range.Minimum;
             }
         }
 
@@ -391,13 +391,13 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         private void minVal_AfterChangeValue(object sender, AfterChangeNumericValueEventArgs e)
         {
-            m_DataViewInfo.Range = new NationalInstruments.UI.Range(minVal.Value, maxVal.Value);
+            m_NumericViewInfo.Range = new NationalInstruments.UI.Range(minVal.Value, maxVal.Value);
             SendChangesForPropertyDialog();
         }
 
         private void maxVal_AfterChangeValue(object sender, AfterChangeNumericValueEventArgs e)
         {
-            m_DataViewInfo.Range = new NationalInstruments.UI.Range(minVal.Value, maxVal.Value);
+            m_NumericViewInfo.Range = new NationalInstruments.UI.Range(minVal.Value, maxVal.Value);
             SendChangesForPropertyDialog();
         }
 
@@ -405,33 +405,33 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// Rows 4 and 8 hold empty text and draw as a rule at mid-height. Rows 6 and 9 draw in the
         /// inactive colour with no focus rectangle, since selecting them redirects to binary.
         /// </summary>
-        private void listBoxType_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
+        private void typeListBox_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
         {
             e.DrawBackground();
-            Brush myBrush;
+            Brush brush;
 
             switch (e.Index)
             {
                 case 4:
                 case 8:
-                    myBrush = new SolidBrush(SystemColors.InactiveCaption);
+                    brush = new SolidBrush(SystemColors.InactiveCaption);
                     Point start = new Point(e.Bounds.X, e.Bounds.Y + e.Bounds.Height / 2);
                     Point end = new Point(e.Bounds.X + e.Bounds.Size.Width, e.Bounds.Y + e.Bounds.Height / 2);
-                    using (Pen pen = new Pen(myBrush))
+                    using (Pen pen = new Pen(brush))
                         e.Graphics.DrawLine(pen, start, end);
                     break;
                 case 6:
                 case 9:
-                    myBrush = new SolidBrush(SystemColors.InactiveCaption);
+                    brush = new SolidBrush(SystemColors.InactiveCaption);
                     break;
                 default:
-                    myBrush = new SolidBrush(e.ForeColor);
+                    brush = new SolidBrush(e.ForeColor);
                     e.DrawFocusRectangle();
                     break;
             }
 
-            e.Graphics.DrawString(typeListBox.Items[e.Index].ToString(), e.Font, myBrush, e.Bounds, StringFormat.GenericDefault);
-            myBrush.Dispose();
+            e.Graphics.DrawString(typeListBox.Items[e.Index].ToString(), e.Font, brush, e.Bounds, StringFormat.GenericDefault);
+            brush.Dispose();
         }
 
 		/// <summary> 
@@ -479,7 +479,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             this.typeListBox.Name = "typeListBox";
             this.typeListBox.Size = new System.Drawing.Size(154, 147);
             this.typeListBox.TabIndex = 0;
-            this.typeListBox.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBoxType_DrawItem);
+            this.typeListBox.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.typeListBox_DrawItem);
             this.typeListBox.SelectedIndexChanged += new System.EventHandler(this.typeListBox_SelectedIndexChanged);
             // 
             // digitsNumeric
