@@ -46,9 +46,9 @@ namespace NationalInstruments.SignalExpress.Plugins
             ControlBox = false;     // Remove the control box
 
             // The title tab is always added first, so every dialog has at least one tab.
-            TabPage titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_TITLETAB);
-            titleTab.Controls.Add(new TitleTabPage(dataView));
-            propertyTabControl.TabPages.Add(titleTab);
+            TabPage tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_TITLETAB);
+            tabPage.Controls.Add(new TitleTabPage(dataView));
+            propertyTabControl.TabPages.Add(tabPage);
             
             // NumericFormatTabPage rejects any Info that is not a NumericViewInfo,
             // LargeDisplayInfo or TableViewInfo, so every type routed to it must be one of those.
@@ -56,42 +56,42 @@ namespace NationalInstruments.SignalExpress.Plugins
                 dataView.Info as ThermometerViewInfo != null || dataView.Info as MeterViewInfo != null ||
                 dataView.Info as GaugeViewInfo != null)
             {
-                titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_NUMERICFORMATTAB);
-                titleTab.BackColor = System.Drawing.SystemColors.Control;
-                titleTab.Controls.Add(new NumericFormatTabPage(dataView));
-                propertyTabControl.TabPages.Add(titleTab);
+                tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_NUMERICFORMATTAB);
+                tabPage.BackColor = System.Drawing.SystemColors.Control;
+                tabPage.Controls.Add(new NumericFormatTabPage(dataView));
+                propertyTabControl.TabPages.Add(tabPage);
 
-                titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_MISCTAB);
-                titleTab.BackColor = System.Drawing.SystemColors.Control;
-                titleTab.Controls.Add(new ScalarTabPage(dataView));
-                propertyTabControl.TabPages.Add(titleTab);
+                tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_MISCTAB);
+                tabPage.BackColor = System.Drawing.SystemColors.Control;
+                tabPage.Controls.Add(new ScalarTabPage(dataView));
+                propertyTabControl.TabPages.Add(tabPage);
             }
             else if (dataView.Info as TableViewInfo != null)
             {
-                titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_NUMERICFORMATTAB);
-                titleTab.BackColor = System.Drawing.SystemColors.Control;
-                titleTab.Controls.Add(new NumericFormatTabPage(dataView));
-                propertyTabControl.TabPages.Add(titleTab);
+                tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_NUMERICFORMATTAB);
+                tabPage.BackColor = System.Drawing.SystemColors.Control;
+                tabPage.Controls.Add(new NumericFormatTabPage(dataView));
+                propertyTabControl.TabPages.Add(tabPage);
             }
             else if (dataView.Info as LargeDisplayInfo != null)
             {
-                titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_NUMERICFORMATTAB);
-                titleTab.BackColor = System.Drawing.SystemColors.Control;
-                titleTab.Controls.Add(new NumericFormatTabPage(dataView));
-                propertyTabControl.TabPages.Add(titleTab);
+                tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_NUMERICFORMATTAB);
+                tabPage.BackColor = System.Drawing.SystemColors.Control;
+                tabPage.Controls.Add(new NumericFormatTabPage(dataView));
+                propertyTabControl.TabPages.Add(tabPage);
 
-                titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_MISCTAB);
-                titleTab.BackColor = System.Drawing.SystemColors.Control;
-                titleTab.Controls.Add(new LargeDisplayTabPage(dataView));
-                propertyTabControl.TabPages.Add(titleTab);
+                tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_MISCTAB);
+                tabPage.BackColor = System.Drawing.SystemColors.Control;
+                tabPage.Controls.Add(new LargeDisplayTabPage(dataView));
+                propertyTabControl.TabPages.Add(tabPage);
             }
             else if (dataView.Info as LEDInfo != null)
             {
                 // LED views get only a misc tab; unmatched info types get only the title tab.
-                titleTab = new TabPage(Properties.Resources.IDS_PROPDLG_MISCTAB);
-                titleTab.BackColor = System.Drawing.SystemColors.Control;
-                titleTab.Controls.Add(new LEDTabPage(dataView));
-                propertyTabControl.TabPages.Add(titleTab);
+                tabPage = new TabPage(Properties.Resources.IDS_PROPDLG_MISCTAB);
+                tabPage.BackColor = System.Drawing.SystemColors.Control;
+                tabPage.Controls.Add(new LEDTabPage(dataView));
+                propertyTabControl.TabPages.Add(tabPage);
             }
         }
 

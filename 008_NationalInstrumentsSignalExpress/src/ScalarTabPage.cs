@@ -148,9 +148,9 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         private void orientationListBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ListControl lb = sender as ListControl;
+            ListControl listBox = sender as ListControl;
             // Any index other than 0, including -1 for no selection, is treated as horizontal.
-            if (lb.SelectedIndex.Equals (0))
+            if (listBox.SelectedIndex.Equals (0))
             {
                 m_Impl.SetOrientation(Orientation.Vertical);
             }
