@@ -65,9 +65,9 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
             s.Start();
-            foreach (mxwData d in m_Viewer.Info.Signals.List)
+            foreach (mxwData signal in m_Viewer.Info.Signals.List)
             {
-                d.Value = d.GetExampleData();
+                signal.Value = signal.GetExampleData();
             }
             m_Viewer.DataChanged();
         }
@@ -77,17 +77,17 @@ namespace NationalInstruments.SignalExpress.Plugins
             throw new Exception("The method or operation is not implemented.");
         }
 
-        public void Initialize(DataView d, Type subType)
+        public void Initialize(DataView viewer, Type subType)
         {
-            Initialize(d, subType, System.Windows.Forms.Orientation.Horizontal);
+            Initialize(viewer, subType, System.Windows.Forms.Orientation.Horizontal);
         }
 
         /// <summary>
-        /// Replaces the current viewer. A non-null subType requires d to be a DataView1OrN.
+        /// Replaces the current viewer. A non-null subType requires viewer to be a DataView1OrN.
         /// Defaults saved by the last SaveProperties are applied before Info is checked, so
         /// CreateInfo runs only if deserialization left Info null.
         /// </summary>
-        public void Initialize(DataView d, Type subType, Orientation or)
+        public void Initialize(DataView viewer, Type subType, Orientation orientation)
         {
             if (m_Viewer != null)
             {
@@ -95,14 +95,14 @@ namespace NationalInstruments.SignalExpress.Plugins
                 m_Viewer.Dispose();
             }
 
-            m_Viewer = d;
+            m_Viewer = viewer;
             m_Viewer.Task = m_Task;            
          
             if (subType != null)
             {
-                DataView1OrN d1 = m_Viewer as DataView1OrN;
-                d1.ViewerType = subType;
-                d1.Info.OwningView = OwningView.GetView(m_OwningViewID);
+                DataView1OrN container = m_Viewer as DataView1OrN;
+                container.ViewerType = subType;
+                container.Info.OwningView = OwningView.GetView(m_OwningViewID);
             }
 
             if (m_DefaultData != null)
@@ -162,16 +162,16 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             if (m_AddSignalsForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                List<mxwData> data = new List<mxwData>();
+                List<mxwData> signals = new List<mxwData>();
                 Guid type = m_AddSignalsForm.DataType;
                 for (int i = 0; i < m_AddSignalsForm.NumSignals; i++)
                 {
-                    mxwData d = m_Block.GetData(i, "Dev1_ai" + i, type, Guid.NewGuid(), 0);
-                    d.Value = d.GetExampleData();
-                    data.Add(d);
+                    mxwData signal = m_Block.GetData(i, "Dev1_ai" + i, type, Guid.NewGuid(), 0);
+                    signal.Value = signal.GetExampleData();
+                    signals.Add(signal);
                 }
 
-                m_Viewer.Info.SetData(data);
+                m_Viewer.Info.SetData(signals);
                 m_Viewer.Focus();
                 // UpdateRate is in seconds, so 0.25 gives 250 ms. The dialog holds it to at least
                 // 0.001, so the interval is not below 1 ms.
@@ -220,8 +220,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         private void waveformToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            GraphDataView g = new GraphDataView();
-            Initialize(g, null);
+            Initialize(new GraphDataView(), null);
 
         }
 
