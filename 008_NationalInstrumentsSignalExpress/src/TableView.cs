@@ -98,9 +98,9 @@ namespace NationalInstruments.SignalExpress.Plugins
             // right-button single click with no wheel delta.
             e.Cancel = true;
             // MousePosition is in screen coordinates, not client coordinates of this control.
-            Point loc = MousePosition;
-            MouseEventArgs me = new MouseEventArgs(MouseButtons.Right, 1, loc.X, loc.Y, 0);
-            OnMouseClick(this, me);
+            Point position = MousePosition;
+            MouseEventArgs args = new MouseEventArgs(MouseButtons.Right, 1, position.X, position.Y, 0);
+            OnMouseClick(this, args);
 
         }
 
@@ -251,7 +251,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// <returns>The list view item.</returns>
         private ListViewItem GetItemForIndex(int index)
         {
-            ListViewItem lvi = new ListViewItem();
+            ListViewItem item = new ListViewItem();
             mxwData data;
             int precision;
             string valueInString, signalName;
@@ -259,11 +259,11 @@ namespace NationalInstruments.SignalExpress.Plugins
             // returned because virtual mode needs one for every index.
             if (Info.GetDataFromIndex(index, MyInfo.NumericFormat, out data, out precision, out signalName, out valueInString))
             {
-                lvi.Text = signalName;
-                lvi.SubItems.Add(valueInString);
+                item.Text = signalName;
+                item.SubItems.Add(valueInString);
             }
 
-            return lvi;
+            return item;
         }
 
         /// <summary>
