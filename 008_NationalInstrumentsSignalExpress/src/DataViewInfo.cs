@@ -179,15 +179,15 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         public static NumericFormatMode CreateFormatMode(string type, decimal digits, bool multipleOf3)
         {
-            string d = ((int)digits).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            string digitsText = ((int)digits).ToString(System.Globalization.CultureInfo.InvariantCulture);
             switch (type)
             {
-                case "SimpleDoubleMode": return new SimpleDoubleMode("F" + d);
-                case "ScientificMode": return new ScientificMode("E" + d);
-                case "EngineeringMode": return new EngineeringMode((multipleOf3 ? "EE" : "s") + d);
-                case "GenericFormatMode": return new GenericFormatMode("G" + d);
-                case "HexadecimalMode": return new HexadecimalMode("X" + d);
-                case "BinaryMode": return new BinaryMode("B" + d);
+                case "SimpleDoubleMode": return new SimpleDoubleMode("F" + digitsText);
+                case "ScientificMode": return new ScientificMode("E" + digitsText);
+                case "EngineeringMode": return new EngineeringMode((multipleOf3 ? "EE" : "s") + digitsText);
+                case "GenericFormatMode": return new GenericFormatMode("G" + digitsText);
+                case "HexadecimalMode": return new HexadecimalMode("X" + digitsText);
+                case "BinaryMode": return new BinaryMode("B" + digitsText);
             }
             throw new ArgumentException("Unknown numeric format \"" + type + "\".", "type");
         }
