@@ -101,10 +101,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 			m_Task = task;
 			m_Mgr = mgr;
 
-			foreach (mxwProgrammaticParameterBinding ctrl in m_BoundParameters)
+			foreach (mxwProgrammaticParameterBinding binding in m_BoundParameters)
 			{
-				ctrl.Init(task, this);
-				ctrl.ValueChange(Value);
+				binding.Init(task, this);
+				binding.ValueChange(Value);
 			}
 			UpdateRange(base.Range.Minimum, base.Range.Maximum);
 		}
@@ -152,8 +152,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			foreach (mxwProgrammaticParameterBinding ctrl in m_BoundParameters)
-				ctrl.BeginValueChange();
+			foreach (mxwProgrammaticParameterBinding binding in m_BoundParameters)
+				binding.BeginValueChange();
 		}
 
 		/// <summary>
@@ -162,8 +162,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			foreach (mxwProgrammaticParameterBinding ctrl in m_BoundParameters)
-				ctrl.EndValueChange();
+			foreach (mxwProgrammaticParameterBinding binding in m_BoundParameters)
+				binding.EndValueChange();
 		}
 
 		/// <summary>
@@ -173,8 +173,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		protected override void OnAfterChangeValue(AfterChangeNumericValueEventArgs e)
 		{
 			base.OnAfterChangeValue(e);
-			foreach (mxwProgrammaticParameterBinding ctrl in m_BoundParameters)
-				ctrl.ValueChange(Value);
+			foreach (mxwProgrammaticParameterBinding binding in m_BoundParameters)
+				binding.ValueChange(Value);
 		}
 	}
 }
