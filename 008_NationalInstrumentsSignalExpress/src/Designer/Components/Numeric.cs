@@ -192,12 +192,12 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		{
 			if (!m_UserSetRange)
 			{
-				double coercedMin;
-				double coercedMax;
-				if (BoundParameters.GetMinMax(out coercedMin, out coercedMax))
+				double parameterMin;
+				double parameterMax;
+				if (BoundParameters.GetMinMax(out parameterMin, out parameterMax))
 				{
-					min = coercedMin;
-					max = coercedMax;
+					min = parameterMin;
+					max = parameterMax;
 				}
 			}
 			Range = new Range(BoundParameters.CoerceMin(min), BoundParameters.CoerceMax(max));
