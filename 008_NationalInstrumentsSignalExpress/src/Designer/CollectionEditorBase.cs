@@ -289,12 +289,12 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             // we cannot take advantage of the Begin / End init methods if our root component is not
             // a control. Since this is currently the case, we need to take matters into our own 
             // hands and roll back any changes to the collection that were made on this form.
-            bool check = true;
+            bool rootIsControl = true;
             IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
             if (host != null)
-                check = typeof(Control).IsAssignableFrom(host.RootComponent.GetType());
+                rootIsControl = typeof(Control).IsAssignableFrom(host.RootComponent.GetType());
 
-            if (!check)
+            if (!rootIsControl)
                 RollbackChanges(Instance);
         }
 
@@ -380,23 +380,23 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         /// <summary>
         /// Calculates which items of the newItems list are not in the original items list.
         /// </summary>
-        protected object[] GetRemovedItems(object[] newItems, object[] orignalItems)
+        protected object[] GetRemovedItems(object[] newItems, object[] originalItems)
         {
-            bool foundMatch;
+            bool notInOriginal;
             ArrayList removedItems = new ArrayList();
 
             foreach (object newItem in newItems)
             {
-                foundMatch = true;
-                foreach (object oldItem in orignalItems)
+                notInOriginal = true;
+                foreach (object oldItem in originalItems)
                 {
                     if (newItem == oldItem)
                     {
-                        foundMatch = false;
+                        notInOriginal = false;
                         break;
                     }
                 }
-                if (foundMatch)
+                if (notInOriginal)
                 {
                     removedItems.Add(newItem);
                 }
@@ -488,7 +488,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         /// </summary>
         public void RollbackChanges()
         {
-            Hashtable PropertyTable;
+            Hashtable propertyTable;
             foreach (object component in _componentTable.Keys)
             {
                 if (_destroyedInstances.ContainsKey(component))
@@ -496,8 +496,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                     continue;
                 }
 
-                PropertyTable = (Hashtable)_componentTable[component];
-                foreach (ComponentChangeCacheEntry entry in PropertyTable.Values)
+                propertyTable = (Hashtable)_componentTable[component];
+                foreach (ComponentChangeCacheEntry entry in propertyTable.Values)
                 {
                     if (entry.Member is PropertyDescriptor)
                         ((PropertyDescriptor)entry.Member).SetValue(component, entry.OldValue);
