@@ -306,7 +306,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 
             // ComponentAdded fires after the add, so new controls are initialized once they are
             // sited.
-            componentChangeService.ComponentAdded += new ComponentEventHandler(cs_ComponentAdding);
+            componentChangeService.ComponentAdded += new ComponentEventHandler(cs_ComponentAdded);
             componentChangeService.ComponentRemoving += new ComponentEventHandler(cs_ComponentRemoving);
             componentChangeService.ComponentChanging += new ComponentChangingEventHandler(cs_ComponentChanging);
             componentChangeService.ComponentChanged += new ComponentChangedEventHandler(cs_ComponentChanged);
@@ -359,7 +359,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             DoSelect();
         }
 
-        private void cs_ComponentAdding(object sender, ComponentEventArgs e)
+        private void cs_ComponentAdded(object sender, ComponentEventArgs e)
         {
             ImxwDesignerControl newControl = e.Component as ImxwDesignerControl;
             if (newControl != null)
@@ -398,25 +398,25 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 ICollection components = m_SelectionService.GetSelectedComponents();
                 mxwPropertyGrid grid = (mxwPropertyGrid)Task.ServiceContainer.GetService(typeof(PropertyGrid));
                 DotNetObserver observer = (DotNetObserver)Task.ServiceContainer.GetService(typeof(DotNetObserver));
-                object[] tempCompArray = new object[components.Count];
+                object[] selectedObjects = new object[components.Count];
                 int index = 0;
 
-                foreach (Object end in components)
+                foreach (Object selected in components)
                 {
-                    mxwUserControl control = end as mxwUserControl;
+                    mxwUserControl control = selected as mxwUserControl;
                     if (control != null)
                     {
-                        tempCompArray[index] = control.Properties;
+                        selectedObjects[index] = control.Properties;
 
 
                     }
                     else
                     {
-                        tempCompArray[index] = end;
+                        selectedObjects[index] = selected;
                     }
                     index++;
                 }
-                grid.SetSelectedObjects(observer, tempCompArray,false);
+                grid.SetSelectedObjects(observer, selectedObjects,false);
             }
         }
 
