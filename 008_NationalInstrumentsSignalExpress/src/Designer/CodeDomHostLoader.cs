@@ -64,36 +64,36 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             StringWriter writer = new StringWriter();
             CSharpCodeProvider cs = new CSharpCodeProvider();
             cs.GenerateCodeFromCompileUnit(m_CodeCompileUnit, writer, opts);
-            string str = writer.ToString();
+            string code = writer.ToString();
             writer.Close();
-            return str;
+            return code;
         }
 
         /// <summary>
         /// Build
         /// </summary>
-        /// <param name="_output"></param>
+        /// <param name="basePath"></param>
         /// <param name="className"></param>
         /// <returns></returns>
-        public CompilerResults Build(string _output, out string className)
+        public CompilerResults Build(string basePath, out string className)
         {
             Flush();
-            string output = _output + ".dll";
+            string output = basePath + ".dll";
             CompilerParameters cp = new CompilerParameters();
             cp.GenerateInMemory = true;
             cp.TempFiles.AddFile(output, false);
-            cp.TempFiles.AddFile(_output + ".pdb", false);
+            cp.TempFiles.AddFile(basePath + ".pdb", false);
             cp.IncludeDebugInformation = true;
 
             // make sure that all referenced assemblies in this render context make it to the output assembly
             AssemblyName[] ans = Assembly.GetExecutingAssembly().GetReferencedAssemblies();
             m_CodeCompileUnit.ReferencedAssemblies.Clear();
-            Assembly a;
+            Assembly assembly;
             foreach (AssemblyName an in ans)
             {
-                a = Assembly.Load(an);
-                cp.ReferencedAssemblies.Add(a.Location);
-                m_CodeCompileUnit.ReferencedAssemblies.Add(a.Location);
+                assembly = Assembly.Load(an);
+                cp.ReferencedAssemblies.Add(assembly.Location);
+                m_CodeCompileUnit.ReferencedAssemblies.Add(assembly.Location);
             }
 
             // add calling assemlby to referenced list too
@@ -108,11 +108,11 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             CSharpCodeProvider pr = new CSharpCodeProvider();
             CompilerResults res = pr.CompileAssemblyFromDom(cp, m_CodeCompileUnit);
             if (res.Errors.HasErrors)
-            { string str = "";
+            { string errors = "";
                 foreach (CompilerError err in res.Errors) {
-                    str = str + err.ErrorText + "\n";
+                    errors = errors + err.ErrorText + "\n";
                 }
-                System.Windows.Forms.MessageBox.Show(str, "Errors during compile.");
+                System.Windows.Forms.MessageBox.Show(errors, "Errors during compile.");
             }
             return res;
         }
@@ -170,8 +170,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                 AssemblyName[] ans = Assembly.GetExecutingAssembly().GetReferencedAssemblies();
                 for (int i = 0; i < ans.Length; i++)
                 {
-                    Assembly a = Assembly.Load(ans[i]);
-                    codeCompileUnit.ReferencedAssemblies.Add(a.Location);
+                    Assembly assembly = Assembly.Load(ans[i]);
+                    codeCompileUnit.ReferencedAssemblies.Add(assembly.Location);
                 }
 
                 m_CodeCompileUnit = codeCompileUnit;
@@ -179,8 +179,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             else  // existing document, return the serialized copy
             {
                 MemoryStream stream = new MemoryStream(m_Data, false);
-                BinaryFormatter f = new BinaryFormatter();
-                m_CodeCompileUnit = (CodeCompileUnit)f.Deserialize(stream);
+                BinaryFormatter formatter = new BinaryFormatter();
+                m_CodeCompileUnit = (CodeCompileUnit)formatter.Deserialize(stream);
                 stream.Close();
             }
 
@@ -243,8 +243,8 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             base.PerformFlush(designerSerializationManager);
 
             MemoryStream stream = new MemoryStream();
-            BinaryFormatter f = new BinaryFormatter();
-            f.Serialize(stream, m_CodeCompileUnit);
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Serialize(stream, m_CodeCompileUnit);
             m_Data = stream.ToArray();
             stream.Close();
         }
