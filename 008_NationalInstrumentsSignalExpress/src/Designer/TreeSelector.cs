@@ -53,20 +53,20 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         /// The collections are stored before the tree is built, because RecurseAddParams checks
         /// both while adding nodes.
         /// </summary>
-        public void Init(mxwTask task, ImxwDesignerControl obj, Guid initialValue,
+        public void Init(mxwTask task, ImxwDesignerControl control, Guid initialValue,
             mxwProgrammaticParameterBindingCollection disallowCollection,
             mxwProgrammaticParameterBindingCollection allowCollection)
         {
             m_DisallowCollection = disallowCollection;
             m_AllowCollection = allowCollection;
-            Init(task, obj, initialValue);
+            Init(task, control, initialValue);
         }
 
-        public void Init(mxwTask task, ImxwDesignerControl obj, Guid initialValue)
+        public void Init(mxwTask task, ImxwDesignerControl control, Guid initialValue)
         {
             // RecurseAddParams reads both fields, so they must be set before the loop.
             m_CurrentValue = initialValue;
-            m_Ctrl = obj;
+            m_Ctrl = control;
 
             // Nodes are only appended here, so a second Init call adds every step again.
             foreach (mxwBlock block in task.Blocks)
