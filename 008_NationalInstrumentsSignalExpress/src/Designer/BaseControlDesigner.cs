@@ -40,9 +40,9 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         {
             get
             {
-                DesignerActionListCollection DesignerActionListCol = new DesignerActionListCollection();
-                DesignerActionListCol.AddRange(GetDesignerActionList());
-                return DesignerActionListCol;
+                DesignerActionListCollection actionLists = new DesignerActionListCollection();
+                actionLists.AddRange(GetDesignerActionList());
+                return actionLists;
             }
         }
 
