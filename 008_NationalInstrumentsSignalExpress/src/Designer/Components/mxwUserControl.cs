@@ -226,12 +226,12 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 
             // Only direct children that implement ImxwDesignerControl are initialized. A designer
             // control nested inside a plain container is never reached here.
-            foreach (Control c in this.Controls)
+            foreach (Control child in this.Controls)
             {
-                ImxwDesignerControl designercontrol = c as ImxwDesignerControl;
-                if (designercontrol != null)
+                ImxwDesignerControl designerControl = child as ImxwDesignerControl;
+                if (designerControl != null)
                 {
-                    designercontrol.Init(m_Task, mgr);
+                    designerControl.Init(m_Task, mgr);
                 }
             }
             // Extra steps for design mode only
@@ -246,12 +246,12 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
         public void mxwFinalize()
         {
             // Children are finalized but stay in Controls; the parent disposes them afterwards.
-            foreach (Control c in this.Controls)
+            foreach (Control child in this.Controls)
             {
-                ImxwDesignerControl designercontrol = c as ImxwDesignerControl;
-                if (designercontrol != null)
+                ImxwDesignerControl designerControl = child as ImxwDesignerControl;
+                if (designerControl != null)
                 {
-                    designercontrol.mxwFinalize();
+                    designerControl.mxwFinalize();
                 }
             }
             // Additional cleanup is done in the Dispose method which will be invoked by the parent after all controls are finalized.
