@@ -115,18 +115,18 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
                     cms.Items.Add(tsmi);
                 }
 
-                ToolStripMenuItem[] mis = this.GetSelectionMenuItems();
+                ToolStripMenuItem[] editItems = this.GetSelectionMenuItems();
 
                 // Properties is added only when at least one edit command exists, so a selection
                 // with only verbs shows no Properties item.
-                if (mis.Length > 0)
+                if (editItems.Length > 0)
                 {
                     if (cms.Items.Count > 0)
                     {
                         cms.Items.Add(new ToolStripSeparator());
                     }
 
-                    foreach (ToolStripMenuItem item in mis)
+                    foreach (ToolStripMenuItem item in editItems)
                         cms.Items.Add(item);
 
                     cms.Items.Add(new ToolStripSeparator());
