@@ -92,7 +92,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
         private mxwTask m_Task;
         private ImxwDesignerManager m_Mgr;
 
-        #region ImwxControl Members
+        #region ImxwDesignerControl Members
 
         /// <summary>
         /// Rebuilds the item list from the bound parameter's string values and selects the entry

@@ -81,7 +81,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
             this.OutOfRangeMode = NumericOutOfRangeMode.CoerceValueToRange;
         }
 
-        #region ImwxControl Members
+        #region ImxwDesignerControl Members
 
         /// <summary>
         /// Each binding is initialised and sent the current value before the range is recomputed,

@@ -55,7 +55,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
         {
         }
 
-        #region ImwxControl Members
+        #region ImxwDesignerControl Members
 
         /// <summary>
         /// Every binding is initialised and sent the current on/off value, so bound parameters

@@ -44,7 +44,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 
         private mxwTask m_Task;
         private ImxwDesignerManager m_Mgr;
-        #region ImwxControl Members
+        #region ImxwDesignerControl Members
 
         public void Init(mxwTask task, ImxwDesignerManager mgr)
         {
