@@ -19,9 +19,9 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		{
 		}
 
-		public 	mxwUserControlFilterService( ITypeDescriptorFilterService oldService_ )
+		public 	mxwUserControlFilterService( ITypeDescriptorFilterService oldService )
 		{
-			m_OldService = oldService_;
+			m_OldService = oldService;
 		}
 
 
