@@ -108,13 +108,13 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             // SerializeToolboxItem wraps the item in a DataObject, and DeserializeToolboxItem
             // reads it back by the ToolboxItem type. The two must change together.
             Object serialized = SerializeToolboxItem(selectedItem);
-            DataObject obj = serialized as DataObject;
+            DataObject dataObject = serialized as DataObject;
 
             try
             {
                 // Drag failures are reported in a message box instead of escaping the explorer bar
                 // event.
-                DoDragDrop(obj, DragDropEffects.Copy);
+                DoDragDrop(dataObject, DragDropEffects.Copy);
             }
             catch(Exception ex)
             {
@@ -408,7 +408,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
     public class TypeResolutionService : System.ComponentModel.Design.ITypeResolutionService
     {
         
-        private System.Collections.Hashtable ht = new System.Collections.Hashtable();
+        private System.Collections.Hashtable m_TypeCache = new System.Collections.Hashtable();
 
         public TypeResolutionService()
         {
@@ -444,32 +444,32 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         {
             // Only successful lookups are cached, keyed by the exact name passed in. A name that
             // failed is searched again on each call.
-            if (ht.ContainsKey(name)) return (Type)ht[name];
+            if (m_TypeCache.ContainsKey(name)) return (Type)m_TypeCache[name];
 
             // Type.GetType is tried first. After that, each assembly referenced by the executing
             // assembly is loaded and scanned for an exact FullName match.
             Type t = Type.GetType(name);
             if (t != null) 
             {
-                ht[name] = t;
+                m_TypeCache[name] = t;
                 return t;
             }
             else
             {
                 //..try to find in references
-                AssemblyName[] assems = Assembly.GetExecutingAssembly().GetReferencedAssemblies();
-                for (int i = 0; i < assems.Length; i++)
+                AssemblyName[] references = Assembly.GetExecutingAssembly().GetReferencedAssemblies();
+                for (int i = 0; i < references.Length; i++)
                 {
-                    Assembly ass = Assembly.Load(assems[i]);
+                    Assembly assembly = Assembly.Load(references[i]);
                     Type[] types;
                     // An assembly with types that cannot be loaded still offers the ones that can.
-                    try { types = ass.GetTypes(); }
+                    try { types = assembly.GetTypes(); }
                     catch (ReflectionTypeLoadException e) { types = e.Types; }
                     foreach (Type type in types)
                     {
                         if (type != null && type.FullName == name)
                         {
-                            ht[name] = type;
+                            m_TypeCache[name] = type;
                             return type;
                         }
                     }
@@ -592,9 +592,9 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             set{ m_Text = value;}
          }
 
-        public TextEventArgs(string str)
+        public TextEventArgs(string text)
         {
-            m_Text = str;
+            m_Text = text;
         }
     }
 
