@@ -512,7 +512,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
             // At position 0 nothing is undone, but the property grid is still refreshed.
             if (currentPos > 0)
 			{
-				UndoUnit undoUnit = (UndoUnit) m_UndoList[currentPos - 1];
+				UndoUnit undoUnit = m_UndoList[currentPos - 1];
 				undoUnit.Undo(); 
 				currentPos--;
 			}
@@ -523,7 +523,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
 		{
 			if (currentPos < m_UndoList.Count)
 			{
-				UndoUnit undoUnit = (UndoUnit) m_UndoList[currentPos];
+				UndoUnit undoUnit = m_UndoList[currentPos];
 				// Redo calls Undo again on the unit at currentPos. UndoUnit.Undo reverses whatever
 				// the unit last did, so a unit that was already undone is reapplied.
 				undoUnit.Undo(); 

@@ -34,7 +34,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		public bool FilterAttributes(IComponent component, IDictionary attributes)
 		{
 			if( m_OldService != null )
-				return m_OldService.FilterAttributes( component as IComponent, attributes as IDictionary );
+				return m_OldService.FilterAttributes( component, attributes );
 
 			return true;
 		}
@@ -42,7 +42,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		public bool FilterEvents(IComponent component, IDictionary events)
 		{
 			if( m_OldService != null )
-				m_OldService.FilterEvents( component as IComponent, events as IDictionary );
+				m_OldService.FilterEvents( component, events );
 			return true;
 		}
 
@@ -52,7 +52,7 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		public bool FilterProperties(IComponent component, IDictionary properties)
 		{
 			if( m_OldService != null )
-				m_OldService.FilterProperties( component as IComponent, properties as IDictionary );
+				m_OldService.FilterProperties( component, properties );
 
 			// Any mxwUserControl has its Locked property forced to true each time its properties
 			// are filtered, so it cannot be moved or resized in the designer.
