@@ -171,10 +171,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
             base.OnLostFocus(e);
 
             // if focused control has changed, user hits Tab key or clicks another control
-            ContainerControl cc = Parent as ContainerControl;
-            if (cc != null)
+            ContainerControl container = Parent as ContainerControl;
+            if (container != null)
             {
-                cc.ActiveControl = null;
+                container.ActiveControl = null;
             }
 		}
 
