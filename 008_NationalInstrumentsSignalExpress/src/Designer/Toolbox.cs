@@ -25,11 +25,11 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer
         public Toolbox() 
         {
             InitializeComponent();
-            OSVersionInfo OSInfo = new OperatingSystemVersion(
+            OSVersionInfo osInfo = new OperatingSystemVersion(
                                                           );
             // Systems before Vista get the explorer bar's Toolbox style. Later systems keep the
             // default style.
-            if (OSInfo < OSVersionInfo.Vista)
+            if (osInfo < OSVersionInfo.Vista)
                 m_Toolbox.Style = UltraExplorerBarStyle.Toolbox;
         }
 
