@@ -171,10 +171,10 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
             base.OnLostFocus(e);
 
             // if focused control has changed, user hits Tab key or clicks another control
-            ContainerControl cc = Parent as ContainerControl;
-            if (cc != null)
+            ContainerControl container = Parent as ContainerControl;
+            if (container != null)
             {
-                cc.ActiveControl = null;
+                container.ActiveControl = null;
             }
 		}
 
@@ -192,12 +192,12 @@ namespace NationalInstruments.SignalExpress.Plugins.Designer.Components
 		{
 			if (!m_UserSetRange)
 			{
-				double coercedMin;
-				double coercedMax;
-				if (BoundParameters.GetMinMax(out coercedMin, out coercedMax))
+				double parameterMin;
+				double parameterMax;
+				if (BoundParameters.GetMinMax(out parameterMin, out parameterMax))
 				{
-					min = coercedMin;
-					max = coercedMax;
+					min = parameterMin;
+					max = parameterMax;
 				}
 			}
 			Range = new Range(BoundParameters.CoerceMin(min), BoundParameters.CoerceMax(max));
