@@ -163,13 +163,13 @@ namespace NationalInstruments.SignalExpress.Plugins {
         return this.m_Acquire;
       if (value && this.IsSharedVariable() && this.Validate() != SharedVarInfo.ConnectionResult.Success)
         return this.m_Acquire;
-      bool flag = false;
+      bool childDiffers = false;
       if (!this.IsSharedVariable())
       {
-        foreach (SharedVarInfo index in this.GetChildren())
-          flag |= index.SetAcquire(value) != this.m_Acquire;
+        foreach (SharedVarInfo child in this.GetChildren())
+          childDiffers |= child.SetAcquire(value) != this.m_Acquire;
       }
-      if (this.IsSharedVariable() || flag || force)
+      if (this.IsSharedVariable() || childDiffers || force)
         this.DoSetAcquire(value, true);
       return this.m_Acquire;
     }
@@ -201,36 +201,36 @@ namespace NationalInstruments.SignalExpress.Plugins {
         {
           // A folder is switched on only when every child acquires and switched off only when none
           // does. A mixed set of children leaves the folder as it is.
-          bool flag1 = children[0].Acquire;
-          bool flag2 = !children[0].Acquire;
+          bool allAcquire = children[0].Acquire;
+          bool noneAcquire = !children[0].Acquire;
           // NaN means no acquiring child has been seen yet. Equals is used below because NaN ==
           // NaN is false.
-          double num = double.NaN;
-          bool flag3 = false;
-          foreach (SharedVarInfo index in children)
+          double commonRate = double.NaN;
+          bool rateInvalid = false;
+          foreach (SharedVarInfo child in children)
           {
-            flag1 &= index.Acquire;
-            flag2 &= !index.Acquire;
-            flag3 |= index.UpdateRateInvalid;
-            if (index.Acquire)
+            allAcquire &= child.Acquire;
+            noneAcquire &= !child.Acquire;
+            rateInvalid |= child.UpdateRateInvalid;
+            if (child.Acquire)
             {
-              if (num.Equals(double.NaN))
-                num = index.UpdateRate;
+              if (commonRate.Equals(double.NaN))
+                commonRate = child.UpdateRate;
               else
-                flag3 |= num != index.UpdateRate;
+                rateInvalid |= commonRate != child.UpdateRate;
             }
           }
-          if (flag3)
+          if (rateInvalid)
             this.UpdateRateInvalid = true;
           else
           {
             this.UpdateRateInvalid = false;
-            if (!num.Equals(double.NaN))
-              this.DoSetUpdateRate(num, false);
+            if (!commonRate.Equals(double.NaN))
+              this.DoSetUpdateRate(commonRate, false);
           }
-          if (flag1 && !this.Acquire)
+          if (allAcquire && !this.Acquire)
             this.DoSetAcquire(true, false);
-          if (flag2 && this.Acquire)
+          if (noneAcquire && this.Acquire)
             this.DoSetAcquire(false, false);
         }
       }
@@ -264,8 +264,8 @@ namespace NationalInstruments.SignalExpress.Plugins {
       if (!this.IsSharedVariable())
       {
         // Children that are not acquiring ignore the value through their own guard.
-        foreach (SharedVarInfo index in this.GetChildren())
-          index.SetUpdateRate(value);
+        foreach (SharedVarInfo child in this.GetChildren())
+          child.SetUpdateRate(value);
       }
       this.DoSetUpdateRate(value, true);
     }
@@ -456,10 +456,10 @@ namespace NationalInstruments.SignalExpress.Plugins {
     public bool IsSharedVariable()
     {
       BrowserItem browserItem = this.BrowserItem;
-      bool flag = false;
+      bool isVariable = false;
       if (browserItem != null && (browserItem.ItemType == VariableItemType || browserItem.ItemType == SubVariableItemType || browserItem.ItemType == ImplicitVariableItemType))
-        flag = true;
-      return flag;
+        isVariable = true;
+      return isVariable;
     }
 
     private void m_Browser_GetSubitemsCompleted(object sender, GetSubitemsCompletedEventArgs e)
