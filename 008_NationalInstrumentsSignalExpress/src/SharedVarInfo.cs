@@ -55,7 +55,7 @@ namespace NationalInstruments.SignalExpress.Plugins {
           return;
         this.m_UpdateRateInvalid = value;
         // This shares the UpdateRateChanged event, so listeners also react to changes in validity.
-        Helpers.SendEvent((Delegate) this.UpdateRateChanged, (object) this, EventArgs.Empty);
+        Helpers.SendEvent(this.UpdateRateChanged, this, EventArgs.Empty);
       }
     }
 
@@ -179,7 +179,7 @@ namespace NationalInstruments.SignalExpress.Plugins {
       if (this.m_Acquire == value)
         return;
       this.m_Acquire = value;
-      Helpers.SendEvent((Delegate) this.AcquireChanged, (object) this, EventArgs.Empty);
+      Helpers.SendEvent(this.AcquireChanged, this, EventArgs.Empty);
       // Calls from ValidateChildren pass validate=false, because that method already walks up to
       // the parents itself.
       if (this.Parent == null || !validate)
@@ -275,7 +275,7 @@ namespace NationalInstruments.SignalExpress.Plugins {
       if (this.m_UpdateRate == value)
         return;
       this.m_UpdateRate = value;
-      Helpers.SendEvent((Delegate) this.UpdateRateChanged, (object) this, EventArgs.Empty);
+      Helpers.SendEvent(this.UpdateRateChanged, this, EventArgs.Empty);
       if (this.Parent == null || !validate)
         return;
       this.Parent.ValidateChildren();
@@ -411,7 +411,7 @@ namespace NationalInstruments.SignalExpress.Plugins {
     {
       if (this.m_BrowserItem == null)
         return;
-      this.m_Manager.Browser.GetSubitemsAsync(this.m_BrowserItem, (object) this);
+      this.m_Manager.Browser.GetSubitemsAsync(this.m_BrowserItem, this);
     }
 
     public SharedVarInfo.ConnectionResult Validate()
@@ -476,7 +476,7 @@ namespace NationalInstruments.SignalExpress.Plugins {
         this.m_ImageIndex = 4;
       if (this.GetChildrenAsyncComplete == null)
         return;
-      this.GetChildrenAsyncComplete((object) this, EventArgs.Empty);
+      this.GetChildrenAsyncComplete(this, EventArgs.Empty);
     }
 
     public void FilterProperties(PropertyDescriptorCollection props)
