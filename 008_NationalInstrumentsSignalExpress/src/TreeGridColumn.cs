@@ -26,9 +26,9 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             // base.Clone does not copy fields of this subclass, so the image is copied here. The
             // clone shares the same Image reference.
-            TreeGridColumn colSrc = (TreeGridColumn)base.Clone();
-            colSrc._defaultNodeImage = this._defaultNodeImage;
-            return colSrc;
+            TreeGridColumn clone = (TreeGridColumn)base.Clone();
+            clone._defaultNodeImage = this._defaultNodeImage;
+            return clone;
         }
 
         ///<summary>

@@ -200,10 +200,10 @@ namespace NationalInstruments.SignalExpress.Plugins
                     graphics.DrawLine(pen, glyphX, middle, glyphX + IndentWidth / 2, middle);
                     // An ancestor with a later sibling continues its line through this row.
                     int x = glyphX;
-                    for (TreeGridNode a = node.Parent; a != null && !a.IsRoot; a = a.Parent)
+                    for (TreeGridNode ancestor = node.Parent; ancestor != null && !ancestor.IsRoot; ancestor = ancestor.Parent)
                     {
                         x -= IndentWidth;
-                        if (a.Index < a.Parent.Nodes.Count - 1)
+                        if (ancestor.Index < ancestor.Parent.Nodes.Count - 1)
                             graphics.DrawLine(pen, x, cellBounds.Top, x, cellBounds.Bottom);
                     }
                 }

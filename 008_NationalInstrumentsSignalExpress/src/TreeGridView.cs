@@ -395,27 +395,27 @@ namespace NationalInstruments.SignalExpress.Plugins
 			// The text is tab separated with a trailing tab on each header row. For example,
 			// columns Name and Value produce "Name\tValue\t\r\n". When forExcel is set, an extra
 			// header line is written first.
-			string sb = "";
+			string text = "";
 
             if (forExcel)
             {
-                sb += Resources.IDS_EXPORT_EXCEL_HEADER;
-                sb += "\t";
-                sb += Resources.IDS_EXPORT_EXCEL_HEADER_INFO;
-                sb += "\r\n";
+                text += Resources.IDS_EXPORT_EXCEL_HEADER;
+                text += "\t";
+                text += Resources.IDS_EXPORT_EXCEL_HEADER_INFO;
+                text += "\r\n";
             }
 
             //output headers
 			foreach(DataGridViewColumn col in Columns)
-				sb += col.HeaderText + "\t";
-			sb += "\r\n";
+				text += col.HeaderText + "\t";
+			text += "\r\n";
 			
 			//get the text
 			List<TreeGridNode> nodes = GetNodesRecursive(Root);
 			foreach(TreeGridNode node in nodes)
-				sb += node.GetClipboardString();
+				text += node.GetClipboardString();
 			
-			return(sb);
+			return(text);
 		}
 		
 		
@@ -664,8 +664,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 					}
 
 					//fire the actual collapsed event - since IsExpanded = false, it shouldn't do in yours either.
-					CollapsedEventArgs aargs = new CollapsedEventArgs(node);
-					OnNodeCollapsed(aargs);
+					CollapsedEventArgs collapsedArgs = new CollapsedEventArgs(node);
+					OnNodeCollapsed(collapsedArgs);
 					
 					_inExpandCollapse = false;
 					this.ResumeLayout(true);
@@ -846,8 +846,8 @@ namespace NationalInstruments.SignalExpress.Plugins
 					//loop through node.Nodes and copy all nodes to displaynodes
 					foreach(TreeGridNode child in node.Nodes)
 						this.SiteNode(child); 
-					ExpandedEventArgs aargs = new ExpandedEventArgs(node);
-					OnNodeExpanded(aargs);
+					ExpandedEventArgs expandedArgs = new ExpandedEventArgs(node);
+					OnNodeExpanded(expandedArgs);
 					_inExpandCollapse = false;
 					this.ResumeLayout(true);		
 					InvalidateCell(node.Cells[0]);
