@@ -664,7 +664,7 @@ namespace NationalInstruments.SignalExpress.Plugins
             try
             {
                 string myViewBy = ViewBy;
-                Hashtable OutterHT = new Hashtable();
+                Hashtable groups = new Hashtable();
 
                 List<PropertyBag> leaves = m_RootBag.RecurseGetLeaves();
 
@@ -678,22 +678,22 @@ namespace NationalInstruments.SignalExpress.Plugins
                         {
                             value = viewProp.Value.ToString();
                         }
-                        if (OutterHT[value] == null)
+                        if (groups[value] == null)
                         {
-                            OutterHT[value] = new List<PropertyBag>();
+                            groups[value] = new List<PropertyBag>();
                         }
-                        List<PropertyBag> innerLeaf = OutterHT[value] as List<PropertyBag>;
-                        innerLeaf.Add(leaf);
+                        List<PropertyBag> groupLeaves = groups[value] as List<PropertyBag>;
+                        groupLeaves.Add(leaf);
                     }
                 }
 
                 // Hashtable key order is not defined, so group order can differ between rebuilds
                 // even when the data is the same.
-                foreach (string key in OutterHT.Keys)
+                foreach (string key in groups.Keys)
                 {
-                    List<PropertyBag> innerLeaf = OutterHT[key] as List<PropertyBag>;
-                    PropertyBag schema = PropertyBag.CreateInternalPropertyBagSchema(innerLeaf, PropertyBag.PropertyBagCreateType.LeavesOfProvided, false);
-                    schema.Children.AddRange(innerLeaf);
+                    List<PropertyBag> groupLeaves = groups[key] as List<PropertyBag>;
+                    PropertyBag schema = PropertyBag.CreateInternalPropertyBagSchema(groupLeaves, PropertyBag.PropertyBagCreateType.LeavesOfProvided, false);
+                    schema.Children.AddRange(groupLeaves);
                     // The group bag's root property carries the group value so that the group row
                     // shows it.
                     schema.GetRootProperty().Value = key;
