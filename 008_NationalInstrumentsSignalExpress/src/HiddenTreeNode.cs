@@ -70,7 +70,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 					}
 					else
 					{
-						bool bLast = false;
+						bool inserted = false;
                         TreeNodeCollection ParentList;
                         if (HiddenParent == null)
                         {
@@ -86,16 +86,16 @@ namespace NationalInstruments.SignalExpress.Plugins
                         // 1,5 with this at 3 inserts at position 1.
                         foreach (TreeNode tn in ParentList)
                         {
-                            HiddenTreeNode tn2 = tn as HiddenTreeNode;
-                            if (tn2.AbsoluteIndex > AbsoluteIndex)
+                            HiddenTreeNode sibling = tn as HiddenTreeNode;
+                            if (sibling.AbsoluteIndex > AbsoluteIndex)
                             {
-                                ParentList.Insert(tn2.Index, this);
-                                bLast=true;
+                                ParentList.Insert(sibling.Index, this);
+                                inserted=true;
                                 break;
                             }
                         }
                         // No larger sibling, or an empty list, means the node belongs at the end.
-                        if (bLast == false)
+                        if (inserted == false)
                         {
                             ParentList.Add(this);
                         }
