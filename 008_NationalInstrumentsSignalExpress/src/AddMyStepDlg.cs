@@ -95,12 +95,10 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             StepName = defaultStepName;
 
-            TreeNode n;
-
             foreach (MyStepTreeItem item in items)
             {
                 // Only the folder chain of each path is added to the tree.
-                n = GetNode(item.StepPath);
+                GetNode(item.StepPath);
             }
             m_Palette.ExpandAll();
             DefaultSelect();

@@ -223,7 +223,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 			if (e.Data.GetDataPresent("System.Windows.Forms.TreeNode", true)) 
 			{ 
 				TreeNode ndTarget;
-				TreeNode ndOver;
+				TreeNode ndDrag;
 				bool bOk;
 
 				Point p = m_Palette.PointToClient(new Point(e.X, e.Y)); 
@@ -239,7 +239,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 				// determine whether or not this is a valid drop target
 
-				ndOver = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
+				ndDrag = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
 
 				bOk = true;
 
@@ -247,7 +247,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 				// into its own subtree, which would cut it out of the tree.
 				while (ndTarget != null) 
 				{
-					if (ndTarget == ndOver)
+					if (ndTarget == ndDrag)
 					{
 						bOk = false; 
 						break;
@@ -311,19 +311,19 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         private string GetTreeItemPath(TreeNode n)
         {
-            string applicationName;
+            string path;
             int i;
 
-            applicationName = n.Parent.FullPath;
+            path = n.Parent.FullPath;
 
             // remove upper level (A\B -> B)
 
-            i = applicationName.IndexOf('\\');
+            i = path.IndexOf('\\');
             if (i > 0)
-                applicationName = applicationName.Remove(0, i + 1);
+                path = path.Remove(0, i + 1);
             else
-                applicationName = "";
-            return applicationName;
+                path = "";
+            return path;
         }
 
 		private void GetItems(TreeNodeCollection collection, ref List<MyStepTreeItem> items)
