@@ -260,7 +260,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                     HiddenTreeNode n = node as HiddenTreeNode;
                     // For example, with ViewOnly = Error | Info, warning nodes are hidden. Nodes
                     // without an EventItem tag are never touched.
-                    n.Hidden = (0 == ((int)ViewOnly & (int)item.Type));
+                    n.Hidden = (0 == (ViewOnly & item.Type));
                 }
             }
 
@@ -341,10 +341,10 @@ namespace NationalInstruments.SignalExpress.Plugins
                 if (item.SourceItems.Count > 1)
                 {
                     m_ShowError.Items.Clear();
-                    foreach (mxwItem i in item.SourceItems)
+                    foreach (mxwItem source in item.SourceItems)
                     {
-                        ToolStripMenuItem menuItem = new ToolStripMenuItem(i.Name);
-                        menuItem.Tag = i;
+                        ToolStripMenuItem menuItem = new ToolStripMenuItem(source.Name);
+                        menuItem.Tag = source;
                         m_ShowError.Items.Add(menuItem);
                     }
                 }

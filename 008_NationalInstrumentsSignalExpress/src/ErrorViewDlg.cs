@@ -86,11 +86,9 @@ namespace NationalInstruments.SignalExpress.Plugins
 
             // All nodes are built first and handed to the view in a single SetNodes call.
             List<TreeNode> nodes = new List<TreeNode>();
-            TreeNode node;
             foreach (EventItem item in items)
             {
-                node = m_ErrorView.CreateNode(item);
-                nodes.Add(node);
+                nodes.Add(m_ErrorView.CreateNode(item));
             }
             m_ErrorView.SetNodes(nodes);
         }

@@ -299,13 +299,13 @@ namespace NationalInstruments.SignalExpress.Plugins
 		/// </summary>
 		int IComparable.CompareTo(object obj)
 		{
-			EventItem event2 = obj as EventItem;
+			EventItem other = obj as EventItem;
 			// Arguments are reversed, so sorting puts the newest events first; equal times fall
 			// back to ID, also descending.
-			int diff = event2.DateTime.CompareTo(DateTime);
+			int diff = other.DateTime.CompareTo(DateTime);
 			if (diff != 0)
 				return diff;
-			return event2.ID.CompareTo(ID);
+			return other.ID.CompareTo(ID);
 		}
 
 	}

@@ -505,25 +505,25 @@ namespace NationalInstruments.SignalExpress.Plugins
 
         protected virtual string GetAllEventsClipboardText()
         {
-            string str = "";
+            string text = "";
             foreach (System.Windows.Forms.ColumnHeader column in m_ListView.Columns)
             {
-                str += column.Text + "\t";
+                text += column.Text + "\t";
             }
             // A details header is added only when the Properties entry is on the menu. An override
             // of InitializeContextMenu that leaves it out also drops that header.
             if (m_ContextMenu.Items.Contains(m_PropertiesMenu))
             {
-                str += Resources.IDS_EVENT_DETAILS + "\t";
+                text += Resources.IDS_EVENT_DETAILS + "\t";
             }
-            str += "\r\n";
+            text += "\r\n";
             // Only visible events are copied. They follow m_VisibleEvents order whatever
             // InvertList is set to.
             foreach (EventItem item in m_VisibleEvents.Keys)
             {
-                str += item.GetClipboardText(true);
+                text += item.GetClipboardText(true);
             }
-            return str;
+            return text;
         }
 
         protected virtual ListViewItem GetListItemForIndex(int index)
