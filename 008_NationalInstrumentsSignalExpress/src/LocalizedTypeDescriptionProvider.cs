@@ -28,11 +28,11 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// <summary>
         /// construct the TypeDescriptionProvider
         /// </summary>
-        /// <param name="t"></param>
-        public LocalizedTypeDescriptionProvider(Type t)
+        /// <param name="type"></param>
+        public LocalizedTypeDescriptionProvider(Type type)
         {
             // This is the original TypeDescriptionProvider of the type.
-            m_Base = TypeDescriptor.GetProvider(t);
+            m_Base = TypeDescriptor.GetProvider(type);
         }
 
         /// <summary>

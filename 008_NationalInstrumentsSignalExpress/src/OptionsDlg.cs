@@ -39,8 +39,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                 // designer sizes, height = 409 + 25 + 40 = 474 and width = 527 + 179 + 60 = 766.
                 int height = m_PropertyGrid.Height + m_OK.Height + 40;
                 int width = m_PropertyGrid.Width + m_TreeView.Width + 60;
-                Size sz = new Size(width, height);
-                return sz;
+                return new Size(width, height);
             }
             set
             {
@@ -266,7 +265,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                         "TDMS", "", typeof(StringEnumConverter));
                     // This spec is kept because it is on the second page, so the SelectedProperty
                     // call below must switch pages.
-                    PropertySpec prop3 = prop;
+                    PropertySpec loggingFormatProp = prop;
                     prop.StringVals = new string[] { "TDMS", "HWS", "Other" };
                     bag2.Properties.Add(prop);
                     bag2[prop.Name] = "TDMS";
@@ -278,7 +277,7 @@ namespace NationalInstruments.SignalExpress.Plugins
                     InternalInitOptions(list);
 
                     // select a prop that is in one of the sub pages
-                    SelectedProperty = prop3;
+                    SelectedProperty = loggingFormatProp;
                 }
             }
         }

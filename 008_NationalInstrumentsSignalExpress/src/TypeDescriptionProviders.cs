@@ -121,7 +121,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         {
             get
             {
-                return (IComponent)this;
+                return this;
             }
         }
         #endregion

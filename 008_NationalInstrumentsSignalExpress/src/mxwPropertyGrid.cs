@@ -273,15 +273,15 @@ namespace NationalInstruments.SignalExpress.Plugins
             // Walks up to the root, so for an item three levels deep the loop runs three times and
             // returns the item whose Parent is null.
             GridItem gParent = gItem;
-            GridItem gTempParent = null;
+            GridItem gTopParent = null;
 
             while ( gParent != null )
             {
-                gTempParent = gParent;
+                gTopParent = gParent;
                 gParent = gParent.Parent;
             }
 
-            return gTempParent;
+            return gTopParent;
         }
 
         /// <summary>
