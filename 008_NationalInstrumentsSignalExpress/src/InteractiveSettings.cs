@@ -323,14 +323,14 @@ namespace NationalInstruments.SignalExpress.Plugins
 
 		public override string GetName(int index)
 		{
-			string format = Name;
+			string name = Name;
 			// The index suffix is added only when a sample exists there, e.g. a name with 3
 			// samples gives "name[2]" for index 2 and plain "name" for index 3.
 			if (WfmValue != null && WfmValue.Samples.Count > index)
 			{
-				format = format + "[" + index + "]";
+				name = name + "[" + index + "]";
 			}
-			return format;
+			return name;
 		}
 
 		public override int GetNumValues()
@@ -379,7 +379,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 			}
 		}
 
-		//mx - get mgxTask based on its unknown number
+		//mx - get mxwTask based on its unknown number
 		public mxwTask GetTask(long taskUnknown)
 		{
 			mxwTask task;
@@ -393,7 +393,7 @@ namespace NationalInstruments.SignalExpress.Plugins
 			return task;
 		}
 
-		//mx - remove mgxTask from m_Tasks
+		//mx - remove mxwTask from m_Tasks
 		public void ReleaseTask(long taskUnknown)
 		{
 			// Removing an unknown number does nothing, as Dictionary.Remove just returns false.

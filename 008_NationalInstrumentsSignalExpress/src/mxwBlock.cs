@@ -147,22 +147,22 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// </summary>
         public mxwData GetData(long unkn, string name, Guid type, Guid id, int imageIndex)
         {
-            mxwData ret;
-            if (!m_DataMap.TryGetValue(id, out ret))
+            mxwData data;
+            if (!m_DataMap.TryGetValue(id, out data))
             {
                 // The instance is built for the type given on first use; a later call with another
                 // type only changes the Type property.
-                ret = Task.CreateData(type, id);
-                m_DataMap.Add(id, ret);
+                data = Task.CreateData(type, id);
+                m_DataMap.Add(id, data);
             }
-            ret.Name = name;
-            ret.Unknown = unkn;
-            ret.Type = type;
-            ret.Owner = this;
-            ret.ImageIndex = imageIndex;
-            ret.ID = id;
+            data.Name = name;
+            data.Unknown = unkn;
+            data.Type = type;
+            data.Owner = this;
+            data.ImageIndex = imageIndex;
+            data.ID = id;
             
-            return ret;
+            return data;
         }
         
 

@@ -23,7 +23,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         Guid m_ID;
         Guid m_BoundParameterID;
         mxwTask m_Task;
-        static Random r = new Random();
+        static Random s_Random = new Random();
         object m_OIOwner = null;
         object m_Value = null;
 
@@ -217,46 +217,46 @@ namespace NationalInstruments.SignalExpress.Plugins
             {
                 // This is the ratio of two uniform values in [0, 1), so it is unbounded: 0.5 /
                 // 0.25 gives 2, and a zero divisor gives Infinity.
-                return r.NextDouble() / r.NextDouble();
+                return s_Random.NextDouble() / s_Random.NextDouble();
             }
             else if (Type == Helpers.g_LVEnumType)
             {
                 // Enum and U32 both get a non-negative int below int.MaxValue.
-                return r.Next();
+                return s_Random.Next();
             }
             else if (Type == Helpers.g_LVU32Type)
             {
-                return r.Next();
+                return s_Random.Next();
             }
             else if (Type == Helpers.g_LVBooleanType)
             {
-                return (r.Next() % 2) == 0;
+                return (s_Random.Next() % 2) == 0;
             }
             else if (Type == Helpers.g_LVDoubleArrayType)
             {
-                List<double> dbl = new List<double>();
+                List<double> values = new List<double>();
                 // The array has between 0 and 9 elements, so it can be empty.
-                int count = r.Next(10);
+                int count = s_Random.Next(10);
                 for (int i = 0; i < count; i++)
                 {
-                    dbl.Add(r.NextDouble());
+                    values.Add(s_Random.NextDouble());
                 }
-                return dbl.ToArray();
+                return values.ToArray();
             }
             else if (Type == Helpers.g_LVWaveformType)
             {
-                List<double> dbl = new List<double>();
+                List<double> samples = new List<double>();
                 for (int i = 0; i < 4000; i++)
                 {
-                    dbl.Add(r.NextDouble());
+                    samples.Add(s_Random.NextDouble());
                 }
-                AnalogWaveform<double> ret = new AnalogWaveform<double>(100);
-                IAnalogWaveformService<double[]> serv = ((IServiceProvider)ret).GetService(typeof(IAnalogWaveformService<double[]>)) as IAnalogWaveformService<double[]>;
-                serv.LoadData(dbl.ToArray());
+                AnalogWaveform<double> waveform = new AnalogWaveform<double>(100);
+                IAnalogWaveformService<double[]> waveformService = ((IServiceProvider)waveform).GetService(typeof(IAnalogWaveformService<double[]>)) as IAnalogWaveformService<double[]>;
+                waveformService.LoadData(samples.ToArray());
 
                 // 4000 samples at 0.1 s spacing span 400 seconds.
-                ret.PrecisionTiming = PrecisionWaveformTiming.CreateWithRegularInterval(PrecisionTimeSpan.FromSeconds(.1));
-                return ret;
+                waveform.PrecisionTiming = PrecisionWaveformTiming.CreateWithRegularInterval(PrecisionTimeSpan.FromSeconds(.1));
+                return waveform;
             }
             return null;
         }

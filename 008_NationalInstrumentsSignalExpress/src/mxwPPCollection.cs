@@ -21,26 +21,25 @@ namespace NationalInstruments.SignalExpress.Plugins
 		/// <summary>
 		/// Copies entries one at a time through Add, so duplicates in the source are dropped.
 		/// </summary>
-		public mxwPPCollection(mxwPPCollection item) : this()
+		public mxwPPCollection(mxwPPCollection collection) : this()
 		{
-			AddRange(item);
+			AddRange(collection);
 		}
 
-		public mxwPPCollection(mxwProgrammaticParameter[] item) : this()
+		public mxwPPCollection(mxwProgrammaticParameter[] parameters) : this()
 		{
 			// A null array yields an empty collection.
-			if (item == null) return;
+			if (parameters == null) return;
 
-			for (int i = 0; i < item.Length; i++)
+			for (int i = 0; i < parameters.Length; i++)
 			{
-				mxwProgrammaticParameter curItem = item[i];
-				Add(curItem);
+				Add(parameters[i]);
 			}
 		}
 
-		public void AddRange(mxwPPCollection item)
+		public void AddRange(mxwPPCollection collection)
 		{
-			IEnumerator<mxwProgrammaticParameter> curEnum = item.GetEnumerator();
+			IEnumerator<mxwProgrammaticParameter> curEnum = collection.GetEnumerator();
 
 			while (curEnum.MoveNext())
 			{

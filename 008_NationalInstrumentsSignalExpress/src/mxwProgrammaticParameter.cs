@@ -29,11 +29,11 @@ namespace NationalInstruments.SignalExpress.Plugins
         private Guid m_Type;
         private Guid m_ID;
         private mxwTask m_Task;
-        private object oiOwner=null;
+        private object m_OIOwner=null;
         public object OIOwner
         {
-            get { return oiOwner; }
-            set { oiOwner = value; }
+            get { return m_OIOwner; }
+            set { m_OIOwner = value; }
         }
         private mxwPPCollection m_SubParameters = new mxwPPCollection();
         private mxwPPCollection m_GroupedParameters = new mxwPPCollection();
@@ -80,8 +80,8 @@ namespace NationalInstruments.SignalExpress.Plugins
             }
             if (setOwner)
             {
-                MessageSink.Sink.DebugAssert(oiOwner == null || oiOwner == owner, this, "Cant bind to item that is already bound.");
-                oiOwner = owner;
+                MessageSink.Sink.DebugAssert(m_OIOwner == null || m_OIOwner == owner, this, "Cant bind to item that is already bound.");
+                m_OIOwner = owner;
             }
         }
 
@@ -92,7 +92,7 @@ namespace NationalInstruments.SignalExpress.Plugins
         public void Unbind()
         {
             m_IsBound = false;
-            oiOwner = null;
+            m_OIOwner = null;
         }
 
         public object Value
