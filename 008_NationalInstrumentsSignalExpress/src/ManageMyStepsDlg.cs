@@ -395,18 +395,18 @@ namespace NationalInstruments.SignalExpress.Plugins
 			// start edit
 
 			TreeNode parent;
-			TreeNode n;
+			TreeNode folder;
 
 
 			if (m_Palette.SelectedNode != null)
 			{
 				parent = m_Palette.SelectedNode;
-				n = m_Palette.SelectedNode.Nodes.Add(Resources.IDS_NEW_FOLDER);
+				folder = m_Palette.SelectedNode.Nodes.Add(Resources.IDS_NEW_FOLDER);
 				
-				m_Palette.SelectedNode = n;
+				m_Palette.SelectedNode = folder;
 				parent.Expand();
 				
-				n.BeginEdit();
+				folder.BeginEdit();
 			}
 		}
 
