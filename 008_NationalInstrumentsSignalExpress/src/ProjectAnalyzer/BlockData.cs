@@ -125,7 +125,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         long type = long.Parse(paramData.Type);
         if (type < 2) // can't do lists
         {
-          KeyValuePairs.AddItem(name, (string)paramData.Start);
+          KeyValuePairs.AddItem(name, paramData.Start);
           KeyValuePairs.AddItem(name, paramData.Stop);
         }
       }
