@@ -161,24 +161,24 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         private Object processDefinition()
         {
             // DEFINE must sit directly inside RULE, because only the top of the stack is checked.
-            AnalyzerRule r = m_CurrentObject.Peek() as AnalyzerRule;
-            string type = m_Reader.GetAttribute("class");
+            AnalyzerRule rule = m_CurrentObject.Peek() as AnalyzerRule;
+            string className = m_Reader.GetAttribute("class");
             string name = m_Reader.GetAttribute("name");
-            object op = null;
-            if (type != null)
+            object classDefinition = null;
+            if (className != null)
             {
-                SymbolTable.TryGetValue(type, out op);
+                SymbolTable.TryGetValue(className, out classDefinition);
             }
             // A failed definition still returns null, which is pushed, so the stack stays balanced
             // when the end tag arrives.
-            if (type == null || name == null || op == null || r == null)
+            if (className == null || name == null || classDefinition == null || rule == null)
             {
                 MessageSink.Sink.DebugFail(this, new Exception(
                     "Rule Definition requires class and name field, and that class can be resolved to an object. Also it must be embedded in a RULE"));
             } else {
                // If the name is already in the rule's table, TryAdd keeps the first definition and
                // drops this one.
-               r.SymbolTable.TryAdd(name, new VariableDefinition(name, type, op));
+               rule.SymbolTable.TryAdd(name, new VariableDefinition(name, className, classDefinition));
             }
             return null;
         }
@@ -200,18 +200,18 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
             StaticOperand val;
             string type = m_Reader.GetAttribute("type");
 
-            string op = GetContentValue();
+            string text = GetContentValue();
             switch (type)
             {
                 case "number":
                     // Rule text writes numbers with a decimal point whatever the culture.
                     // Double.Parse throws on text that is not a number; the boolean case likewise
                     // throws unless the text is "true" or "false" in any letter case.
-                    val = new StaticOperand(Double.Parse(op, System.Globalization.CultureInfo.InvariantCulture)); break;
+                    val = new StaticOperand(Double.Parse(text, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "boolean":
-                    val = new StaticOperand(Boolean.Parse(op)); break; 
+                    val = new StaticOperand(Boolean.Parse(text)); break; 
                 default:
-                    val = new StaticOperand(op); break;
+                    val = new StaticOperand(text); break;
             }
             postProcessOperand(val);
             return val;
@@ -289,14 +289,14 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
                 // The parent on top of the stack decides the target: directly under a RULE the
                 // operand becomes the root operation, replacing any earlier one, and under an
                 // operator it is appended as the next operand.
-                AnalyzerRule r = m_CurrentObject.Peek() as AnalyzerRule;
-                Operator op = m_CurrentObject.Peek() as Operator;
-                if (r != null)
+                AnalyzerRule rule = m_CurrentObject.Peek() as AnalyzerRule;
+                Operator parent = m_CurrentObject.Peek() as Operator;
+                if (rule != null)
                 {
                     m_Rule.Operation = o;
-                } else if (op != null)
+                } else if (parent != null)
                 {
-                    op.Operands.Add(o);
+                    parent.Operands.Add(o);
                 }
             }
         }
@@ -322,23 +322,23 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         /// <returns>the rule created</returns>
         private BlockRule CreateBlock()
         {
-            string tmpAlias = m_Reader.GetAttribute("alias");
+            string alias = m_Reader.GetAttribute("alias");
             object obj = null;
             // Blocks are shared by alias: a later BLOCK with the same alias reuses the first
             // object, and its "type" attribute is ignored.
-            SymbolTable.TryGetValue(tmpAlias, out obj);
-            BlockRule a = obj as BlockRule;
-            if (a == null)
+            SymbolTable.TryGetValue(alias, out obj);
+            BlockRule block = obj as BlockRule;
+            if (block == null)
             {
-                a = new BlockRule();
-                a.Alias = tmpAlias;
-                a.Type = m_Reader.GetAttribute("type");
+                block = new BlockRule();
+                block.Alias = alias;
+                block.Type = m_Reader.GetAttribute("type");
                 // If the alias is already taken by a non-block entry, TryAdd fails and this new
                 // block is returned without being registered.
-                SymbolTable.TryAdd(a.Alias, a);
-                m_BlockRules.Add(a);
+                SymbolTable.TryAdd(block.Alias, block);
+                m_BlockRules.Add(block);
             }
-            return a;
+            return block;
         }
 
         /// <summary>
