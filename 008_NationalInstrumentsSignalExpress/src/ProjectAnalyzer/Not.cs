@@ -15,8 +15,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
       }
 
       // The operand must evaluate to a boxed bool, or the cast throws.
-      bool op = (bool)Operands[0].Eval();
-      return !op;
+      return !(bool)Operands[0].Eval();
     }
   }
 }

@@ -103,13 +103,12 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         /// </summary>
         private void processElement()
         {
-            object obj = null;
             switch (m_Reader.Name)
             {
                 // A null is pushed so the RULESET end tag still has an entry to pop and the stack
                 // stays balanced.
                 case "RULESET":  //RuleSet is not currently used.
-                    m_CurrentObject.Push(obj); break;
+                    m_CurrentObject.Push(null); break;
                 case "RULE":
                     m_Rule = CreateRule();
                     m_CurrentObject.Push(m_Rule);
