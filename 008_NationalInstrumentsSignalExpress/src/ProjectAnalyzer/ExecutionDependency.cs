@@ -38,12 +38,12 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
     /// </summary>
     public override object Eval()
     {
-      BlockData data1 = Operands[0].Eval() as BlockData;
-      BlockData data2 = Operands[1].Eval() as BlockData;
-      List<ExecutionDependencyData> data = Engine.GlobalData.FindDependencies(data1, data2);
-      foreach (ExecutionDependencyData pair in data)
+      BlockData block1 = Operands[0].Eval() as BlockData;
+      BlockData block2 = Operands[1].Eval() as BlockData;
+      List<ExecutionDependencyData> dependencies = Engine.GlobalData.FindDependencies(block1, block2);
+      foreach (ExecutionDependencyData dependency in dependencies)
       {
-        if ((pair.DependencyType & Type) != 0)
+        if ((dependency.DependencyType & Type) != 0)
         {
           return true;
         }

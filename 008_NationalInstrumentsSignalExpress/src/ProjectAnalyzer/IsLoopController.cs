@@ -20,21 +20,21 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 
       BlockData block1 = Operands[0].Eval() as BlockData;
       BlockData block2 = Operands[1].Eval() as BlockData;
-      mxwBlock op1 = null;
-      mxwBlock op2 = null;
+      mxwBlock controller = null;
+      mxwBlock controlled = null;
       
       if (block1 != null && block2 != null)
       {
-        op1 = block1.Block;
-        op2 = block2.Block;
+        controller = block1.Block;
+        controlled = block2.Block;
       }
-      while (op1 != null && op2 != null)
+      while (controller != null && controlled != null)
       {
-        if (op1 == op2.LoopController)
+        if (controller == controlled.LoopController)
         {
           return true;
         }
-        op2 = op2.LoopController;
+        controlled = controlled.LoopController;
       }
       return false;
     }

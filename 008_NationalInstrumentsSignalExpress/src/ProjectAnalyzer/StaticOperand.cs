@@ -4,19 +4,19 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 {
     public class StaticOperand : Operand
     {
-        private Object m_This;
+        private Object m_Value;
 
         /// <summary>
         /// Holds a fixed value that Eval returns unchanged every time.
         /// </summary>
-        public StaticOperand(Object o)
+        public StaticOperand(Object value)
         {
-            m_This = o;
+            m_Value = value;
         }
 
         public override object Eval()
         {
-            return m_This;
+            return m_Value;
         }
     }
 }

@@ -7,16 +7,16 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
     /// </summary>
     class Variable : Operator
     {
-        private string m_String;
-        public string String
+        private string m_Name;
+        public string Name
         {
-            get { return m_String; }
-            set { m_String = value;  }
+            get { return m_Name; }
+            set { m_Name = value;  }
         }
 
-        public Variable(string str)
+        public Variable(string name)
         {
-            String = str;
+            Name = name;
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         {
             // The name is resolved on every evaluation, so the result follows whatever the engine
             // holds at that moment.
-            return Engine.LookupVariable(String);
+            return Engine.LookupVariable(Name);
         }
     }
 }
