@@ -160,13 +160,13 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         m_BoundBlockRule.Parameters.TryGetValue(name, out pRule);
         if (pRule != null)
         {
-          List<string> value;
+          List<string> values;
 
-          if (KeyValuePairs.TryGetValue(pRule.ParamID, out value))
+          if (KeyValuePairs.TryGetValue(pRule.ParamID, out values))
           {
-            if (value.Count == 1)
+            if (values.Count == 1)
             {
-              return DotNetCSHelpers.GetStringAsType(pRule.DataType, value[0]);
+              return DotNetCSHelpers.GetStringAsType(pRule.DataType, values[0]);
             }
             else
             {
@@ -174,11 +174,11 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
             }
           }
 
-          if (KeyValuePairs.TryGetValue(pRule.XMLAddress, out value))
+          if (KeyValuePairs.TryGetValue(pRule.XMLAddress, out values))
           {
-            if (value.Count == 1)
+            if (values.Count == 1)
             {
-              return DotNetCSHelpers.GetStringAsType(pRule.DataType, value[0]);
+              return DotNetCSHelpers.GetStringAsType(pRule.DataType, values[0]);
             }
             else
             {

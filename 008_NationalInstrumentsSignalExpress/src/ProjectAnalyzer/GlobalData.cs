@@ -40,15 +40,15 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
       DictionaryList<string, string> dictionary = new DictionaryList<string, string>();
       LVDataReader reader = new LVDataReader(dictionary, xml);
       reader.Parse();
-      List<string> srcList, otherList,type;
+      List<string> srcList, otherList,types;
 		  // These keys follow the "//" paths that LVDataReader builds.
 		  if (! (dictionary.TryGetValue("//LvVariant/Array/Cluster/U32[Name='sourceBlockHandle']/Val", out srcList)
         && dictionary.TryGetValue("//LvVariant/Array/Cluster/U32[Name='destinationBlockHandle']/Val", out otherList)
-        && dictionary.TryGetValue("//LvVariant/Array/Cluster/EW[Name='signalType']/Val", out type)))
+        && dictionary.TryGetValue("//LvVariant/Array/Cluster/EW[Name='signalType']/Val", out types)))
       {
         return;
       }
-      else if ((srcList.Count != otherList.Count) || (srcList.Count != type.Count))
+      else if ((srcList.Count != otherList.Count) || (srcList.Count != types.Count))
       {
         MessageSink.Sink.DebugFail(this, new Exception("Block Trigger Dependencies data structure invalid."));
         return;
@@ -56,7 +56,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
       for (int i = 0; i < srcList.Count; ++i)
       {
         ExecutionDependencyData data;
-        if (ExecutionDependencyData.TryCreate(srcList[i], otherList[i], type[i], Engine.DataList, out data))
+        if (ExecutionDependencyData.TryCreate(srcList[i], otherList[i], types[i], Engine.DataList, out data))
         {
           ExecutionDependencies.Add(data);
         }
@@ -68,16 +68,16 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
     /// </summary>
     public List<ExecutionDependencyData> FindDependencies(BlockData bOne, BlockData bTwo)
     {
-      List<ExecutionDependencyData> data = new List<ExecutionDependencyData>();
+      List<ExecutionDependencyData> dependencies = new List<ExecutionDependencyData>();
       foreach (ExecutionDependencyData d in ExecutionDependencies)
       {
         if ((d.SourceBlock == bOne && d.OtherBlock == bTwo) ||
            (d.SourceBlock == bTwo && d.OtherBlock == bOne))
         {
-          data.Add(d);
+          dependencies.Add(d);
         }
       }
-      return data;
+      return dependencies;
     }
 
     public void SetBlockExecutionDependencies(string xml)
@@ -85,16 +85,16 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
       DictionaryList<string, string> dictionary = new DictionaryList<string, string>();
       LVDataReader reader = new LVDataReader(dictionary, xml);
       reader.Parse();
-      List<string> stepped, other, type;
+      List<string> stepped, other, types;
       // sourceBlockHandle goes to other and blockHandle goes to stepped, which becomes the
       // dependency's source.
       if (!(dictionary.TryGetValue("//LvVariant/Array/Cluster/U32[Name='sourceBlockHandle']/Val", out other)
         && dictionary.TryGetValue("//LvVariant/Array/Cluster/U32[Name='blockHandle']/Val", out stepped)
-        && dictionary.TryGetValue("//LvVariant/Array/Cluster/EW[Name='stepType']/Val", out type)))
+        && dictionary.TryGetValue("//LvVariant/Array/Cluster/EW[Name='stepType']/Val", out types)))
       {
         return;
       }
-      else if ((stepped.Count != other.Count) || (stepped.Count != type.Count))
+      else if ((stepped.Count != other.Count) || (stepped.Count != types.Count))
       {
         MessageSink.Sink.DebugFail(this, new Exception("Block Trigger Dependencies data structure invalid."));
       }
@@ -105,7 +105,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
           // Step type 2 links the two blocks, and type 1 pairs the stepped block with a generation
           // block. Other types add nothing. Both use bit index 5, which is flag 32. A parse
           // failure skips only that entry.
-          long typeVal = long.Parse(type[i]);
+          long typeVal = long.Parse(types[i]);
           ExecutionDependencyData data = null;
           if (typeVal == 2) // callback
           {

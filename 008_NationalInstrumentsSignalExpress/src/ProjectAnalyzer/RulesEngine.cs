@@ -35,7 +35,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
     public List<RuleBinding> Eval()
     {
       System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-      List<RuleBinding> rules = new List<RuleBinding>();
+      List<RuleBinding> bindings = new List<RuleBinding>();
       RuleBinding binding;
 
       foreach (AnalyzerRule rule in Rules)
@@ -47,9 +47,9 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         {
           binding = new RuleBinding();
           binding.Rule = rule;
-          foreach (VarBinding tree in m_VariableBindings)
+          foreach (VarBinding varBinding in m_VariableBindings)
           {
-            BlockData data = tree.CurrentData as BlockData;
+            BlockData data = varBinding.CurrentData as BlockData;
             if (data != null)
             {
               if (binding.MatchingBlocks.IndexOf(data) == -1)
@@ -59,12 +59,12 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
             }
           }
 
-          rules.Add(binding);
+          bindings.Add(binding);
         }
       }
 
 
-      return rules;
+      return bindings;
     }
 
     /// <summary>
@@ -80,13 +80,13 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 
       List<VarBinding> bindings = m_VariableBindings;
       // go down the bindings hierarchy
-      foreach (string n in names)
+      foreach (string name in names)
       {
         IData currentValue = ret as IData;
         // if we are a block then get it from there
         if (currentValue != null)
         {
-          ret = currentValue.LookupVariable(n);
+          ret = currentValue.LookupVariable(name);
         }
 
         // otherwise go through the bindings
@@ -97,7 +97,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
           bindings = new List<VarBinding>();
           foreach (VarBinding b in level)
           {
-            if (b.Var.Name.CompareTo(n) == 0)
+            if (b.Var.Name.CompareTo(name) == 0)
             {
               ret = b.CurrentData;
               // move to the next level of the bindings

@@ -21,10 +21,10 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         protected override void PostCreate()
         {
             List<string> types, starts, stops, dataID;
-            int DataLen = 0;
+            int rowCount = 0;
             if (KeyValuePairs.TryGetValue("//LvVariant/Cluster/Array/Cluster/EW[Name='type']/Val", out types))
             {
-                DataLen = types.Count;
+                rowCount = types.Count;
             }
 
             KeyValuePairs.TryGetValue("//LvVariant/Cluster/Array/Cluster/DBL[Name='Start']/Val", out starts);
@@ -33,7 +33,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 
             // If types exists but starts, stops or dataID is missing or shorter, indexing throws
             // here.
-            for (int i = 0; i < DataLen; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 SweepParamData sweepParam = new SweepParamData(types[i], starts[i], stops[i], dataID[i]);
                 long key = 0;

@@ -18,11 +18,11 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         /// Never overwrites: the first value stored under an alias wins and later adds return
         /// false.
         /// </summary>
-        public bool TryAdd(string alias, TType op)
+        public bool TryAdd(string alias, TType value)
         {
             if (!m_SymbolTable.ContainsKey(alias))
             {
-                m_SymbolTable.Add(alias, op);
+                m_SymbolTable.Add(alias, value);
                 return true;
             } else 
             {
@@ -30,9 +30,9 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
             }
         }
 
-        public bool TryGetValue(string alias, out TType op)
+        public bool TryGetValue(string alias, out TType value)
         {
-            return m_SymbolTable.TryGetValue(alias, out op);
+            return m_SymbolTable.TryGetValue(alias, out value);
         }
     }
 }

@@ -60,19 +60,19 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
         {
             List<VarBinding> varBindings = new List<VarBinding>();
             //binding variables. Two steps, first find all possible matches per Variable
-            foreach (VariableDefinition var in iVarContainer.SymbolTable.Dictionary.Values)
+            foreach (VariableDefinition variable in iVarContainer.SymbolTable.Dictionary.Values)
             {
-                VarBinding bind = null;
+                VarBinding binding = null;
                 foreach (IData data in dataList)
                 {
-                    if (data.Bind(var))
+                    if (data.Bind(variable))
                     {
-                        if (bind == null)
+                        if (binding == null)
                         {
-                            bind = new VarBinding(var);
-                            varBindings.Add(bind);
+                            binding = new VarBinding(variable);
+                            varBindings.Add(binding);
                         }
-                        bind.PotentialData.Add(data);
+                        binding.PotentialData.Add(data);
                     }
                 }
             }

@@ -7,7 +7,7 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
     {
         string m_Name;
         string m_ClassName;
-        object m_Class;
+        object m_ClassDefinition;
 
         /// <summary>
         /// Goes through the property setters, so any change to them also applies here.
@@ -33,8 +33,8 @@ namespace NationalInstruments.SignalExpress.Plugins.ProjectAnalyzer
 
         public object ClassDefinition
         {
-            get { return m_Class; }
-            set { m_Class = value; }
+            get { return m_ClassDefinition; }
+            set { m_ClassDefinition = value; }
         }
 
     }
