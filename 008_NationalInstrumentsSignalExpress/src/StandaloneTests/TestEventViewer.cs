@@ -50,19 +50,19 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 
 		private void Test_Click(object sender, EventArgs e)
 		{
-			List<EventItem> AlarmsEvents = new List<EventItem>();
+			List<EventItem> events = new List<EventItem>();
 			// One captured time is shared, so the first three events carry identical timestamps.
-			DateTime Now = System.DateTime.Now;
-			AlarmsEvents.Add(new EventItem(m_ID++, 0, EventType.mxwEventWarning, Now.ToString(), "DAQ", "Crazy Warning", "This is a long details string.\nIt goes on several line", MsgType.mxwMsgTypeTextString));
-			AlarmsEvents.Add(new EventItem(m_ID++, 0, EventType.mxwEventInfo, Now.ToString(), "DAQmx", "Important Info!", "Error!!\n\nThis is a long details string.\nIt goes on several line", MsgType.mxwMsgTypeTextString));
-			AlarmsEvents.Add(new EventItem(m_ID++, 0, EventType.mxwEventDataLoss, Now.ToString(), "DAQ", "Some Data was Lost", "Lost some data. Oh well.\nIt goes on several line", MsgType.mxwMsgTypeTextString));
+			DateTime now = System.DateTime.Now;
+			events.Add(new EventItem(m_ID++, 0, EventType.mxwEventWarning, now.ToString(), "DAQ", "Crazy Warning", "This is a long details string.\nIt goes on several line", MsgType.mxwMsgTypeTextString));
+			events.Add(new EventItem(m_ID++, 0, EventType.mxwEventInfo, now.ToString(), "DAQmx", "Important Info!", "Error!!\n\nThis is a long details string.\nIt goes on several line", MsgType.mxwMsgTypeTextString));
+			events.Add(new EventItem(m_ID++, 0, EventType.mxwEventDataLoss, now.ToString(), "DAQ", "Some Data was Lost", "Lost some data. Oh well.\nIt goes on several line", MsgType.mxwMsgTypeTextString));
 			// DateTime.Parse uses the current culture, so these month-first literals need a
 			// culture that reads them that way.
-			AlarmsEvents.Add(new EventItem(m_ID++, 0, EventType.mxwEventAlarm, DateTime.Parse("11/14/2006 10:53:28.123").ToString(), "DAQmx", "Alarm! Alarm!", @"c:\tmp\test.html", MsgType.mxwMsgTypeHTMLFile));
-			AlarmsEvents.Add(new EventItem(m_ID++, 0, EventType.mxwEventInfo, DateTime.Parse("11/14/2007 10:53:28.123").ToString(), "DAQmx", "More info", "<html><head><title>Untitled Document</title></head><body><p>[1/22/04]<BR>Renovated site with a focus on increasing the level of 'me-ness.' This includes the addition of a lists page, for all things required in life, and a philosophy page, for organizing the voices in my head, and relegating my failed 'Make me rich' project to the historical archives. I also managed to dredge up the first web page I created in high school to give all this a historical background. If you think my site is terrible, you can now see how bad it used to be. </p><p>[9/5/03] <br>", MsgType.mxwMsgTypeHTMLString));
-			AlarmsEvents.Add(new EventItem(m_ID++, 0, EventType.mxwEvent, DateTime.Parse("11/14/2006 10:53:28").ToString(), "", "Event yo", "Details string", MsgType.mxwMsgTypeTextString));
+			events.Add(new EventItem(m_ID++, 0, EventType.mxwEventAlarm, DateTime.Parse("11/14/2006 10:53:28.123").ToString(), "DAQmx", "Alarm! Alarm!", @"c:\tmp\test.html", MsgType.mxwMsgTypeHTMLFile));
+			events.Add(new EventItem(m_ID++, 0, EventType.mxwEventInfo, DateTime.Parse("11/14/2007 10:53:28.123").ToString(), "DAQmx", "More info", "<html><head><title>Untitled Document</title></head><body><p>[1/22/04]<BR>Renovated site with a focus on increasing the level of 'me-ness.' This includes the addition of a lists page, for all things required in life, and a philosophy page, for organizing the voices in my head, and relegating my failed 'Make me rich' project to the historical archives. I also managed to dredge up the first web page I created in high school to give all this a historical background. If you think my site is terrible, you can now see how bad it used to be. </p><p>[9/5/03] <br>", MsgType.mxwMsgTypeHTMLString));
+			events.Add(new EventItem(m_ID++, 0, EventType.mxwEvent, DateTime.Parse("11/14/2006 10:53:28").ToString(), "", "Event yo", "Details string", MsgType.mxwMsgTypeTextString));
 
-			m_EventViewer.AddEvents(AlarmsEvents);
+			m_EventViewer.AddEvents(events);
 		}
 
 		private void logEventViewerToolStripMenuItem_Click(object sender, System.EventArgs e)

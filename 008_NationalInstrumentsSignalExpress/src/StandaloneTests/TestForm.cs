@@ -162,7 +162,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 
         /// <summary>
         /// The flag is true only while InitDMMDemo runs. In that mode the list is not cleared, so
-        /// each click appends DMM1 and DMM2 again, and DMM2 (ko = 2) is moved to the "Other" view.
+        /// each click appends DMM1 and DMM2 again, and DMM2 (devNumber = 2) is moved to the "Other" view.
         /// </summary>
         void alternateView_Click(object sender, EventArgs e)
         {
@@ -176,23 +176,23 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
         {
             // Add and remove share the same dialog. Only MachineName is read, and only when the
             // user presses OK.
-            AddMachine am = new AddMachine();
-            if (am.ShowDialog() == DialogResult.OK)
+            AddMachine dialog = new AddMachine();
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                m_ChannelView.SharedVarTable.AddMachine(am.MachineName);
+                m_ChannelView.SharedVarTable.AddMachine(dialog.MachineName);
             }
-            am.Dispose();
+            dialog.Dispose();
         }
 
         void removeMachine_Click(object sender, EventArgs e)
         {
-            AddMachine am = new AddMachine();
-            am.DeleteDialog = true;
-            if (am.ShowDialog() == DialogResult.OK)
+            AddMachine dialog = new AddMachine();
+            dialog.DeleteDialog = true;
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                m_ChannelView.SharedVarTable.RemoveMachine(am.MachineName);
+                m_ChannelView.SharedVarTable.RemoveMachine(dialog.MachineName);
             }
-            am.Dispose();
+            dialog.Dispose();
         }
 
         void m_SharedVarViewItem_Click(object sender, EventArgs e)
@@ -318,33 +318,33 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
                 m_AllChannels.Clear();
             }
 
-            for (int ko = 1; ko < 3; ++ko)
+            for (int devNumber = 1; devNumber < 3; ++devNumber)
             {
-                String devName = "DMM" + ko;
+                String devName = "DMM" + devNumber;
 
                 PropertyBag dev = GetDemoDev(devName, false);
 
-                if (m_AlternateDemo && ko % 2 == 0)
+                if (m_AlternateDemo && devNumber % 2 == 0)
                 {
                     dev.GetRootProperty().OwningViewName = "Other";
                 }
 
 
-                // The device, each switch and each channel all get the same ko value.
-                dev.IOwningPtr = ko; // set up taskId here
-                for (int closet = 0; closet < 3; ++closet)
+                // The device, each switch and each channel all get the same devNumber value.
+                dev.IOwningPtr = devNumber; // set up taskId here
+                for (int switchNumber = 0; switchNumber < 3; ++switchNumber)
                 {
-                    String switchName = "Switch" + closet;
+                    String switchName = "Switch" + switchNumber;
                     PropertyBag cRio = GetDemoDev(switchName, false);
 
                     dev.AddChild(cRio);
-                    cRio.IOwningPtr = ko;
+                    cRio.IOwningPtr = devNumber;
                     for (int cha = 0; cha < 128; ++cha)
                     {
                         String chanName = devName + "/ai" + cha;
 
                         PropertyBag chan = GetDemoChannel(chanName, false, devName);
-                        chan.IOwningPtr = ko;
+                        chan.IOwningPtr = devNumber;
                         cRio.AddChild(chan);
                     }
                 }
@@ -373,12 +373,12 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 
             m_AllChannels.Clear();
 
-			for (int ko = 1; ko < 4; ++ko)
+			for (int devNumber = 1; devNumber < 4; ++devNumber)
 			{
-                String devName = "Dev" + ko;
+                String devName = "Dev" + devNumber;
 
                 PropertyBag dev = GetDemoDev(devName, false);
-                dev.IOwningPtr = ko; // set up taskId here
+                dev.IOwningPtr = devNumber; // set up taskId here
 
                 if (!flat)
                     m_AllChannels.Add(dev);
@@ -388,7 +388,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
                     String chanName = devName + "/ai" + cha;
 
                     PropertyBag chan = GetDemoChannel(chanName, false, devName);
-                    chan.IOwningPtr = ko;
+                    chan.IOwningPtr = devNumber;
 
                     if (!flat)
                         dev.AddChild(chan);
@@ -398,9 +398,9 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
 			}
 
             // test merges
-            PropertyBag npbb = GetDemoChannel("TestNULL_IOwningPtr", false, "");
+            PropertyBag unownedChannel = GetDemoChannel("TestNULL_IOwningPtr", false, "");
             // IOwningPtr is never assigned on this bag, and its Device is empty.
-            m_AllChannels.Add(npbb);
+            m_AllChannels.Add(unownedChannel);
 
 
             // Dev9 uses the three-value measurement list. Its children are added as ai10 before
