@@ -51,15 +51,13 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
             // An array type exposes a constructor that takes the length. Invoking it with 2 gives
             // an AnalogWaveform<double>[2] whose elements are null.
             ConstructorInfo dynCtor = wftArrayType.GetConstructor(new Type[] { typeof(int) });
-            Object obj = dynCtor.Invoke(new object[] { 2 });
-            Array wftArray = obj as Array;
+            Array wftArray = dynCtor.Invoke(new object[] { 2 }) as Array;
 
             NetworkVariableBufferedWriter<object> writer = new NetworkVariableBufferedWriter<object>("\\\\localhost\\TestProc\\TestVar");
             sw.Reset();
             writer.Connect();
             sw.Reset();
-            double test = 5.3;
-            writer.WriteValue(test);
+            writer.WriteValue(5.3);
             sw.Reset();
             writer.Disconnect();
 		}
@@ -107,8 +105,7 @@ namespace NationalInstruments.SignalExpress.Plugins.StandaloneTests
             // ArgumentOutOfRangeException.
             m_SplitContainer.SplitterDistance = 500;
 
-            DotNetObserver obs = m_Task.Observer;
-            m_ChannelView.Observer = obs;
+            m_ChannelView.Observer = m_Task.Observer;
             m_ChannelView.PropertyGrid = grid1;
             // The shared-variable table browses through the task's SharedVarManager.
             m_ChannelView.Task = m_Task;
